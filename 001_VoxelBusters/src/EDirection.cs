@@ -1,0 +1,9 @@
+public enum EDirection
+{
+	Left = 0,
+	Right,
+	Up,
+	Down,
+	All,
+	None
+}

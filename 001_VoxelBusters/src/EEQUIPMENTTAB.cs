@@ -1,0 +1,5 @@
+public enum EEQUIPMENTTAB
+{
+	NORMAL,
+	COSTUME
+}

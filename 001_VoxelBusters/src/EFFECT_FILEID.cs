@@ -1,0 +1,4 @@
+public enum EFFECT_FILEID
+{
+	TARGET_SELECT = 50
+}

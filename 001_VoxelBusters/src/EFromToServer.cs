@@ -1,0 +1,7 @@
+public enum EFromToServer
+{
+	None,
+	SessionToInDun,
+	InDunToSession,
+	SessionToSession
+}

@@ -1,0 +1,8 @@
+public enum EGAMEOPTION_TAB_KIND
+{
+	GameOption,
+	Account,
+	Music,
+	Restore,
+	PaymentLog
+}

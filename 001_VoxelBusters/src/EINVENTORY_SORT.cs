@@ -1,0 +1,6 @@
+public enum EINVENTORY_SORT
+{
+	None,
+	ItemTypeOrder,
+	ItemTypeSelect
+}

@@ -1,0 +1,12 @@
+public enum EINVENTORY_TAB
+{
+	ETAB_0,
+	ETAB_1,
+	ETAB_2,
+	ETAB_3,
+	ETAB_4,
+	ETAB_5,
+	ETAB_6,
+	ETAB_7,
+	MAX
+}

@@ -1,0 +1,7 @@
+public enum EITEM_TYPE
+{
+	Unknown,
+	Undo,
+	Upgrade,
+	Clean
+}

@@ -1,0 +1,12 @@
+public enum ELANGUAGE_TYPE
+{
+	none,
+	kor,
+	eng,
+	ger,
+	jpn,
+	cht,
+	chs,
+	ita,
+	fra
+}

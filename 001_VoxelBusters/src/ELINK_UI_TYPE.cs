@@ -1,0 +1,5 @@
+public enum ELINK_UI_TYPE
+{
+	ELINK_UI_TYPE_GROWTH,
+	ELINK_UI_TYPE_TAKE
+}

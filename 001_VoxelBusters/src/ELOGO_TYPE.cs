@@ -1,0 +1,6 @@
+public enum ELOGO_TYPE
+{
+	None,
+	CompanyOnly,
+	GoogleLogo
+}

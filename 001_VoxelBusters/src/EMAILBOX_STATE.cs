@@ -1,0 +1,6 @@
+public enum EMAILBOX_STATE
+{
+	NONE,
+	ACTIVE,
+	DISABLE
+}

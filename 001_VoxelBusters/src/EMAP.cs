@@ -1,0 +1,6 @@
+public enum EMAP
+{
+	None,
+	login,
+	play
+}

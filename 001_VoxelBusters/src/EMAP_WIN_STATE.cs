@@ -1,0 +1,5 @@
+public enum EMAP_WIN_STATE
+{
+	CurMap,
+	WorldMap
+}

@@ -1,0 +1,7 @@
+public enum EMSGBOXPOINT_TYPE
+{
+	NONE,
+	POINT,
+	ITEM,
+	BOOTY
+}

@@ -1,0 +1,7 @@
+public enum EMSGITEMBOX_TYPE
+{
+	ITEM,
+	POINT,
+	BOOTY,
+	EXP
+}

@@ -1,0 +1,6 @@
+public enum EMSG_BOX_STYLE
+{
+	YES_NO,
+	OK,
+	UNKNOWN
+}

@@ -1,0 +1,7 @@
+public enum EMinimpMode
+{
+	Short,
+	FullCurMap,
+	FullWorldMap,
+	SimpleCurMap
+}

@@ -1,0 +1,7 @@
+public enum EMsgBox3Btn_Result
+{
+	NONE,
+	LEFT,
+	CENTER,
+	RIGHT
+}

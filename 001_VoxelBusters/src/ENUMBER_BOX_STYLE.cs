@@ -1,0 +1,7 @@
+public enum ENUMBER_BOX_STYLE
+{
+	BUY,
+	SELL,
+	MOVE,
+	BootySell
+}

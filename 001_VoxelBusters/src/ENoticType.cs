@@ -1,0 +1,5 @@
+public enum ENoticType
+{
+	None,
+	Quest
+}

@@ -1,0 +1,5 @@
+public enum EOSTYPE
+{
+	EOSTYPE_ANDROID,
+	EOSTYPE_IOS
+}

@@ -1,0 +1,5 @@
+public enum EPOINT_TYPE
+{
+	Coin,
+	Item
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CPanBase : MonoBehaviour
+{
+	public CPanArray[] pans;
+}

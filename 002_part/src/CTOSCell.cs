@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CTOSCell: UIReuseScrollViewCell
+{
+    public override void UpdateData(IReuseCellData CellData)
+    {
+    }
+}

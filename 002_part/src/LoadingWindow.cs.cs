@@ -1,0 +1,8 @@
+using UnityEngine;
+public class CLoadingWindow : CWindow
+{
+    protected override void InitWindow()
+    {
+
+    }
+}
