@@ -10,6 +10,14 @@ public struct SAtlasFileList
     public string   SpriteName;
 }
 
+public struct SFileList
+{
+    public int Id;
+    public ushort PathType;
+    public string FileName;
+    public string FilePath;
+}
+
 public struct SModelFileList
 {
     public int Id;

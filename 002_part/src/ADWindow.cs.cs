@@ -22,13 +22,13 @@ public class CADWindow : CWindow
 
         if (!bActive)
         {
-            Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.POPUP_AD);
+            Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.ADWindow);
         }
         else
         {
             Global.PanMgr.LockInputPass();
             Global.AdMob.ShowAd(ADMob_advertisingType.banner_middle);
-            Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.POPUP_AD, this);
+            Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.ADWindow, this);
         }
     }
 

@@ -392,6 +392,6 @@ public class AdMobManager : MonoBehaviour
     {
         string str = Global.DataMgr.GetInterFaceText(900);
 
-        Global.WindowMgr.CreateMsgBox(str, EMSG_BOX_STYLE.eMBS_OK, null, null);
+        Global.WindowMgr.CreateMsgBox(str, EMSG_BOX_STYLE.OK, null, null);
     }
 }

@@ -15,19 +15,19 @@ public class CBGManager : MonoBehaviour
         string BGname = "";
         switch(thema)
         {
-            case EBG_THEMA.bg_animal:
+            case EBG_THEMA.ANIMAL:
                 BGname = "bg_animal";
                 break;
 
-            case EBG_THEMA.bg_crop:
+            case EBG_THEMA.CROP:
                 BGname = "bg_crop";
                 break;
 
-            case EBG_THEMA.bg_house:
+            case EBG_THEMA.HOUSE:
                 BGname = "bg_house";
                 break;
 
-            case EBG_THEMA.bg_wood:
+            case EBG_THEMA.TREE:
                 BGname = "bg_wood";
                 break;
 
@@ -36,7 +36,7 @@ public class CBGManager : MonoBehaviour
                 return;
         }
 
-        Texture tex = Global.ResMgr.Load(ERESOURCE_PATH.TEXTURE, BGname) as Texture;
+        Texture tex = Global.ResMgr.Load(ERESOURCE_PATH.ERESOURCE_PATH_TEXTURE, BGname) as Texture;
         if (tex == null)
         {
             Debug.LogWarning("tex == null");
@@ -55,7 +55,7 @@ public class CBGManager : MonoBehaviour
                     m_Flares[i].gameObject.SetActive(true);
 
                     string flareName = string.Format("Flare_{0}", i + 1);
-                    Texture flare = Global.ResMgr.Load(ERESOURCE_PATH.TEXTURE, flareName) as Texture;
+                    Texture flare = Global.ResMgr.Load(ERESOURCE_PATH.ERESOURCE_PATH_TEXTURE, flareName) as Texture;
                     if (flare == null)
                     {
                         Debug.LogWarning("tex == null");

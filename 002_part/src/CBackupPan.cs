@@ -131,7 +131,7 @@ public class CBackupPan
 	{
 		switch(dir)
 		{
-			case EDirection.LEFT:
+			case EDirection.Left:
 				if(MoveRight())
 				{
 					return false;
@@ -145,7 +145,7 @@ public class CBackupPan
 					return false;
 				}
 				return true;
-			case EDirection.RIGHT:
+			case EDirection.Right:
 				if(MoveLeft())
 				{
 					return false;
@@ -159,7 +159,7 @@ public class CBackupPan
 					return false;
 				}
 				return true;
-			case EDirection.UP:
+			case EDirection.Up:
 				if(MoveLeft())
 				{
 					return false;
@@ -173,7 +173,7 @@ public class CBackupPan
 					return false;
 				}
 				return true;
-			case EDirection.DOWN:
+			case EDirection.Down:
 				if(MoveLeft())
 				{
 					return false;
@@ -187,7 +187,7 @@ public class CBackupPan
 					return false;
 				}
 				return true;
-			case EDirection.DOUBLE:
+			case EDirection.All:
 				if(MoveRight())
 				{
 					return false;

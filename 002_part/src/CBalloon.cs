@@ -94,7 +94,7 @@ public class CBalloon : MonoBehaviour
     {
         Global.PanMgr.LockInputPass();
         var strMag = Global.DataMgr.GetInterFaceText(905);
-        Global.WindowMgr.CreateMsgBox(strMag, EMSG_BOX_STYLE.MESSAGE_BOX_YESNO, null, (bool bYes) =>
+        Global.WindowMgr.CreateMsgBox(strMag, EMSG_BOX_STYLE.YES_NO, null, (bool bYes) =>
         {
             if(bYes)
             {

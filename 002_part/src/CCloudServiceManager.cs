@@ -121,7 +121,7 @@ public class CCloudServiceManager : MonoBehaviour
                 break;
             case eCDSReason.QUOTA_VIOLATION:
                 // Handle quota violation
-                Global.WindowMgr.CreateMsgBox("Cloud Service : error. QUOTA_VIOLATION", EMSG_BOX_STYLE.eMBS_OK);
+                Global.WindowMgr.CreateMsgBox("Cloud Service : error. QUOTA_VIOLATION", EMSG_BOX_STYLE.OK);
                 break;
             case eCDSReason.STORE_ACCOUNT:
                 // Handle account change
@@ -213,7 +213,7 @@ public class CCloudServiceManager : MonoBehaviour
 
             Global.WindowMgr.UpdateCloudServiceFromWindowUI(false);
 
-            Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(241), EMSG_BOX_STYLE.eMBS_OK);
+            Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(241), EMSG_BOX_STYLE.OK);
         }
     }
 

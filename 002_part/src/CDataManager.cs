@@ -199,7 +199,7 @@ public class CDataManager
         if (m_FileList.ContainsKey(Id) == false)
             return null;
 
-        if (m_FileList[Id].PathType == (ushort)ERESOURCE_PATH.GAMEOBJECT)
+        if (m_FileList[Id].PathType == (ushort)ERESOURCE_PATH.ERESOURCE_PATH_PREFABS)
         {
             return m_FileList[Id].FilePath;
         }
@@ -207,12 +207,12 @@ public class CDataManager
         {
             switch((ERESOURCE_PATH)m_FileList[Id].PathType)
             {
-            case ERESOURCE_PATH.UIATLAS:
+            case ERESOURCE_PATH.ERESOURCE_PATH_ALTAS:
                 return m_FileList[Id].FilePath;
 
-            case ERESOURCE_PATH.NGUI_ATLAS_MOBILE:
-            case ERESOURCE_PATH.MATERIAL_INGAME:
-            case ERESOURCE_PATH.MATERIAL_UI:
+            case ERESOURCE_PATH.ERESOURCE_PATH_NGUI_ATLAS_MOBILE:
+            case ERESOURCE_PATH.ERESOURCE_PATH_MATERIAL_INGAME:
+            case ERESOURCE_PATH.ERESOURCE_PATH_MATERIAL_UI:
                 {
                     return m_FileList[Id].FileName;
                 }
@@ -290,7 +290,7 @@ public class CDataManager
             return false;
         
 		string AssetName = info.Value.SpriteName;
-		UnityEngine.Object obj = Global.ResMgr.Load (ERESOURCE_PATH.UITEXTURE, AssetName);		// Mark - Texture명 TO Sprite
+		UnityEngine.Object obj = Global.ResMgr.Load (ERESOURCE_PATH.ERESOURCE_PATH_TEXTURE, AssetName);		// Mark - Texture명 TO Sprite
 		if (sprite2D != null && obj != null)
 		{
 			sprite2D.sprite2D = obj as Sprite;
@@ -325,7 +325,7 @@ public class CDataManager
             return false;
 
 		string AssetName = info.Value.SpriteName;
-		UnityEngine.Object obj = Global.ResMgr.Load (ERESOURCE_PATH.UITEXTURE, AssetName);		// Mark - Texture명 TO Sprite
+		UnityEngine.Object obj = Global.ResMgr.Load (ERESOURCE_PATH.ERESOURCE_PATH_TEXTURE, AssetName);		// Mark - Texture명 TO Sprite
 		if (obj != null)
 		{
 			CallBack.Invoke(Id, obj as Sprite);
@@ -399,7 +399,7 @@ public class CDataManager
 
 	private void LoadAssetDataBinary(EDATA_IN_ASSET_NAME inAssetName, Action Complete)
 	{
-		Global.ResMgr.LoadAsync(ERESOURCE_PATH.DATA_BINARY, inAssetName.ToString(), (res) =>
+		Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_BINARY, inAssetName.ToString(), (res) =>
 		{
 			TextAsset file = res as TextAsset;
 			if (file != null)
@@ -426,7 +426,7 @@ public class CDataManager
 
 	private void LoadAssetCommonData(EDATA_IN_COMMON_ASSET_NAME inAssetName, Action Complete)
 	{
-		Global.ResMgr.LoadAsync(ERESOURCE_PATH.DATA_COMMON, inAssetName.ToString(), (res) =>
+		Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_COMMON, inAssetName.ToString(), (res) =>
 		{
 			TextAsset file = res as TextAsset;
 			if (file != null)
@@ -461,7 +461,7 @@ public class CDataManager
         string filname = string.Format("{0}_{1}", AssetName.ToString(), Type.ToString());
 		if (filname == null)
 			return;
-        Global.ResMgr.LoadAsync(ERESOURCE_PATH.DATA_TEXT, filname, (res) =>
+        Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_LANGUAGE, filname, (res) =>
         {
             TextAsset file = res as TextAsset;
             if (file != null)
@@ -498,7 +498,7 @@ public class CDataManager
         string filename = string.Format("{0}_{1}", AssetName.ToString(), Type.ToString());
         if (string.IsNullOrEmpty(filename))
             return;
-        Global.ResMgr.LoadAsync(ERESOURCE_PATH.DATA_COMMON, filename.ToString(), (res) =>
+        Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_COMMON, filename.ToString(), (res) =>
         {
             TextAsset file = res as TextAsset;
             if (file != null)

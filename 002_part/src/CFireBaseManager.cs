@@ -58,6 +58,6 @@ public class CFireBaseManager : MonoBehaviour
         else
             message = "Received a new message";
 
-        Global.WindowMgr.CreateMsgBox(message, EMSG_BOX_STYLE.eMBS_OK);
+        Global.WindowMgr.CreateMsgBox(message, EMSG_BOX_STYLE.OK);
     }
 }

@@ -133,11 +133,11 @@ public class CGameConfig
 				{
 					if(GlobalUtill.IsDiskFull(e))
 					{
-						Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(12144), EMSG_BOX_STYLE.EMBS_OK, null, null);
+						Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(12144), EMSG_BOX_STYLE.OK, null, null);
 					}
 					else
 					{
-						Global.WindowMgr.CreateMsgBox(e.Message, EMSG_BOX_STYLE.EMBS_OK, null, null);
+						Global.WindowMgr.CreateMsgBox(e.Message, EMSG_BOX_STYLE.OK, null, null);
 					}
 				}
 			}
@@ -257,11 +257,11 @@ public class CGameConfig
 				{
 					if(GlobalUtill.IsDiskFull(e))
 					{
-						Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(12144), EMSG_BOX_STYLE.EMBS_OK, null, null);
+						Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(12144), EMSG_BOX_STYLE.OK, null, null);
 					}
 					else
 					{
-						Global.WindowMgr.CreateMsgBox(e.Message, EMSG_BOX_STYLE.EMBS_OK, null, null);
+						Global.WindowMgr.CreateMsgBox(e.Message, EMSG_BOX_STYLE.OK, null, null);
 					}
 				}
 			}
@@ -513,11 +513,11 @@ public class CGameConfig
 				{
 					if(GlobalUtill.IsDiskFull(e))
 					{
-						Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(12144), EMSG_BOX_STYLE.EMBS_OK, null, null);
+						Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(12144), EMSG_BOX_STYLE.OK, null, null);
 					}
 					else
 					{
-						Global.WindowMgr.CreateMsgBox(e.Message, EMSG_BOX_STYLE.EMBS_OK, null, null);
+						Global.WindowMgr.CreateMsgBox(e.Message, EMSG_BOX_STYLE.OK, null, null);
 					}
 				}
 			}
@@ -618,4 +618,13 @@ public class CGameConfig
 		}
 	}
 	#endregion struct
+}
+
+// IniParser 2.5.3 keeps a section's keys private; CGameConfig walks them by name through KeyData.
+public static class KeyDataCollectionExtension
+{
+	extension(KeyDataCollection Keys)
+	{
+		public Dictionary<string, KeyData> KeyData => System.Linq.Enumerable.ToDictionary(Keys, Key => Key.KeyName);
+	}
 }

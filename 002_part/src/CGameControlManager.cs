@@ -27,7 +27,7 @@ public class CGameControlManager : MonoBehaviour
 
 	public void LoadPlay()
 	{
-		Global.SceneMgr.LoadLevel_Scene(EMAP.LOBBY, false
+		Global.SceneMgr.LoadLevel_Scene(EMAP.play, false
 			, ()=>
 			{
 				Global.WindowMgr.AnsEnterMap();
@@ -44,7 +44,7 @@ public class CGameControlManager : MonoBehaviour
 
 				if (Global.userDataMgr.userSaveData.IsTutorialComplete == false)
 				{	// 튜토리얼 미완료
-					Global.WindowMgr.GetDynamicWindow<CTutorialWindow>(EWINDOW_ID.POPUP_TUTORIAL);
+					Global.WindowMgr.GetDynamicWindow<CTutorialWindow>(EWINDOW_ID.TutorialWindow);
 				}
 			}
 		);

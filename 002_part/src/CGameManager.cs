@@ -124,7 +124,7 @@ public class CGameManager : MonoBehaviour
             {
                 if (Global.AdMob.InitData)
                 {
-                    var adWindow = Global.WindowMgr.GetDynamicWindow<CADWindow>(EWINDOW_ID.POPUP_AD);
+                    var adWindow = Global.WindowMgr.GetDynamicWindow<CADWindow>(EWINDOW_ID.ADWindow);
                     if (!adWindow.IsActive())
                     {
                         adWindow.SetActiveWindow(true);
@@ -161,7 +161,7 @@ public class CGameManager : MonoBehaviour
 
             if (Global.WindowMgr.PopDisplayStack(true, EWINDOW_ID.NONE) == true)
             {
-                if (Global.SceneMgr.CurrentFieldID == EMAP.LOBBY)
+                if (Global.SceneMgr.CurrentFieldID == EMAP.play)
 				{
 					Global.AdMob.ShowAd(ADMob_advertisingType.banner_middle);
 					Global.PanMgr.LockInputPass();
@@ -170,7 +170,7 @@ public class CGameManager : MonoBehaviour
                 var msgBox = Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(3), EMSG_BOX_STYLE.YES_NO, null
                 , (bResult) =>
                 {
-					if (Global.SceneMgr.CurrentFieldID == EMAP.LOBBY)
+					if (Global.SceneMgr.CurrentFieldID == EMAP.play)
 					{
 						Global.AdMob.HideAd(ADMob_advertisingType.banner_middle);
 					}
@@ -209,7 +209,7 @@ public class CGameManager : MonoBehaviour
 
 	public void StartLoadLevel(bool isViewLoadingWindow)
 	{
-		if (Global.SceneMgr.CurrentFieldID != EMAP.TITLE)
+		if (Global.SceneMgr.CurrentFieldID != EMAP.login)
 		{
 			Global.SoundAction.StopBGM();
 		}

@@ -35,7 +35,7 @@ public class CGameServiceController : MonoBehaviour
             }
             else
             {
-                Global.WindowMgr.CreateMsgBox(msg, EMSG_BOX_STYLE.eMBS_OK);
+                Global.WindowMgr.CreateMsgBox(msg, EMSG_BOX_STYLE.OK);
                 callbck?.Invoke(false);
             }
         });
@@ -46,7 +46,7 @@ public class CGameServiceController : MonoBehaviour
         if(Global.GameServiceMgr.isAvailable == false)
         {
             string str = Global.DataMgr.GetInterFaceText(901);
-            Global.WindowMgr.CreateMsgBox(str, EMSG_BOX_STYLE.eMBS_OK);
+            Global.WindowMgr.CreateMsgBox(str, EMSG_BOX_STYLE.OK);
             callback?.Invoke(false);
             return;
         }
@@ -72,7 +72,7 @@ public class CGameServiceController : MonoBehaviour
             {
                 IsLock = false;
                 Global.WindowMgr.WaitingWindow.Stop(0f);
-                Global.WindowMgr.CreateMsgBox(error, EMSG_BOX_STYLE.eMBS_OK, null, bResult =>
+                Global.WindowMgr.CreateMsgBox(error, EMSG_BOX_STYLE.OK, null, bResult =>
                 {
                     m_IsSignInCallback?.Invoke(false);
                     m_IsSignInCallback = null;
@@ -95,7 +95,7 @@ public class CGameServiceController : MonoBehaviour
 
     private void SaveAccount()
     {
-        Global.GameMgr.m_Option.SaveDataAccountType(EACCOUNT_TYPE.GAMESERVICE, true);
+        Global.GameMgr.m_Option.SaveDataAccountType(EACCOUNT_TYPE.GOOGLE, true);
     }
 
     private void PlayIsSignin()
@@ -141,7 +141,7 @@ public class CGameServiceController : MonoBehaviour
 
             if (!Success)
             {
-                Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(221), EMSG_BOX_STYLE.eMBS_YES_NO, null, (bYes) => 
+                Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(221), EMSG_BOX_STYLE.YES_NO, null, (bYes) => 
                 {
                     if(bYes)
                     {

@@ -45,7 +45,7 @@ public class CGameServiceManager
             Global.GameMgr.PassADPause = false;
             if (!string.IsNullOrEmpty(_error))
             {
-                Global.WindowMgr.CreateMsgBox(_error, EMSG_BOX_STYLE.MESSAGE_BOX_YES, null);
+                Global.WindowMgr.CreateMsgBox(_error, EMSG_BOX_STYLE.OK, null);
             }
         });
     }

@@ -16,7 +16,7 @@ public class CMainMenuWindow : CWindow
 
     public void OnBtnShop()
     {
-        Global.WindowMgr.ShowWindow(EWINDOW_ID.Shop);
+        Global.WindowMgr.ShowWindow(EWINDOW_ID.ShopWindow);
     }
 
     // 광고 보기
@@ -39,8 +39,8 @@ public class CMainMenuWindow : CWindow
     public void OnBtnOption()
     {
         Global.PanMgr.LockInputPass();
-        Global.WindowMgr.ShowWindow(EWINDOW_ID.Option);
-        Global.WindowMgr.HideWindow(EWINDOW_ID.MainMenu);
+        Global.WindowMgr.ShowWindow(EWINDOW_ID.OptionWindow);
+        Global.WindowMgr.HideWindow(EWINDOW_ID.MainMenuWindow);
     }
 
     public void OnBtnRestart()
@@ -82,10 +82,10 @@ public class CMainMenuWindow : CWindow
         string sprite_name = "";
         switch ((EBG_THEMA)themaInfo.Value.BGThameIdx)
         {
-            case EBG_THEMA.Animal: sprite_name = "thema_animal"; break;
-            case EBG_THEMA.Crop: sprite_name = "thema_crop"; break;
-            case EBG_THEMA.House: sprite_name = "thema_house"; break;
-            case EBG_THEMA.Wood: sprite_name = "thema_wood"; break;
+            case EBG_THEMA.ANIMAL: sprite_name = "thema_animal"; break;
+            case EBG_THEMA.CROP: sprite_name = "thema_crop"; break;
+            case EBG_THEMA.HOUSE: sprite_name = "thema_house"; break;
+            case EBG_THEMA.TREE: sprite_name = "thema_wood"; break;
             default:
                 Debug.LogWarningFormat("out of range... {0}", themaInfo.Value.BGThameIdx); 
                 return;
@@ -101,7 +101,7 @@ public class CMainMenuWindow : CWindow
 
     public void OnBtnOpenThemaStep()
     {
-        var StepWindow = Global.WindowMgr.GetDynamicWindow<CThemaStepWindow>(EWINDOW_ID.ThemaStep);
+        var StepWindow = Global.WindowMgr.GetDynamicWindow<CThemaStepWindow>(EWINDOW_ID.ThemaStepWindow);
 
         if (false == StepWindow.IsActive())
         {

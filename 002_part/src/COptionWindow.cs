@@ -19,8 +19,8 @@ public class COptionWindow : CWindow {
         }
 
         Global.PanMgr.UnlockInputPass();
-        Global.WindowMgr.HideWindow(EWINDOW_ID.Option);
-        Global.WindowMgr.ShowWindow(EWINDOW_ID.MainMenu); 
+        Global.WindowMgr.HideWindow(EWINDOW_ID.OptionWindow);
+        Global.WindowMgr.ShowWindow(EWINDOW_ID.MainMenuWindow); 
         return true;
     }
 
@@ -42,7 +42,7 @@ public class COptionWindow : CWindow {
             if (!isOpenPopup)
             {
                 isOpenPopup = true;
-                Global.WindowMgr.AddDisplayPopup(EWINDOW_ID.Option, this);
+                Global.WindowMgr.AddDisplayPopup(EWINDOW_ID.OptionWindow, this);
             }
 
             if (EditorBtn.activeSelf)
@@ -54,7 +54,7 @@ public class COptionWindow : CWindow {
             if (isOpenPopup)
             {
                 isOpenPopup = false;
-                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.None);
+                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.NONE);
             }
         }
     }
@@ -62,8 +62,8 @@ public class COptionWindow : CWindow {
     public void OnWindowClose()
     {
         Global.PanMgr.UnlockInputPass();
-        Global.WindowMgr.HideWindow(EWINDOW_ID.Option);
-        Global.WindowMgr.ShowWindow(EWINDOW_ID.MainMenu);
+        Global.WindowMgr.HideWindow(EWINDOW_ID.OptionWindow);
+        Global.WindowMgr.ShowWindow(EWINDOW_ID.MainMenuWindow);
        
     }
 
@@ -189,12 +189,12 @@ public class COptionWindow : CWindow {
 
     public void OnService()
     {
-        Global.WindowMgr.GetDynamicWindow<CTermsOfServiceWindow>(EWINDOW_ID.TermsOfService);
+        Global.WindowMgr.GetDynamicWindow<CTermsOfServiceWindow>(EWINDOW_ID.TermsOfServiceWindow);
     }
 
     public void OnPolicy()
     {
-        Global.WindowMgr.GetDynamicWindow<CPrivacyPolicyWindow>(EWINDOW_ID.PrivacyPolicy);
+        Global.WindowMgr.GetDynamicWindow<CPrivacyPolicyWindow>(EWINDOW_ID.PrivacyPolicyWindow);
     }
 
     public void OnCloseSelectLanguage()
@@ -219,35 +219,35 @@ public class COptionWindow : CWindow {
 
     public void OnSelectKOR()
     {
-        SelectLanguage(ELANGUAGE_TYPE.KO);
+        SelectLanguage(ELANGUAGE_TYPE.kor);
     }
     public void OnSelectENG()
     {
-        SelectLanguage(ELANGUAGE_TYPE.EN);
+        SelectLanguage(ELANGUAGE_TYPE.eng);
     }
     public void OnSelectGER()
     {
-        SelectLanguage(ELANGUAGE_TYPE.DE);
+        SelectLanguage(ELANGUAGE_TYPE.ger);
     }
     public void OnSelectJPN()
     {
-        SelectLanguage(ELANGUAGE_TYPE.JA);
+        SelectLanguage(ELANGUAGE_TYPE.jpn);
     }
     public void OnSelectCHN_tr()
     {
-        SelectLanguage(ELANGUAGE_TYPE.CHT);
+        SelectLanguage(ELANGUAGE_TYPE.cht);
     }
     public void OnSelectCHN_si()
     {
-        SelectLanguage(ELANGUAGE_TYPE.CHS);
+        SelectLanguage(ELANGUAGE_TYPE.chs);
     }
     public void OnSelectITA()
     {
-        SelectLanguage(ELANGUAGE_TYPE.IT);
+        SelectLanguage(ELANGUAGE_TYPE.ita);
     }
     public void OnSelectFRA()
     {
-        SelectLanguage(ELANGUAGE_TYPE.FR);
+        SelectLanguage(ELANGUAGE_TYPE.fra);
     }
     public void OnEditorMode()
     {

@@ -18,7 +18,7 @@ public class CPanManager : MonoBehaviour
 		{
 			if(mPlayGameWindow == null)
 			{
-				mPlayGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PLAYGAME);
+				mPlayGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
 			}
 			return mPlayGameWindow;
 		}
@@ -60,7 +60,7 @@ public class CPanManager : MonoBehaviour
 
 	private void OnUseItemUpgradeClick(CPanObject panObject)
 	{
-		int itemCount = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.UPGRADE];
+		int itemCount = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Upgrade];
 		if(itemCount == 0)
 		{
 			Debug.LogWarning("Error Check Upgrade Mode");
@@ -71,7 +71,7 @@ public class CPanManager : MonoBehaviour
 		SaveCommitUseItemPan();
 		
 		itemCount--;
-		Global.userDataMgr.userSaveData.Items[EITEM_TYPE.UPGRADE] = itemCount;
+		Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Upgrade] = itemCount;
 		mPlayGameWindow.UpdateItemCount();
 		
 		panObject.numTableIdx++;
@@ -102,7 +102,7 @@ public class CPanManager : MonoBehaviour
 					if(IsEmptyZero())
 					{
 						backupPan.CopyBackupPan(PanBase.pans);
-						if(backupPan.CheckEndGame(EDirection.UP))
+						if(backupPan.CheckEndGame(EDirection.Up))
 						{
 							GameOver();
 							return;
@@ -119,7 +119,7 @@ public class CPanManager : MonoBehaviour
 					if(IsEmptyZero())
 					{
 						backupPan.CopyBackupPan(PanBase.pans);
-						if(backupPan.CheckEndGame(EDirection.DOWN))
+						if(backupPan.CheckEndGame(EDirection.Down))
 						{
 							GameOver();
 							return;
@@ -136,7 +136,7 @@ public class CPanManager : MonoBehaviour
 					if(IsEmptyZero())
 					{
 						backupPan.CopyBackupPan(PanBase.pans);
-						if(backupPan.CheckEndGame(EDirection.LEFT))
+						if(backupPan.CheckEndGame(EDirection.Left))
 						{
 							GameOver();
 							return;
@@ -153,7 +153,7 @@ public class CPanManager : MonoBehaviour
 					if(IsEmptyZero())
 					{
 						backupPan.CopyBackupPan(PanBase.pans);
-						if(backupPan.CheckEndGame(EDirection.RIGHT))
+						if(backupPan.CheckEndGame(EDirection.Right))
 						{
 							GameOver();
 							return;
@@ -201,7 +201,7 @@ public class CPanManager : MonoBehaviour
 
 	private void OpenPopupGameClear()
 	{
-		CThemaWindow themaWindow = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.THEMA);
+		CThemaWindow themaWindow = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.ThemaWindow);
 		if(themaWindow != null)
 		{
 			themaWindow.SetActiveWindow(false);        
@@ -244,7 +244,7 @@ public class CPanManager : MonoBehaviour
 		playGameWindow.SetMode(CPlayGameWindow.EMODE.Def);
 		playGameWindow.Balloon.Play();
 
-		CThemaWindow themaWindow = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.THEMA);
+		CThemaWindow themaWindow = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.ThemaWindow);
 		if(themaWindow != null)
 		{
 			themaWindow.SetActiveWindow(true);        
@@ -265,7 +265,7 @@ public class CPanManager : MonoBehaviour
 		RestModelAll();
         PlayGameAndShowAD_Interstitial(true);
 
-		CThemaWindow themaWindow = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.THEMA);
+		CThemaWindow themaWindow = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.ThemaWindow);
 		if(themaWindow != null)
 		{
 			themaWindow.SetActiveWindow(true);        
@@ -325,7 +325,7 @@ public class CPanManager : MonoBehaviour
 		playGameWindow.PlayGame();
 
 		// 테마창이 열리있다면 닫기.
-		CThemaWindow themaWindow = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.THEMA);
+		CThemaWindow themaWindow = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.ThemaWindow);
 		if(themaWindow)
 		{
 			if(themaWindow.IsOpenUI)
@@ -526,7 +526,7 @@ public class CPanManager : MonoBehaviour
 		if(IsEmptyZero())
 		{
 			backupPan.CopyBackupPan(PanBase.pans);
-			if(backupPan.CheckEndGame(EDirection.MAX))
+			if(backupPan.CheckEndGame(EDirection.All))
 			{	
 				InputPass = true;
 				Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(123), EMSG_BOX_STYLE.OK, null, delegate(bool bYes)
@@ -581,7 +581,7 @@ public class CPanManager : MonoBehaviour
 							isMixed = true;
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
-							PanBase.pans[row][checkCol].decoControl.model.MoveTarget(EDirection.LEFT, PanBase.pans[row][col].GetModel(), EndCallback);
+							PanBase.pans[row][checkCol].decoControl.model.MoveTarget(EDirection.Left, PanBase.pans[row][col].GetModel(), EndCallback);
 
 
 							break;
@@ -615,7 +615,7 @@ public class CPanManager : MonoBehaviour
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
 							// 대상으로는 못넘기고 그 자리를 비우는 애니메이션만 구현할 것임
-							PanBase.pans[row][row3].decoControl.model.Move(EDirection.LEFT, PanBase.pans[row][row2].GetPos(), EndCallback);
+							PanBase.pans[row][row3].decoControl.model.Move(EDirection.Left, PanBase.pans[row][row2].GetPos(), EndCallback);
 
 
 							isMoveLeft = true;
@@ -679,7 +679,7 @@ public class CPanManager : MonoBehaviour
 							isMixed = true;
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
-							PanBase.pans[row][checkCol].decoControl.model.MoveTarget(EDirection.RIGHT, PanBase.pans[row][col].GetModel(), EndCallback);
+							PanBase.pans[row][checkCol].decoControl.model.MoveTarget(EDirection.Right, PanBase.pans[row][col].GetModel(), EndCallback);
 
 
 							break;
@@ -714,7 +714,7 @@ public class CPanManager : MonoBehaviour
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
 							// 대상으로는 못넘기고 그 자리를 비우는 애니메이션만 구현할 것임
-							PanBase.pans[row][row3].decoControl.model.Move(EDirection.RIGHT, PanBase.pans[row][row2].GetPos(), EndCallback);
+							PanBase.pans[row][row3].decoControl.model.Move(EDirection.Right, PanBase.pans[row][row2].GetPos(), EndCallback);
 
 
 							isMoveRight = true;
@@ -777,7 +777,7 @@ public class CPanManager : MonoBehaviour
 							isMixed = true;
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
-							PanBase.pans[checkRow][col].decoControl.model.MoveTarget(EDirection.UP, PanBase.pans[row][col].GetModel(), EndCallback);
+							PanBase.pans[checkRow][col].decoControl.model.MoveTarget(EDirection.Up, PanBase.pans[row][col].GetModel(), EndCallback);
 
 
 							break;
@@ -812,7 +812,7 @@ public class CPanManager : MonoBehaviour
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
 							// 대상으로는 못넘기고 그 자리를 비우는 애니메이션만 구현할 것임
-							PanBase.pans[row2][col].decoControl.model.Move(EDirection.UP, PanBase.pans[row][col].GetPos(), EndCallback);
+							PanBase.pans[row2][col].decoControl.model.Move(EDirection.Up, PanBase.pans[row][col].GetPos(), EndCallback);
 
 
 							isMoveUp = true;
@@ -874,7 +874,7 @@ public class CPanManager : MonoBehaviour
 							isMixed = true;
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
-							PanBase.pans[checkRow][col].decoControl.model.MoveTarget(EDirection.DOWN, PanBase.pans[row][col].GetModel(), EndCallback);
+							PanBase.pans[checkRow][col].decoControl.model.MoveTarget(EDirection.Down, PanBase.pans[row][col].GetModel(), EndCallback);
 
 
 							break;
@@ -910,7 +910,7 @@ public class CPanManager : MonoBehaviour
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
 							// 대상으로는 못넘기고 그 자리를 비우는 애니메이션만 구현할 것임
-							PanBase.pans[row2][col].decoControl.model.Move(EDirection.DOWN, PanBase.pans[row][col].GetPos(), EndCallback);
+							PanBase.pans[row2][col].decoControl.model.Move(EDirection.Down, PanBase.pans[row][col].GetPos(), EndCallback);
 
 
 							isMoveDown = true;
@@ -1032,7 +1032,7 @@ public class CPanManager : MonoBehaviour
 	// 되돌리기 사용
 	public bool UseItemFromRestore()
 	{
-		int itemCount = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.RESTORE];
+		int itemCount = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Undo];
 		if(itemCount <= 0)
 		{
 			return false;
@@ -1041,7 +1041,7 @@ public class CPanManager : MonoBehaviour
 		if(backupPan.RestorePan(PanBase.pans))
 		{
 			itemCount--;
-			Global.userDataMgr.userSaveData.Items[EITEM_TYPE.RESTORE] = itemCount;
+			Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Undo] = itemCount;
 			mPlayGameWindow.UpdateItemCount();
 			UpdateDataDeco();
 
@@ -1060,7 +1060,7 @@ public class CPanManager : MonoBehaviour
 	{
 		if(enable)
 		{
-			int itemCount = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.UPGRADE];
+			int itemCount = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Upgrade];
 			if(itemCount <= 0)
 			{
 				return false;
@@ -1128,7 +1128,7 @@ public class CPanManager : MonoBehaviour
 
 	public bool UseItemCleanMode()
 	{
-		int itemCount = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.ALL_CLEAR];
+		int itemCount = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Clean];
 		if(itemCount <= 0)
 		{
 			return false;
@@ -1173,7 +1173,7 @@ public class CPanManager : MonoBehaviour
 
 			// 개수 차감
 			itemCount--;
-			Global.userDataMgr.userSaveData.Items[EITEM_TYPE.ALL_CLEAR] = itemCount;
+			Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Clean] = itemCount;
 			mPlayGameWindow.UpdateItemCount();
 			if(GetPanCount() == 0)
 			{
@@ -1329,7 +1329,7 @@ public class CPanManager : MonoBehaviour
 
 
 		// 해당하는 프로그래스 로드
-		CMainMenuWindow mainMenuWindow = Global.WindowMgr.GetActiveWindow<CMainMenuWindow>(EWINDOW_ID.MAIN_MENU);
+		CMainMenuWindow mainMenuWindow = Global.WindowMgr.GetActiveWindow<CMainMenuWindow>(EWINDOW_ID.MainMenuWindow);
 		if(mainMenuWindow)
 		{
 			mainMenuWindow.LoadThemaStepProgress();

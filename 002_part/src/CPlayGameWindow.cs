@@ -72,11 +72,11 @@ public class CPlayGameWindow : CWindow
 
         switch(Global.GameMgr.m_StoreType)
         {
-            case EPAYMENT_STORE.GooglePlay:
+            case EPAYMENT_STORE.EPAYMENT_STORE_GOOGLE:
                  if(!GPGButton.activeSelf)
                     GPGButton.SetActive(true);
             break;
-            case EPAYMENT_STORE.APPLE:
+            case EPAYMENT_STORE.EPAYMENT_STORE_APPLE:
                if(!GameCenterButton.activeSelf)
                     GameCenterButton.SetActive(true);
             break;
@@ -117,8 +117,8 @@ public class CPlayGameWindow : CWindow
     //아이템 갯수 업데이트
     public void UpdateItemCount()
     {
-        mRestoreCount.text = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Restore].ToString();
-        mMagicCount.text = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Magic].ToString();
+        mRestoreCount.text = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Undo].ToString();
+        mMagicCount.text = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Upgrade].ToString();
         mCleanCount.text = Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Clean].ToString();            
     }
     //코인
@@ -131,8 +131,8 @@ public class CPlayGameWindow : CWindow
     
     public void OnUseItemRestore()
     {
-        if(Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Restore] <= 0) {
-            Global.WindowMgr.ShowWindow(EWINDOW_ID.Shop);//구매
+        if(Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Undo] <= 0) {
+            Global.WindowMgr.ShowWindow(EWINDOW_ID.ShopWindow);//구매
         } else {
             Global.PanMgr.UseItemFromRestore();
         }
@@ -140,8 +140,8 @@ public class CPlayGameWindow : CWindow
     
     public void OnUseItemMagic()
     {
-        if(Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Magic] <= 0) {
-            Global.WindowMgr.ShowWindow(EWINDOW_ID.Shop);//구매
+        if(Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Upgrade] <= 0) {
+            Global.WindowMgr.ShowWindow(EWINDOW_ID.ShopWindow);//구매
         } else {
             if(Global.PanMgr.UseItemMagicMode(true))
                 SetMode(EMODE.Magic);
@@ -151,7 +151,7 @@ public class CPlayGameWindow : CWindow
     public void OnUseItemClean()
     {
         if(Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Clean] <= 0) {
-            Global.WindowMgr.ShowWindow(EWINDOW_ID.Shop);//구매
+            Global.WindowMgr.ShowWindow(EWINDOW_ID.ShopWindow);//구매
         } else {
             if(Global.PanMgr.UseItemCleanMode())
                 SetMode(EMODE.Clean);
@@ -169,13 +169,13 @@ public class CPlayGameWindow : CWindow
     {
         switch(Global.GameMgr.m_StoreType)
         {
-            case EPAYMENT_STORE.GooglePlay:
+            case EPAYMENT_STORE.EPAYMENT_STORE_GOOGLE:
                 if(GPGActive.activeSelf)
                     GPGActive.SetActive(false);
                 else
                     GPGActive.SetActive(true);
             break;
-            case EPAYMENT_STORE.APPLE:
+            case EPAYMENT_STORE.EPAYMENT_STORE_APPLE:
                 if(GameCenterActive.activeSelf)
                     GameCenterActive.SetActive(false);
                 else
@@ -187,14 +187,14 @@ public class CPlayGameWindow : CWindow
     public void OnBtnThemaStep()
     {
         Global.PanMgr.swipeDector.enabled = false;
-        Global.WindowMgr.ShowWindow(EWINDOW_ID.ThemaStep, true);
-        Global.WindowMgr.HideWindow(EWINDOW_ID.Thema);
+        Global.WindowMgr.ShowWindow(EWINDOW_ID.ThemaStepWindow, true);
+        Global.WindowMgr.HideWindow(EWINDOW_ID.ThemaWindow);
     }
 
     public void OnBtnGPGAchievment()
     {
         bool FirstLogin = false;
-        if (Global.GameMgr.m_Option.AccountType == EACCOUNT_TYPE.Normal)
+        if (Global.GameMgr.m_Option.AccountType == EACCOUNT_TYPE.DEVICEID)
         {
             FirstLogin = true;
         }
@@ -233,7 +233,7 @@ public class CPlayGameWindow : CWindow
     public void OnBtnLeadboard()
     {
         bool FirstLogin = false;
-        if (Global.GameMgr.m_Option.AccountType == EACCOUNT_TYPE.Normal)
+        if (Global.GameMgr.m_Option.AccountType == EACCOUNT_TYPE.DEVICEID)
         {
             FirstLogin = true;
         }
@@ -293,8 +293,8 @@ public class CPlayGameWindow : CWindow
                     ModeClearThema.SetActive(false);
                 }
 
-                Global.WindowMgr.ShowWindow(EWINDOW_ID.VoucherList, true);
-                Global.WindowMgr.ShowWindow(EWINDOW_ID.Thema, true);
+                Global.WindowMgr.ShowWindow(EWINDOW_ID.MainMenuWindow, true);
+                Global.WindowMgr.ShowWindow(EWINDOW_ID.ThemaWindow, true);
             }
             break;
             case EMODE.Magic:
@@ -337,8 +337,8 @@ public class CPlayGameWindow : CWindow
                 if(!mBtnContinue.activeSelf)
                     mBtnContinue.SetActive(true);
 
-                Global.WindowMgr.HideWindow(EWINDOW_ID.VoucherList);
-                Global.WindowMgr.HideWindow(EWINDOW_ID.Thema);
+                Global.WindowMgr.HideWindow(EWINDOW_ID.MainMenuWindow);
+                Global.WindowMgr.HideWindow(EWINDOW_ID.ThemaWindow);
             }
             break;
             case EMODE.ResultGameOver:
@@ -355,8 +355,8 @@ public class CPlayGameWindow : CWindow
                 if(mBtnContinue.activeSelf)
                     mBtnContinue.SetActive(false);
 
-                Global.WindowMgr.HideWindow(EWINDOW_ID.VoucherList);
-                Global.WindowMgr.HideWindow(EWINDOW_ID.Thema);
+                Global.WindowMgr.HideWindow(EWINDOW_ID.MainMenuWindow);
+                Global.WindowMgr.HideWindow(EWINDOW_ID.ThemaWindow);
             }
             break;
             case EMODE.ClearThema:

@@ -15,7 +15,7 @@ public class CPrivacyPolicyWindow : CWindow {
         if(isOpenPopup)
             isOpenPopup = false;
 
-        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.PrivacyPolicy);
+        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.PrivacyPolicyWindow);
 
         return true;
     }
@@ -27,7 +27,7 @@ public class CPrivacyPolicyWindow : CWindow {
             if(!isOpenPopup)
             {
                 isOpenPopup = true;
-                Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.PrivacyPolicy, this);
+                Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.PrivacyPolicyWindow, this);
             } 
         }
         else
@@ -35,7 +35,7 @@ public class CPrivacyPolicyWindow : CWindow {
             if(isOpenPopup)
             {
                 isOpenPopup = false;
-                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.Empty);
+                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.NONE);
             }
         }
     }
@@ -43,6 +43,6 @@ public class CPrivacyPolicyWindow : CWindow {
     public void OnBtnClose()
     {
         SetActiveWindow(false);
-        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.PrivacyPolicy);
+        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.PrivacyPolicyWindow);
     }
 }

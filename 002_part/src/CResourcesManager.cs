@@ -34,19 +34,19 @@ public class CResourcesManager : MonoBehaviour
 	{
 		Global.ResMgr = this;
 
-		m_Paths.Add(ERESOURCE_PATH.Data_binary, "Data/binary/");
-		m_Paths.Add(ERESOURCE_PATH.Data, "Data/common/");
-		m_Paths.Add(ERESOURCE_PATH.Language, "Data/language/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_DATA_BINARY, "Data/binary/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_DATA_COMMON, "Data/common/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_DATA_LANGUAGE, "Data/language/");
 
-		m_Paths.Add(ERESOURCE_PATH.Textures, "Textures/");
-		m_Paths.Add(ERESOURCE_PATH.Prefabs, "Prefabs/");
-		m_Paths.Add(ERESOURCE_PATH.Prefabs_System, "Prefabs/System/");
-		m_Paths.Add(ERESOURCE_PATH.Prefabs_MapObject, "Prefabs/MapObject/");
-		m_Paths.Add(ERESOURCE_PATH.Sounds, "Sounds/");
-		m_Paths.Add(ERESOURCE_PATH.Sounds_BGM, "Sounds/BGM/");
-		m_Paths.Add(ERESOURCE_PATH.Sounds_SFX, "Sounds/SFX/");            
-		m_Paths.Add(ERESOURCE_PATH.Atlas, "Atlas/");
-		m_Paths.Add(ERESOURCE_PATH.Windows, "Windows/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_TEXTURE, "Textures/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_PREFABS, "Prefabs/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_PREFABS_SYSTEM, "Prefabs/System/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_PREFABS_MAPOBJECT, "Prefabs/MapObject/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_SOUNDS, "Sounds/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_SOUNDS_BGM, "Sounds/BGM/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_SOUNDS_SFX, "Sounds/SFX/");            
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_ALTAS, "Atlas/");
+		m_Paths.Add(ERESOURCE_PATH.ERESOURCE_PATH_WINDOWS, "Windows/");
 	}
 
 	public string GetResourcePath (ERESOURCE_PATH Type)
@@ -107,12 +107,12 @@ public class CResourcesManager : MonoBehaviour
 
 	public UIAtlas LoadUIAtlas (string FileName)
 	{
-		return Resources.Load (m_Paths [ERESOURCE_PATH.Atlas] + FileName, typeof(UIAtlas)) as UIAtlas;
+		return Resources.Load (m_Paths [ERESOURCE_PATH.ERESOURCE_PATH_ALTAS] + FileName, typeof(UIAtlas)) as UIAtlas;
 	}
 
 	public UnityEngine.Object LoadWindow (EWINDOW_ID id, UnityEngine.GameObject parent)
 	{
-		GameObject TempObj = Resources.Load (m_Paths[ERESOURCE_PATH.Windows] + id.ToString()) as GameObject;
+		GameObject TempObj = Resources.Load (m_Paths[ERESOURCE_PATH.ERESOURCE_PATH_WINDOWS] + id.ToString()) as GameObject;
 		if (TempObj != null) 
 		{
 			return NGUITools.AddChild (parent, TempObj);

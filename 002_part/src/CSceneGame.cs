@@ -25,7 +25,7 @@ public class CSceneGame : CSceneBase {
 
     void InitPreloadDynamicPoolMgr()
     {
-        if (Global.SceneMgr.CurrentFieldID == EMAP.MAP_INGAME) {
+        if (Global.SceneMgr.CurrentFieldID == EMAP.play) {
 			Global.DynamicPoolMgr.PreloadFromDeco(Global.userDataMgr.userSaveData.SelectThemaIdx);
 			CompletePreload();            
         } else {

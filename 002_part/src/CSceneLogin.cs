@@ -36,7 +36,7 @@ public class CSceneLogin : CSceneBase {
 		
 		UnityEngine.Object obj;
 
-        obj = Global.ResMgr.Load(ERESOURCE_PATH.PATH_UI_WINDOW_POPUP, "LoginWindow");
+        obj = Global.ResMgr.Load(ERESOURCE_PATH.ERESOURCE_PATH_WINDOWS, "LoginWindow");
 
         if (obj != null)
         {

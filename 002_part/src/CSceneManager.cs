@@ -29,7 +29,7 @@ public class CSceneManager : MonoBehaviour {
             return;
 
         Global.SceneMgr = this;
-        CurrentFieldID = EMAP.MAP_SELECT;
+        CurrentFieldID = EMAP.login;
 
         CurSceneBase = CreateSceneBase(CurrentFieldID);
     }
@@ -45,7 +45,7 @@ public class CSceneManager : MonoBehaviour {
 	/// </summary>
 	/// <returns><c>true</c> if this instance is game scene; otherwise, <c>false</c>.</returns>
 	public bool IsGameScene() {
-		if (CurrentFieldID == EMAP.MAP_INGAME) {
+		if (CurrentFieldID == EMAP.play) {
 			return true;
 		} else {
 			return false;
@@ -104,7 +104,7 @@ public class CSceneManager : MonoBehaviour {
 		// Must be set before CompleteLoadLevel, since CSceneGame reads CurrentFieldID there to
 		// decide on preloading.
 		CurrentFieldID = LoadingFieldID;
-		LoadingFieldID = EMAP.MAP_NONE;
+		LoadingFieldID = EMAP.None;
         Global.SoundAction.Enable(true);
         
         CurSceneBase.CompleteLoadLevel();
@@ -116,7 +116,7 @@ public class CSceneManager : MonoBehaviour {
 	CSceneBase CreateSceneBase(EMAP FieldID)
 	{
 		// MAP_SELECT gets login setup; every other map, including MAP_NONE, gets game setup.
-		if (FieldID == EMAP.MAP_SELECT)
+		if (FieldID == EMAP.login)
 			return new CSceneLogin();
 		else 
 			return new CSceneGame();
@@ -135,7 +135,7 @@ public class CSceneManager : MonoBehaviour {
         EMAP Field = Global.SceneMgr.CurrentFieldID;
         switch (Field)
         {
-            case EMAP.MAP_INGAME:
+            case EMAP.play:
                 if(EndPreload != null)
                     EndPreload();
                 break;
@@ -175,7 +175,7 @@ public class CSceneManager : MonoBehaviour {
     }
 
 	public void LoadLoginScene(){
-		LoadingFieldID = EMAP.MAP_SELECT;
+		LoadingFieldID = EMAP.login;
 		
 		this.StopCoroutine("Coroutine_LoadLoginScene");
 		this.StartCoroutine("Coroutine_LoadLoginScene", LoadingFieldID.ToString());
@@ -190,6 +190,6 @@ public class CSceneManager : MonoBehaviour {
 		
 		yield return SceneManager.LoadSceneAsync("loading");
 		
-		StartCoroutine("Co_LoadScene",SceneName);
+		StartCoroutine("Coroutine_LoadLevel_Scene",SceneName);
 	}
 }

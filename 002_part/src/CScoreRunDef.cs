@@ -74,7 +74,7 @@ public sealed class CScoreRunDef : CScoreRun
 		int bonus = Global.PanMgr.GetPanScoreBonus();
 
 		int score = Global.PanMgr.Score + bonus;
-		var playWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PLAY);
+		var playWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
 		if (playWindow != null)
 		{
 			playWindow.UpdateDataResultScore(score);

@@ -11,7 +11,7 @@ public class CShopWindow : CWindow
         if(isOpenPopup)
             isOpenPopup = false;
 
-        Global.WindowMgr.HideWindow(EWINDOW_ID.Shop);
+        Global.WindowMgr.HideWindow(EWINDOW_ID.ShopWindow);
 
         return true;
     }
@@ -28,19 +28,19 @@ public class CShopWindow : CWindow
         if(bActive)
         {
             Global.PanMgr.LockInputPass();
-            Global.WindowMgr.HideWindow(EWINDOW_ID.Thema);
+            Global.WindowMgr.HideWindow(EWINDOW_ID.ThemaWindow);
             if(!isOpenPopup) {
                 isOpenPopup = true;
-                Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.Shop, this);
+                Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.ShopWindow, this);
             }
         }
         else
         {
             Global.PanMgr.UnlockInputPass();
-            Global.WindowMgr.ShowWindow(EWINDOW_ID.Thema, true);
+            Global.WindowMgr.ShowWindow(EWINDOW_ID.ThemaWindow, true);
             if(isOpenPopup) {
                 isOpenPopup = false;
-                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.Empty);
+                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.NONE);
             }
         }
     }
@@ -70,10 +70,10 @@ public class CShopWindow : CWindow
     {
         if(Global.userDataMgr.userSaveData.SubCoin(1500))
         {
-            Global.userDataMgr.userSaveData.AddItem(EITEM_TYPE.Restore, 5);
+            Global.userDataMgr.userSaveData.AddItem(EITEM_TYPE.Undo, 5);
             Global.userDataMgr.SaveAll();
             
-            CPlayGameWindow playGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGame);
+            CPlayGameWindow playGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
             if(playGameWindow != null)
             {
                 playGameWindow.UpdateItemCount();
@@ -91,10 +91,10 @@ public class CShopWindow : CWindow
     {        
         if(Global.userDataMgr.userSaveData.SubCoin(1500))
         {
-            Global.userDataMgr.userSaveData.AddItem(EITEM_TYPE.Magic, 2);
+            Global.userDataMgr.userSaveData.AddItem(EITEM_TYPE.Upgrade, 2);
             Global.userDataMgr.SaveAll();
             
-            CPlayGameWindow playGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGame);
+            CPlayGameWindow playGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
             if(playGameWindow != null)
             {
                 playGameWindow.UpdateItemCount();
@@ -115,7 +115,7 @@ public class CShopWindow : CWindow
             Global.userDataMgr.userSaveData.AddItem(EITEM_TYPE.Clean, 3);
             Global.userDataMgr.SaveAll();
             
-            CPlayGameWindow playGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGame);
+            CPlayGameWindow playGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
             if(playGameWindow != null)
             {
                 playGameWindow.UpdateItemCount();
@@ -137,6 +137,6 @@ public class CShopWindow : CWindow
 
     public void OnBtnClose()
     {
-        Global.WindowMgr.HideWindow(EWINDOW_ID.Shop);
+        Global.WindowMgr.HideWindow(EWINDOW_ID.ShopWindow);
     }
 }

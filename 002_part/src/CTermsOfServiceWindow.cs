@@ -13,7 +13,7 @@ public class CTermsOfServiceWindow : CWindow
         if(isOpenPopup)
             isOpenPopup = false;
 
-        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.TermsOfService);
+        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.TermsOfServiceWindow);
 
         return true;
     }
@@ -25,7 +25,7 @@ public class CTermsOfServiceWindow : CWindow
             if(!isOpenPopup)
             {
                 isOpenPopup = true;
-                Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.TermsOfService, this);
+                Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.TermsOfServiceWindow, this);
             } 
         }
         else
@@ -33,7 +33,7 @@ public class CTermsOfServiceWindow : CWindow
             if(isOpenPopup)
             {
                 isOpenPopup = false;
-                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.Empty);
+                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.NONE);
             }
         }
     }
@@ -41,6 +41,6 @@ public class CTermsOfServiceWindow : CWindow
     public void OnBtnClose()
     {
         SetActiveWindow(false);
-        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.TermsOfService);
+        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.TermsOfServiceWindow);
     }
 }

@@ -60,7 +60,7 @@ public class CThemaCell : UIReuseScrollViewCell
         if (SprLock.gameObject.activeSelf )
         {
             string str = string.Format(Global.DataMgr.GetInterFaceText(850), ThemaIdx); 
-            Global.WindowMgr.CreateMsgBox(str, EMSG_BOX_STYLE.EMSG_OK);
+            Global.WindowMgr.CreateMsgBox(str, EMSG_BOX_STYLE.OK);
             return;
         }
 
@@ -68,7 +68,7 @@ public class CThemaCell : UIReuseScrollViewCell
         {
             string strText = Global.DataMgr.GetInterFaceText(851);
 
-            Global.WindowMgr.CreateMsgBox(strText, EMSG_BOX_STYLE.EMSG_YESNO, null, (bYes) =>
+            Global.WindowMgr.CreateMsgBox(strText, EMSG_BOX_STYLE.YES_NO, null, (bYes) =>
             {
                 if(bYes)
                 {
@@ -78,7 +78,7 @@ public class CThemaCell : UIReuseScrollViewCell
                     //刷新游玩按钮广告动画 
                     Global.PanMgr.PlayGameAndShowRewardVideoMsgBox();
                     //刷新主题列表状态
-                    CThemaWindow window = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.EWINDOW_THEMA);
+                    CThemaWindow window = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.ThemaWindow);
                     if (window != null)
                         window.UpdateDataCell();
                 }

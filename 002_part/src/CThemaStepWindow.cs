@@ -17,7 +17,7 @@ public class CThemaStepWindow : CWindow
         if(isOpenPopup)
             isOpenPopup = false;
 
-        Global.WindowMgr.HideWindow(EWINDOW_ID.ThemaStep);
+        Global.WindowMgr.HideWindow(EWINDOW_ID.ThemaStepWindow);
 
         return true;
     }
@@ -37,7 +37,7 @@ public class CThemaStepWindow : CWindow
             SelectThema(Global.userDataMgr.userSaveData.SelectThemaIdx);
             if(!isOpenPopup) {
                 isOpenPopup = true;
-                Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.ThemaStep, this);
+                Global.WindowMgr.AddDisplayWindow(EWINDOW_ID.ThemaStepWindow, this);
             }
         }
         else
@@ -45,7 +45,7 @@ public class CThemaStepWindow : CWindow
             Global.PanMgr.UnlockInputPass();
             if(isOpenPopup) {
                 isOpenPopup = false;
-                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.Empty);
+                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.NONE);
             }
         }
     }
@@ -111,8 +111,8 @@ public class CThemaStepWindow : CWindow
 
     public void OnBtnClose()
     {
-        Global.WindowMgr.HideWindow(EWINDOW_ID.ThemaStep);
-        Global.WindowMgr.ShowWindow(EWINDOW_ID.Thema, true);
+        Global.WindowMgr.HideWindow(EWINDOW_ID.ThemaStepWindow);
+        Global.WindowMgr.ShowWindow(EWINDOW_ID.ThemaWindow, true);
     }
 
     public void OnBtnPrev()

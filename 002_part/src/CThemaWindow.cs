@@ -91,7 +91,7 @@ public class CThemaWindow : CWindow
             if(!isOpenPopup)
             {
                 isOpenPopup = true;
-                Global.WindowMgr.AddDisplayPopup(EWINDOW_ID.Thema, this);
+                Global.WindowMgr.AddDisplayPopup(EWINDOW_ID.ThemaWindow, this);
             }
             
         }
@@ -100,7 +100,7 @@ public class CThemaWindow : CWindow
             if(isOpenPopup)
             {
                 isOpenPopup = false;
-                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.Empty);
+                Global.WindowMgr.PopDisplayStack(false, EWINDOW_ID.NONE);
             }
         }
 

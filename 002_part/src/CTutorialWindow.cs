@@ -52,10 +52,10 @@ public class CTutorialWindow : CWindow
     {
         Global.userDataMgr.userSaveData.IsTutorialComplete = true;
         Global.userDataMgr.SaveFromUserData(true, false);
-        CPlayGameWindow playGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGame);
+        CPlayGameWindow playGameWindow = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
         if(playGameWindow != null) {
             playGameWindow.Balloon.Play();
         }
-        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.Tutorial);
+        Global.WindowMgr.DestroyDynamicWindow(EWINDOW_ID.TutorialWindow);
     }
 }

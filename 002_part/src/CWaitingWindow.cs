@@ -184,7 +184,7 @@ public class CWaitingWindow : CWindow
 		}
 
 		m_CallEndWaiting = CallEndWaiting;
-		m_MsgBoxStyle = EMSG_BOX_STYLE.MSG_NONE;
+		m_MsgBoxStyle = EMSG_BOX_STYLE.UNKNOWN;
 		// With both defaults at 10 the deadline is fixed; otherwise it falls anywhere in the
 		// range, both ends included.
 		m_WaitingTime = Time.time + Random.Range(MinWaitingTime, MaxWaitingTime);
@@ -230,7 +230,7 @@ public class CWaitingWindow : CWindow
 				// callback decides what follows.
 				if (m_CallEndWaiting != null)
 				{
-					if(m_MsgBoxStyle != EMSG_BOX_STYLE.MSG_NONE)
+					if(m_MsgBoxStyle != EMSG_BOX_STYLE.UNKNOWN)
 					{
 						Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(1200), m_MsgBoxStyle, this, m_CallEndWaiting);
 					}

@@ -140,32 +140,32 @@ public class GlobalValue
         int nRand = Random.Range(1, 101);
         if (nRand <= 30)        //30%
         {
-            itemType = EITEM_TYPE.eITEM_BALLOON_SHUFFLE;
+            itemType = EITEM_TYPE.Clean;
             return 1;
         }
         else if(nRand > 30 && nRand <= 60) //30%
         {
-            itemType = EITEM_TYPE.eITEM_PAN_ADD;
+            itemType = EITEM_TYPE.Upgrade;
             return 1;
         }
         else if(nRand > 60 && nRand <= 90) //30%
         {
-            itemType = EITEM_TYPE.eITEM_RESTORE;
+            itemType = EITEM_TYPE.Undo;
             return 1;
         }
         else if(nRand > 90 && nRand <= 94) //4%
         {
-            itemType = EITEM_TYPE.eITEM_BALLOON_SHUFFLE;
+            itemType = EITEM_TYPE.Clean;
             return 2;
         }
         else if(nRand > 94 && nRand <= 97) //3%
         {
-            itemType = EITEM_TYPE.eITEM_PAN_ADD;
+            itemType = EITEM_TYPE.Upgrade;
             return 2;
         }
         else //3%
         {
-            itemType = EITEM_TYPE.eITEM_RESTORE;
+            itemType = EITEM_TYPE.Undo;
             return 2;
         }
     }

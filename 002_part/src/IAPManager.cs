@@ -76,7 +76,7 @@ public class IAPManager : MonoBehaviour
         {
             string msg;
             msg = Global.DataMgr.GetInterFaceText(213);
-            Global.WindowMgr.CreateMsgBox(msg, EMSG_BOX_STYLE.MESSAGE_BOX_YES, null);
+            Global.WindowMgr.CreateMsgBox(msg, EMSG_BOX_STYLE.OK, null);
         }
     }
 
@@ -158,7 +158,7 @@ public class IAPManager : MonoBehaviour
                     Global.userDataMgr.userSaveData.AddCoin(1500);
                     Global.userDataMgr.SaveFromUserData(true, false);
 
-                    CPlayGameWindow Window = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PLAY_GAME_ID);
+                    CPlayGameWindow Window = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
                     if (Window != null)
                     {
                         Window.UpdateDataCoin();
@@ -172,7 +172,7 @@ public class IAPManager : MonoBehaviour
                     Global.userDataMgr.userSaveData.AddCoin(6000);
                     Global.userDataMgr.SaveFromUserData(true, false);
 
-                    CPlayGameWindow Window = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PLAY_GAME_ID);
+                    CPlayGameWindow Window = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
                     if (Window != null)
                     {
                         Window.UpdateDataCoin();
@@ -186,7 +186,7 @@ public class IAPManager : MonoBehaviour
                     Global.userDataMgr.userSaveData.AddCoin(24000);
                     Global.userDataMgr.SaveFromUserData(true, false);
 
-                    CPlayGameWindow Window = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PLAY_GAME_ID);
+                    CPlayGameWindow Window = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
                     if (Window != null)
                     {
                         Window.UpdateDataCoin();

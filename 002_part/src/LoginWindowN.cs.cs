@@ -90,7 +90,7 @@ public class CLoginWindowN : CWindow
         {
             switch (GlobalLocal.LogoType)
             {
-                case ELOGO_TYPE.NONE:
+                case ELOGO_TYPE.None:
                     {
                         m_Logo1Back.gameObject.SetActive(false);
                         m_Logo2Back.gameObject.SetActive(false);
@@ -98,7 +98,7 @@ public class CLoginWindowN : CWindow
                     }
                     break;
 
-                case ELOGO_TYPE.ONLY_CUSTOM:
+                case ELOGO_TYPE.CompanyOnly:
                     {
                         m_Logo1Back.gameObject.SetActive(false);
                         m_Logo2Back.gameObject.SetActive(true);
@@ -107,7 +107,7 @@ public class CLoginWindowN : CWindow
                     }
                     break;
 
-                case ELOGO_TYPE.BOTH:
+                case ELOGO_TYPE.GoogleLogo:
                     {
                         m_Logo1Back.gameObject.SetActive(true);
                         m_Logo2Back.gameObject.SetActive(true);
@@ -125,7 +125,7 @@ public class CLoginWindowN : CWindow
 
         switch (GlobalLocal.LogoType)
         {
-            case ELOGO_TYPE.ONLY_CUSTOM:
+            case ELOGO_TYPE.CompanyOnly:
                 {
                     for (int i = 0; i < m_Logo2.Length; ++i)
                     {
@@ -146,7 +146,7 @@ public class CLoginWindowN : CWindow
                 }
                 break;
 
-            case ELOGO_TYPE.BOTH:
+            case ELOGO_TYPE.GoogleLogo:
                 {
                     m_Logo1.enabled = true;
                     m_Logo1Back.enabled = true;

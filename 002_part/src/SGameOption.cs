@@ -35,7 +35,7 @@ public struct SGameOption
 
     public void LoadData()
     {   
-        m_AccountType = (EACCOUNT_TYPE)PlayerPrefs.GetInt(EPREF_NAME.AccountType.ToString(), (int)EACCOUNT_TYPE.NONE);
+        m_AccountType = (EACCOUNT_TYPE)PlayerPrefs.GetInt(EPREF_NAME.AccountType.ToString(), (int)EACCOUNT_TYPE.DEVICEID);
         if (PlayerPrefs.GetInt(EPREF_NAME.CloudSync.ToString(), 0) == 1)
         {
             IsCloudSync = true;

@@ -24,7 +24,7 @@ public class UserSaveDataThemaStep
         {
             OpenThemaStep[ThemaIdx] = numTableIdx;
             //현재 메인창 테마의 단계를 업뎃시킨다.
-            CMainMenuWindow MainMenu = Global.WindowMgr.GetActiveWindow<CMainMenuWindow>(EWINDOW_ID.MAIN);
+            CMainMenuWindow MainMenu = Global.WindowMgr.GetActiveWindow<CMainMenuWindow>(EWINDOW_ID.MainMenuWindow);
             if (MainMenu != null)
                 MainMenu.UpdateThemaStepProgress(numTableIdx);
 
@@ -128,18 +128,18 @@ public class UserSaveData
 
         BestScores.Clear();
         Items.Clear();
-        Items.Add(EITEM_TYPE.ITEM_UNDO, 5);
-        Items.Add(EITEM_TYPE.ITEM_UPGRADE, 5);
-        Items.Add(EITEM_TYPE.ITEM_CLEAN, 5);
+        Items.Add(EITEM_TYPE.Undo, 5);
+        Items.Add(EITEM_TYPE.Upgrade, 5);
+        Items.Add(EITEM_TYPE.Clean, 5);
     }
 
     public void InitFirstData()
     {
         Coin = 0; // 시작하면서 보상한다.
         SelectThemaIdx = 0;
-        Items.Add(EITEM_TYPE.ITEM_UNDO, 11111111);
-        Items.Add(EITEM_TYPE.ITEM_UPGRADE, 11111111);
-        Items.Add(EITEM_TYPE.ITEM_CLEAN, 11111111);
+        Items.Add(EITEM_TYPE.Undo, 11111111);
+        Items.Add(EITEM_TYPE.Upgrade, 11111111);
+        Items.Add(EITEM_TYPE.Clean, 11111111);
     }
 
     //! Methods
@@ -180,7 +180,9 @@ public class UserSaveData
 
     public bool SubCoin(int SubCoin)
     {
-        Coin += SubCoin;
+        if (Coin < SubCoin)
+            return false;
+        Coin -= SubCoin;
         return true;
     }
 
@@ -426,12 +428,12 @@ public class UserDataManager
         //=======================================================================
         Global.PanMgr.RestModelAll();
         // Stop
-        PanManager pm = Global.PanMgr;
+        CPanManager pm = Global.PanMgr;
         pm.PlayGame(false);
         // Swipe Lock
         pm.swipeDector.enabled = false;
         // window mgr
-        WindowManager WMgr = Global.WindowMgr;
+        CWindowManager WMgr = Global.WindowMgr;
         WMgr.UpdateCloudServiceFromWindowUI(true); // Saved
         WMgr.HideBaseWindowAll();
         WMgr.ShowPlayBaseWindow();
@@ -467,7 +469,7 @@ public class UserDataManager
                 Global.PanMgr.UnlockInputPass();
 
                 //현재 윈도우가 play면 변경
-                Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PLAY)
+                Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow)
                     .UpdateDataCoin();
             }
             );
@@ -481,15 +483,15 @@ public class UserDataManager
 
         switch (CashType)
         {
-            case EITEM_TYPE.ITEM_UNDO:
+            case EITEM_TYPE.Undo:
                 Type = CMsgBoxCash.ECASH_TYPE.ItemUndo;
                 break;
 
-            case EITEM_TYPE.ITEM_UPGRADE:
+            case EITEM_TYPE.Upgrade:
                 Type = CMsgBoxCash.ECASH_TYPE.ItemUpgrade;
                 break;
 
-            case EITEM_TYPE.ITEM_CLEAN:
+            case EITEM_TYPE.Clean:
                 Type = CMsgBoxCash.ECASH_TYPE.ItemClean;
                 break;
         }
@@ -506,7 +508,7 @@ public class UserDataManager
                 Global.PanMgr.UnlockInputPass();
 
                 //현재 윈도우가 play면 변경
-                Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PLAY)
+                Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow)
                     .UpdateItemCount();
             }
             );
@@ -522,7 +524,7 @@ public class UserDataManager
             delegate (bool bYes)
             {
                 Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(
-                                EWINDOW_ID.PLAY).UpdateDataCoin();
+                                EWINDOW_ID.PlayGameWindow).UpdateDataCoin();
                 // 반드시 호출해야 한다.
                 Global.PanMgr.UnlockInputPass();
             }
@@ -589,7 +591,7 @@ public class UserDataManager
         // window
         if ( bReUserData | bReThemaStep)
         {
-            WindowManager WMgr = Global.WindowMgr;
+            CWindowManager WMgr = Global.WindowMgr;
             WMgr.UpdateCloudServiceFromWindowUI(false); // Not Saved
 
             WMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(215),

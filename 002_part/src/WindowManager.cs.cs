@@ -55,7 +55,7 @@ public class CWindowManager
         m_DisplayStack.Pop();
     }
 
-    public bool PopDisplayStack(bool isAndroidBackBtn, EWINDOW_ID PopWindowId = EWINDOW_ID.ANY)
+    public bool PopDisplayStack(bool isAndroidBackBtn, EWINDOW_ID PopWindowId = EWINDOW_ID.NONE)
     {
         if (m_WaitingWindow != null && m_WaitingWindow.IsActive())
         {
@@ -68,7 +68,7 @@ public class CWindowManager
         }
 
         SDisplayStack sds = m_DisplayStack.Peek();
-        if (PopWindowId != EWINDOW_ID.ANY && sds.Win.WinID != PopWindowId)
+        if (PopWindowId != EWINDOW_ID.NONE && sds.Win.WinID != PopWindowId)
         {
             List<SDisplayStack> _addStack = new List<SDisplayStack>();
 
@@ -121,14 +121,14 @@ public class CWindowManager
 
         if (sds.Popups == null || (sds.Popups != null && sds.Popups.Count == 0))
         {
-            if (sds.Win.WinID <= EWINDOW_ID.POPUP_MAX)
+            if (sds.Win.WinID <= EWINDOW_ID.Max)
             {
                 m_DisplayStack.Pop();
                 sds.Win.Windows.AndroidBackBtn();
             }
             else
             {
-                if (sds.Win.WinID >= EWINDOW_ID.MSG_BOX_POPUP && sds.Win.WinID < EWINDOW_ID.MSG_BOX_POPUP_CASH)
+                if (sds.Win.WinID >= EWINDOW_ID.MsgBox_UI_Begin && sds.Win.WinID < EWINDOW_ID.MsgBox_UI_End)
                 {
                     m_DisplayStack.Pop();
                     if (sds.Win.Windows != null)
@@ -152,7 +152,7 @@ public class CWindowManager
         }
         else
         {
-            if (PopWindowId != EWINDOW_ID.ANY && sds.Win.WinID == PopWindowId)
+            if (PopWindowId != EWINDOW_ID.NONE && sds.Win.WinID == PopWindowId)
             {
                 if (sds.Popups.Count == 1)
                 {
@@ -186,7 +186,7 @@ public class CWindowManager
             }
 
             SDisplayStackPopup spop = sds.Popups.Pop();
-            if (spop.WinID > EWINDOW_ID.POPUP_MAX)
+            if (spop.WinID > EWINDOW_ID.Max)
             {
                 if (isAndroidBackBtn && spop.Windows != null)
                 {
@@ -252,15 +252,15 @@ public class CWindowManager
         }
 
         GameObject Obj = null;
-        if (ID > EWINDOW_ID.SYSTEM_MAX && ID < EWINDOW_ID.SCREEN_MAX)
+        if (ID > EWINDOW_ID.Main_UI_Begin && ID < EWINDOW_ID.Main_UI_End)
         {
             Obj = Global.ResMgr.LoadWindow(ID, Win_Root.m_MainUIRoot) as GameObject;
         }
-        else if (ID > EWINDOW_ID.SCREEN_MAX + 1 && ID < EWINDOW_ID.BASE_MAX)
+        else if (ID > EWINDOW_ID.Main_UI_End + 1 && ID < EWINDOW_ID.Base_UI_End)
         {
             Obj = Global.ResMgr.LoadWindow(ID, Win_Root.m_MainUIRoot) as GameObject;
         }
-        else if(ID > EWINDOW_ID.BASE_MAX + 1 && ID < EWINDOW_ID.POPUP_MAX - 1)
+        else if(ID > EWINDOW_ID.Base_UI_End + 1 && ID < EWINDOW_ID.Max - 1)
         {
             Obj = Global.ResMgr.LoadWindow(ID, PopUp_Root) as GameObject;
         }
@@ -282,7 +282,7 @@ public class CWindowManager
 
     public CWindow GetMsgBoxDefWindow()
     {
-        return GetActiveWindow<CWindow>(EWINDOW_ID.PLAY_GAME);
+        return GetActiveWindow<CWindow>(EWINDOW_ID.PlayGameWindow);
     }
 
     public T GetActiveWindow<T>(EWINDOW_ID ID) where T : CWindow
@@ -362,7 +362,7 @@ public class CWindowManager
 
     public void HideBaseWindowAll()
     {
-        for (int i = (int)EWINDOW_ID.SCREEN_MAX + 1; i < (int)EWINDOW_ID.BASE_MAX; ++i)
+        for (int i = (int)EWINDOW_ID.Main_UI_End + 1; i < (int)EWINDOW_ID.Base_UI_End; ++i)
         {
             EWINDOW_ID ID = (EWINDOW_ID)i;
             CWindow win = GetActiveWindow<CWindow>(ID);
@@ -373,9 +373,9 @@ public class CWindowManager
         }
     }
 
-    public void HideWindowAll(EWINDOW_ID[] caller)
+    public void HideWindowAll(EWINDOW_ID[] caller = null)
     {
-        for (int i = 0; i < (int)EWINDOW_ID.POPUP_MAX; ++i)
+        for (int i = 0; i < (int)EWINDOW_ID.Max; ++i)
         {
             if (caller != null)
             {
@@ -406,7 +406,7 @@ public class CWindowManager
 
     public void DestroyWindowAll(EWINDOW_ID[] caller)
     {
-        for (int i = 0; i < (int)EWINDOW_ID.POPUP_MAX; ++i)
+        for (int i = 0; i < (int)EWINDOW_ID.Max; ++i)
         {
             if (caller != null)
             {
@@ -437,15 +437,15 @@ public class CWindowManager
 
     public void ShowPlayBaseWindow()
     {
-        ShowWindow(EWINDOW_ID.PLAY_GAME, true);
-        ShowWindow(EWINDOW_ID.THEMAS, true);
+        ShowWindow(EWINDOW_ID.PlayGameWindow, true);
+        ShowWindow(EWINDOW_ID.ThemaWindow, true);
     }
 
     public void ShowPlayGameWindow()
     {
-        ShowWindow(EWINDOW_ID.PLAY_GAME, true);
-        ShowWindow(EWINDOW_ID.MAIN_MENU, true);
-        ShowWindow(EWINDOW_ID.THEMAS, true);
+        ShowWindow(EWINDOW_ID.PlayGameWindow, true);
+        ShowWindow(EWINDOW_ID.MainMenuWindow, true);
+        ShowWindow(EWINDOW_ID.ThemaWindow, true);
     }
 
     public bool IsActiveWindow(EWINDOW_ID ID)
@@ -455,7 +455,7 @@ public class CWindowManager
         return win != null && win.IsActive();
     }
 
-    public CMsgBox CreateMsgBox(string BoxText, EMSG_BOX_STYLE BoxStyle, CWindow Parent, MsgBoxEvent BoxEvent)
+    public CMsgBox CreateMsgBox(string BoxText, EMSG_BOX_STYLE BoxStyle, CWindow Parent = null, MsgBoxEvent BoxEvent = null)
     {
         GameObject Obj = m_WindowRoot.m_MsgBox_Prefab;
         if (Obj != null)
@@ -556,7 +556,7 @@ public class CWindowManager
         {
             if (Win_Root.m_LoadingWindow == null)
             {
-                Win_Root.m_LoadingWindow = Global.ResMgr.LoadWindow(EWINDOW_ID.LOADING, Win_Root.m_MainUIRoot) as GameObject;
+                Win_Root.m_LoadingWindow = Global.ResMgr.LoadWindow(EWINDOW_ID.LoadingWindow, Win_Root.m_MainUIRoot) as GameObject;
             }
 
             CLoadingWindow tempWindow = Win_Root.m_LoadingWindow.GetComponent<CLoadingWindow>();
@@ -627,7 +627,7 @@ public class CWindowManager
 
     public void UpdateCloudServiceFromWindowUI(bool themaClose)
     {
-        CPlayGameWindow playWindow = GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PLAY_GAME);
+        CPlayGameWindow playWindow = GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
         if (playWindow != null)
         {
             playWindow.UpdateDataCoin();
@@ -635,7 +635,7 @@ public class CWindowManager
             playWindow.UpdateDataScoreBest();
         }
 
-        CThemaWindow themaWindow = GetActiveWindow<CThemaWindow>(EWINDOW_ID.THEMAS);
+        CThemaWindow themaWindow = GetActiveWindow<CThemaWindow>(EWINDOW_ID.ThemaWindow);
         if (themaWindow != null)
         {
             themaWindow.UpdateDataCell();
@@ -643,7 +643,7 @@ public class CWindowManager
                 themaWindow.CheckCloseUI();
         }
 
-        CMainMenuWindow mainmenuWindow = GetActiveWindow<CMainMenuWindow>(EWINDOW_ID.MAIN_MENU);
+        CMainMenuWindow mainmenuWindow = GetActiveWindow<CMainMenuWindow>(EWINDOW_ID.MainMenuWindow);
         if (mainmenuWindow != null)
         {
             mainmenuWindow.UpdateThemaStep();

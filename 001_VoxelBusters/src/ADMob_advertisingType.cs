@@ -1,0 +1,7 @@
+public enum ADMob_advertisingType
+{
+	banner_top,
+	banner_middle,
+	interstitial,
+	video
+}

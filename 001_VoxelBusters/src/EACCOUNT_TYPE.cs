@@ -1,0 +1,6 @@
+public enum EACCOUNT_TYPE
+{
+	DEVICEID,
+	GOOGLE,
+	IOS_GAMECENTER
+}

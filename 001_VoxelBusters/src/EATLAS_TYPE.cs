@@ -1,0 +1,5 @@
+public enum EATLAS_TYPE
+{
+	SPRITE,
+	TEXTURE
+}

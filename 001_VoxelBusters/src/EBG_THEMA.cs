@@ -1,0 +1,7 @@
+public enum EBG_THEMA
+{
+	ANIMAL,
+	CROP,
+	HOUSE,
+	TREE
+}

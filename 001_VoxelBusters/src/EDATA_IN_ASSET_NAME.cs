@@ -1,0 +1,5 @@
+public enum EDATA_IN_ASSET_NAME
+{
+	THEMA_INFO,
+	INTERFACETEXT
+}

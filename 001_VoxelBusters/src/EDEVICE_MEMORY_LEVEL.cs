@@ -1,0 +1,7 @@
+public enum EDEVICE_MEMORY_LEVEL
+{
+	NONE,
+	LOW,
+	MIDDLE,
+	HIGH
+}

@@ -1,0 +1,4 @@
+public enum ELINE3D_RUN_TYPE
+{
+	RECT
+}

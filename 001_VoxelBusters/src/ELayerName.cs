@@ -1,0 +1,5 @@
+public enum ELayerName
+{
+	InputArea,
+	Pan
+}

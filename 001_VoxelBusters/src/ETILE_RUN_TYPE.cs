@@ -1,0 +1,4 @@
+public enum ETILE_RUN_TYPE
+{
+	DEFAULT
+}

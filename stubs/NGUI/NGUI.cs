@@ -1,0 +1,240 @@
+// NGUI stand-in: the widgets, panels, buttons, NGUITools and EventDelegate that the scripts use,
+// kept as plain state (no drawing). Global namespace, as NGUI is.
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+// A widget or a panel: something with an alpha (TweenAlpha drives either).
+public abstract class UIRect : MonoBehaviour
+{
+    public abstract float alpha { get; set; }
+}
+
+public class UIWidget : UIRect
+{
+    public Color color = new Color(1f, 1f, 1f, 1f);
+    public int width = 100;
+    public int height = 100;
+    public int depth;
+
+    public override float alpha { get { return color.a; } set { color.a = value; } }
+    public Vector2 localSize { get { return new Vector2(width, height); } }
+
+    // Snaps the widget to whole pixels.
+    public virtual void MakePixelPerfect()
+    {
+        Vector3 p = transform.localPosition;
+        transform.localPosition = new Vector3((float)System.Math.Round(p.x), (float)System.Math.Round(p.y), p.z);
+    }
+}
+
+public class UILabel : UIWidget
+{
+    public string text = "";
+    public int fontSize = 20;
+}
+
+public class UISprite : UIWidget
+{
+    public UIAtlas atlas;
+    public string spriteName;
+}
+
+public class UI2DSprite : UIWidget
+{
+    public Sprite sprite2D;
+}
+
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+}
+
+// An atlas asset (Resources "Atlas/<name>.asset"); its material carries the atlas name.
+public class UIAtlas : ScriptableObject
+{
+    Material mMaterial;
+
+    public Material spriteMaterial
+    {
+        get
+        {
+            if (mMaterial == null) mMaterial = new Material((Shader)null);
+            mMaterial.name = name;
+            return mMaterial;
+        }
+    }
+}
+
+public class UIPanel : UIRect
+{
+    public int depth;
+    [SerializeField] float mAlpha = 1f;
+
+    public override float alpha { get { return mAlpha; } set { mAlpha = System.Math.Clamp(value, 0f, 1f); } }
+}
+
+public class UIRoot : MonoBehaviour { }
+
+public class UICamera : MonoBehaviour
+{
+    public LayerMask eventReceiverMask = -1;
+}
+
+public class UISlider : MonoBehaviour
+{
+    public float value = 1f;
+}
+
+public class UIPopupList : MonoBehaviour { }
+
+public class NGUIDebug : MonoBehaviour { }
+
+// Tints the widget on its object by state: the default colour, or grey when disabled.
+public class UIButtonColor : MonoBehaviour
+{
+    public enum State { Normal, Hover, Pressed, Disabled }
+
+    public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+    protected State mState = State.Normal;
+    bool mHasDefault;
+    Color mDefaultColor;
+
+    public State state { get { return mState; } set { SetState(value, false); } }
+
+    public Color defaultColor
+    {
+        get
+        {
+            if (!mHasDefault)
+            {
+                UIWidget w = GetComponent<UIWidget>();
+                mDefaultColor = w != null ? w.color : new Color(1f, 1f, 1f, 1f);
+                mHasDefault = true;
+            }
+            return mDefaultColor;
+        }
+        set { mDefaultColor = value; mHasDefault = true; }
+    }
+
+    public virtual void SetState(State state, bool instant)
+    {
+        Color c = defaultColor;
+        mState = state;
+        UIWidget w = GetComponent<UIWidget>();
+        if (w != null) w.color = state == State.Disabled ? disabledColor : c;
+    }
+}
+
+public class UIButton : UIButtonColor
+{
+    public static UIButton current;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    [SerializeField] string mNormalSprite;
+
+    // Enabled, and its collider (if any) takes touches.
+    public bool isEnabled
+    {
+        get
+        {
+            if (!enabled) return false;
+            Collider c = GetComponent<Collider>();
+            return c == null || c.enabled;
+        }
+        set
+        {
+            Collider c = GetComponent<Collider>();
+            if (c != null) c.enabled = value;
+            else enabled = value;
+            SetState(value ? State.Normal : State.Disabled, true);
+        }
+    }
+
+    public string normalSprite
+    {
+        get
+        {
+            UISprite sp = GetComponent<UISprite>();
+            return mNormalSprite ?? (sp != null ? sp.spriteName : null);
+        }
+        set
+        {
+            mNormalSprite = value;
+            UISprite sp = GetComponent<UISprite>();
+            if (sp != null) sp.spriteName = value;
+        }
+    }
+
+    // A click on the button (the NGUI message): runs onClick when enabled.
+    public void OnClick()
+    {
+        if (!isEnabled) return;
+        UIButton prev = current;
+        current = this;
+        EventDelegate.Execute(onClick);
+        current = prev;
+    }
+}
+
+// A call of a no-argument method, by name, on a behaviour (what NGUI lists such as onFinished hold).
+[System.Serializable]
+public class EventDelegate
+{
+    public MonoBehaviour target;
+    public string methodName;
+
+    public EventDelegate() { }
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        this.target = target;
+        this.methodName = methodName;
+    }
+
+    public bool isValid { get { return target != null && !string.IsNullOrEmpty(methodName); } }
+
+    public bool Execute()
+    {
+        if (!isValid) return false;
+        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+            if (m == null) continue;
+            try { m.Invoke(target, null); }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            return true;
+        }
+        Debug.LogWarning("EventDelegate: no method " + methodName + " on " + target.GetType().Name);
+        return false;
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        for (int i = 0; i < list.Count; ++i)
+            if (list[i] != null) list[i].Execute();
+    }
+}
+
+public static class NGUITools
+{
+    // Instantiates the prefab under the parent, keeping the prefab's name, local position and scale,
+    // on the parent's layer.
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        GameObject go = parent != null ? Object.Instantiate(prefab, parent.transform, false) : Object.Instantiate(prefab);
+        if (go == null) return null;
+        go.name = prefab.name;
+        if (parent != null) go.layer = parent.layer;
+        return go;
+    }
+
+    // Destroys at the end of the frame, taking a GameObject out of its parent at once.
+    public static void Destroy(Object obj)
+    {
+        if (obj == null) return;
+        if (obj is Transform) obj = ((Transform)obj).gameObject;
+        GameObject go = obj as GameObject;
+        if (go != null) go.transform.SetParent(null, true);
+        Object.Destroy(obj);
+    }
+}

@@ -1,0 +1,105 @@
+/*
+ * Stands in for the native plugins' game services (VoxelBusters.NativePlugins.GameServices): always
+ * available; signing in gives a local player; reported scores and achievement progress are kept in
+ * memory, printed by the achievements and leaderboard views (`[achievements] id: progress%`,
+ * `[leaderboard] id: score` on Console.Out), and LoadAchievements answers from them for every
+ * achievement in NPSettings.GameServices.
+ */
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace VoxelBusters.NativePlugins
+{
+	public class User
+	{
+		public string Identifier { get; protected set; }
+		public string Name { get; protected set; }
+	}
+
+	public class LocalUser : User
+	{
+		public bool IsAuthenticated { get; private set; }
+
+		public void Authenticate(Action<bool, string> onCompletion)
+		{
+			IsAuthenticated = true;
+			Identifier = "local-player";
+			Name = "Player";
+			onCompletion?.Invoke(true, null);
+		}
+	}
+
+	public class Achievement
+	{
+		public string GlobalIdentifier { get; set; }
+		public double PercentageCompleted { get; set; }
+		public bool Completed { get { return PercentageCompleted >= 100; } }
+	}
+
+	public class GameServices
+	{
+		const string NotSignedIn = "The local player is not signed in.";
+
+		readonly Dictionary<string, double> progress = new Dictionary<string, double>();
+		readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+
+		public LocalUser LocalUser { get; } = new LocalUser();
+
+		public bool IsAvailable() { return true; }
+
+		public void ReportProgressWithGlobalID(string globalID, double percentage, Action<bool, string> onCompletion)
+		{
+			if (LocalUser.IsAuthenticated)
+				progress[globalID] = Math.Max(percentage, Get(progress, globalID));
+			onCompletion?.Invoke(LocalUser.IsAuthenticated, LocalUser.IsAuthenticated ? null : NotSignedIn);
+		}
+
+		public void ReportScoreWithGlobalID(string globalID, long score, Action<bool, string> onCompletion)
+		{
+			if (LocalUser.IsAuthenticated)
+				scores[globalID] = Math.Max(score, Get(scores, globalID));
+			onCompletion?.Invoke(LocalUser.IsAuthenticated, LocalUser.IsAuthenticated ? null : NotSignedIn);
+		}
+
+		public void LoadAchievements(Action<Achievement[], string> onCompletion)
+		{
+			if (!LocalUser.IsAuthenticated)
+			{
+				onCompletion?.Invoke(null, NotSignedIn);
+				return;
+			}
+			var achievements = NPSettings.GameServices.AchievementIDs.Union(progress.Keys)
+				.Select(id => new Achievement { GlobalIdentifier = id, PercentageCompleted = Get(progress, id) });
+			onCompletion?.Invoke(achievements.ToArray(), null);
+		}
+
+		public void ShowAchievementsUI(Action<string> onCompletion)
+		{
+			if (LocalUser.IsAuthenticated)
+			{
+				foreach (string id in NPSettings.GameServices.AchievementIDs.Union(progress.Keys))
+					Console.Out.WriteLine("[achievements] " + id + ": " + Get(progress, id).ToString(CultureInfo.InvariantCulture) + "%");
+			}
+			onCompletion?.Invoke(LocalUser.IsAuthenticated ? null : NotSignedIn);
+		}
+
+		public void ShowLeaderboardUIWithGlobalID(string globalID, eLeaderboardTimeScope timeScope, Action<string> onCompletion)
+		{
+			if (LocalUser.IsAuthenticated)
+			{
+				long score;
+				Console.Out.WriteLine("[leaderboard] " + globalID + ": " + (scores.TryGetValue(globalID, out score) ? score.ToString() : "-"));
+			}
+			onCompletion?.Invoke(LocalUser.IsAuthenticated ? null : NotSignedIn);
+		}
+
+		static T Get<T>(Dictionary<string, T> values, string id)
+		{
+			T value;
+			values.TryGetValue(id, out value);
+			return value;
+		}
+	}
+}

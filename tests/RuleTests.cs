@@ -1,0 +1,18 @@
+using UnityEngine;
+using Xunit;
+
+public class RuleTests
+{
+	[Fact]
+	public void EndOfGameOnlyWhenAFullBoardHasNoMerge()
+	{
+		new GameObject("pans").AddComponent<CPanManager>();
+		var backup = new CBackupPan();
+		backup.CopyBackupPan(Board.Make(0, 1, 0, 1, 1, 0, 1, 0, 0, 1, 0, 1, 1, 0, 1, 0));
+		Assert.True(backup.CheckEndGame(EDirection.All));
+		backup.CopyBackupPan(Board.Make(0, 1, 0, 1, 1, 0, 1, 0, 0, 1, 0, 1, 1, 0, 1, 1));
+		Assert.False(backup.CheckEndGame(EDirection.All));
+		backup.CopyBackupPan(Board.Make(0, 1, 0, 1, 1, 0, 1, 0, 0, 1, 0, 1, 1, 0, 1, -1));
+		Assert.False(backup.CheckEndGame(EDirection.Left));
+	}
+}
