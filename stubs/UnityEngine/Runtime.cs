@@ -95,7 +95,7 @@ namespace UnityEngine
             {
                 started = false;
                 foreach (Behaviour b in Behaviours.ToArray())
-                    if (b.m_On && !b.m_Started) { started = true; CallStart(b); }
+                    if (b.m_On && !b.m_Started && !Doomed(b)) { started = true; CallStart(b); }
             } while (started);
             Time.s_InFixed = true;
             while (Time.s_Fixed + Time.s_FixedDelta <= Time.s_Time + Eps)
@@ -115,6 +115,12 @@ namespace UnityEngine
             Input.Clear();
         }
 
+        // An object destroyed before its first frame (e.g. in Awake) never gets Start, as in Unity.
+        static bool Doomed(Behaviour b)
+        {
+            return s_Destroys.Exists(d => d.Value <= Time.s_Time + Eps && (d.Key == b || d.Key == b.m_GameObject || d.Key == b.m_GameObject.transform.root.gameObject));
+        }
+
         static void CallStart(Behaviour b) { b.m_Started = true; Message(b, "Start"); }
 
         static void Each(string message, bool startFirst)
@@ -122,7 +128,7 @@ namespace UnityEngine
             foreach (Behaviour b in Behaviours.ToArray())
             {
                 if (!b.m_On) continue;
-                if (!b.m_Started) { if (!startFirst) continue; CallStart(b); if (!b.m_On) continue; }
+                if (!b.m_Started) { if (!startFirst || Doomed(b)) continue; CallStart(b); if (!b.m_On) continue; }
                 Message(b, message);
             }
         }
