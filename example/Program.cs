@@ -145,7 +145,7 @@ public static class Program
 			case "up": Swipe(0, 1); break;
 			case "down": Swipe(0, -1); break;
 			case "pick": Pick(int.Parse(words[1]), int.Parse(words[2])); break;
-			case "tap": Tap(words[1], words[2]); break;
+			case "tap": Tap(words[1], words[2], words.Length > 3 ? int.Parse(words[3]) : 1); break;
 			case "back": Host.KeyDown(KeyCode.Escape); break;
 			case "wait": Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "pause": Host.Pause(true); break;
@@ -187,9 +187,9 @@ public static class Program
 		Host.MouseUp(at);
 	}
 
-	static void Tap(string objectName, string method)
+	static void Tap(string objectName, string method, int nth)
 	{
-		foreach (var go in Host.RootObjects().SelectMany(Descendants).Where(g => g.name == objectName && g.activeInHierarchy))
+		foreach (var go in Host.RootObjects().SelectMany(Descendants).Where(g => g.name == objectName && g.activeInHierarchy).Skip(nth - 1))
 		{
 			foreach (var behaviour in go.GetComponentsInChildren<MonoBehaviour>())
 			{

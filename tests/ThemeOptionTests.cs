@@ -1,0 +1,138 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 9-11: the theme list, the theme steps and the options; their rules.</summary>
+public class ThemeOptionTests
+{
+	[Fact]
+	public void ThemeListLocksUnopenedThemesAndChangesToAnOpenedOneAfterAsking()
+	{
+		// Two 128s make Flower's top tile: the clear opens Black Bear.
+		string data = GameRun.SavedBoard(100, 6, 6, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1);
+		string[] screens = GameRun.Play(data, "tap TutorialWindow OnBtnOK", "left", "tap PlayGameWindow OnBtnContinueChallenge",
+			"tap ThemaWindow OnBtnSelectThema", "tap ThemaCell OnBtnSelect 3", "back", "tap ThemaCell OnBtnSelect 2",
+			"tap MsgBox OnBtnYes", "tap MsgBox OnBtnNo", "back").Split("> ");
+		Assert.Contains("[ThemaWindow] Flower | Black Bear | French Bulldog", screens[0]);
+		Assert.Contains("complete!", screens[2]);
+		Assert.Contains("[MsgBox] This theme is locked.", screens[5]);
+		Assert.Contains("[MsgBox] Change to this theme?", screens[7]);
+		Assert.Contains("[MainMenuWindow] Black Bear | 2/9", screens[8]);
+		Assert.Contains("[MsgBox] Watch a video to start with a bonus tile", screens[8]);
+		Assert.DoesNotContain("256", screens[9]);
+		// The new game closed the tab (CThemaWindow.OpenUI): the back key now asks to quit.
+		Assert.Contains("[MsgBox] Do you want to quit the game?", screens[10]);
+	}
+
+	[Fact]
+	public void ThemeStepsShowTheReachedStepAndMoveWithinTheTheme()
+	{
+		string data = GameRun.SavedBoard(100, 1, 1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1);
+		string[] screens = GameRun.Play(data, "tap TutorialWindow OnBtnOK", "left", "tap MainMenuWindow OnBtnOpenThemaStep",
+			"tap ThemaStepWindow OnBtnNext", "tap ThemaStepWindow OnBtnNext", "tap ThemaStepWindow OnBtnNext",
+			"tap ThemaStepWindow OnBtnNext", "tap ThemaStepWindow OnBtnPrev", "tap ThemaStepWindow OnBtnClose").Split("> ");
+		Assert.Contains("[MainMenuWindow] Flower | 2/8", screens[1]);
+		Assert.Contains("[MainMenuWindow] Flower | 3/8", screens[2]);
+		Assert.Contains("[ThemaStepWindow] Stages of 'Animal' | Flower | 3 / 8 | 4 | Step 2 | 8 | Step 3", screens[3]);
+		Assert.Contains("3 / 8 | 32 | Step 5 | 64 | Step 6 | 128 | Step 7 | 256 | Step 8\n", screens[6]);
+		Assert.Contains("3 / 8 | 32 | Step 5", screens[7]);
+		Assert.Contains("3 / 8 | 16 | Step 4", screens[8]);
+		Assert.DoesNotContain("[ThemaStepWindow]", screens[9]);
+	}
+
+	[Fact]
+	public void OptionsSwitchSoundAndMusicOpenMailTermsAndPolicyAndTheChosenLanguageSpeaksAtTheNextStart()
+	{
+		string data = GameRun.NewFolder();
+		string[] screens = GameRun.Play(data, "tap TutorialWindow OnBtnOK", "tap MainMenuWindow OnBtnOption", "left",
+			"tap OptionWindow OnSEOnOff", "tap OptionWindow OnBGMOnOff", "tap OptionWindow OnInquiry", "tap OptionWindow OnService",
+			"back", "tap OptionWindow OnPolicy", "tap PrivacyPolicyWindow OnBtnClose", "tap OptionWindow OnLanguage",
+			"tap OptionWindow OnSelectGER", "tap MsgBox OnBtnYes", "show").Split("> ");
+		Assert.Contains("[OptionWindow] Sound effects: ON | Music: ON", screens[2]);
+		Assert.DoesNotContain("[MainMenuWindow]", screens[2]);
+		Assert.Equal(Board(screens[2]), Board(screens[3]));
+		Assert.Contains("[OptionWindow] Sound effects: OFF | Music: ON", screens[4]);
+		Assert.Contains("[OptionWindow] Sound effects: OFF | Music: OFF", screens[5]);
+		Assert.Contains("[url] mailto:", screens[6]);
+		Assert.Contains("[TermsOfServiceWindow]", screens[7]);
+		Assert.DoesNotContain("[TermsOfServiceWindow]", screens[8]);
+		Assert.Contains("[PrivacyPolicyWindow]", screens[9]);
+		Assert.DoesNotContain("[PrivacyPolicyWindow]", screens[10]);
+		Assert.Contains("[MsgBox] Change the language?", screens[12]);
+		Assert.Equal("tap MsgBox OnBtnYes\n", screens[13]);
+		Assert.Equal(14, screens.Length);
+
+		screens = GameRun.Play(data, "tap MainMenuWindow OnBtnOption", "tap OptionWindow OnWindowClose", "left").Split("> ");
+		Assert.DoesNotContain("[sound]", screens[0]);
+		Assert.Contains("[ThemaWindow] Blume |", screens[0]);
+		Assert.Contains("[OptionWindow] Soundeffekte: AUS | Musik: AUS", screens[1]);
+		Assert.Contains("[MainMenuWindow]", screens[2]);
+		Assert.NotEqual(Board(screens[2]), Board(screens[3]));
+	}
+
+	[Fact]
+	public void OnlyTheNextThemeOpensAndOnlyOnce()
+	{
+		LoadThemeTable();
+		var steps = new UserSaveDataThemaStep();
+		steps.InitFirstData();
+		Assert.True(steps.CheckOpenThema(0));
+		Assert.True(steps.IsOpenThema(1));
+		Assert.False(steps.IsOpenThema(2));
+		Assert.False(steps.CheckOpenThema(0));
+		Assert.False(steps.CheckOpenThema(Global.DataMgr.ThemaMax - 1));
+		Assert.Equal(2, steps.OpenThemaStep.Count);
+	}
+
+	[Fact]
+	public void ThemeStepsRiseAndNeverFall()
+	{
+		LoadThemeTable();
+		var steps = new UserSaveDataThemaStep();
+		steps.InitFirstData();
+		steps.CheckThemaStep(0, 4);
+		Assert.Equal(4, steps.OpenThemaStep[0]);
+		steps.CheckThemaStep(0, 2);
+		Assert.Equal(4, steps.OpenThemaStep[0]);
+	}
+
+	[Fact]
+	public void DefaultLanguageFollowsTheSystemUnlessAChoiceIsSaved()
+	{
+		Host.DataPath = GameRun.NewFolder();
+		Host.SystemLanguage = SystemLanguage.French;
+		try
+		{
+			var option = new SGameOption();
+			option.LoadData();
+			Assert.Equal((int)ELANGUAGE_TYPE.fra, option.Language);
+			Assert.Equal(ELANGUAGE_TYPE.fra, GlobalLocal.SelectLanguage);
+			option.Language = (int)ELANGUAGE_TYPE.jpn;
+			option.SaveLanguage();
+			var again = new SGameOption();
+			again.LoadData();
+			Assert.Equal(ELANGUAGE_TYPE.jpn, GlobalLocal.SelectLanguage);
+		}
+		finally
+		{
+			Host.SystemLanguage = SystemLanguage.English;
+		}
+	}
+
+	static void LoadThemeTable()
+	{
+		if (Global.DataMgr.ThemaMax > 0)
+			return;
+		if (Global.ResMgr == null)
+			new GameObject("Resources").AddComponent<CResourcesManager>();
+		bool done = false;
+		Global.DataMgr.LoadAsset(() => done = true);
+		for (int i = 0; i < 100 && !done; i++)
+			Host.Frame();
+		Assert.Equal(11, Global.DataMgr.ThemaMax);
+	}
+
+	static string Board(string screen)
+	{
+		return string.Join("\n", System.Array.FindAll(screen.Split('\n'), line => line.StartsWith("board |")));
+	}
+}
