@@ -201,6 +201,15 @@ public static class Program
 				}
 			}
 		}
+		// A public call of a manager that is no object (e.g. UserDataManager): on the one Global holds.
+		object manager = typeof(Global).GetProperties(BindingFlags.Public | BindingFlags.Static)
+			.Where(p => p.PropertyType.Name == objectName).Select(p => p.GetValue(null)).FirstOrDefault();
+		MethodInfo call = manager?.GetType().GetMethod(method, Type.EmptyTypes);
+		if (call != null)
+		{
+			call.Invoke(manager, null);
+			return;
+		}
 		Console.WriteLine("no control " + objectName + " " + method);
 	}
 
