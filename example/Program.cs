@@ -56,7 +56,7 @@ public static class Program
 
 	// ---- scenes -------------------------------------------------------------------------------
 
-	static void BuildLogin()
+	public static void BuildLogin()
 	{
 		var managers = new GameObject("GameManager");
 		managers.AddComponent<CResourcesManager>();
@@ -91,7 +91,7 @@ public static class Program
 		NGUITools.AddChild(root.m_MainUIRoot, Resources.Load("Windows/LoginWindow") as GameObject);
 	}
 
-	static void BuildPlay()
+	public static void BuildPlay()
 	{
 		var camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";

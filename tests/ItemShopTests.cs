@@ -1,0 +1,154 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ItemShopTests
+{
+	const string Items = "[PlayGameWindow] 0 | 0 | 0 | ";
+
+	[Fact]
+	public void UndoUpgradeCleanAndTheShopFromTheStart()
+	{
+		// 8 at the top left, 2s below it; one undo item left (written the way the game saves it)
+		string data = WithUndoItems(1, 2, -1, -1, -1, 0, -1, -1, -1, -1, -1, -1, -1, 0, -1, -1, -1);
+		string[] s = GameRun.Play(data, "tap TutorialWindow OnBtnOK", "right",
+			"tap PlayGameWindow OnUseItemRestore", "tap PlayGameWindow OnUseItemRestore",
+			"tap ShopWindow OnBtnItemUndo", "tap MsgBox OnBtnOK", "tap ShopWindow OnBtnCoin0", "tap MsgBox OnBtnOK", "tap ShopWindow OnBtnClose",
+			"tap PlayGameWindow OnUseItemMagic", "pick 1 0", "tap PlayGameWindow OnUseItemMagic", "tap PlayGameWindow OnMagicCancel",
+			"tap PlayGameWindow OnUseItemClean", "tap PlayGameWindow OnUseItemClean", "down").Split("=== screen");
+		Assert.Equal(Rows(s[2]), Rows(s[4]));
+		Assert.NotEqual(Rows(s[3]), Rows(s[4]));
+		Assert.Contains(Items + "0 | 11111111 | 11111111", s[4]);
+		Assert.Contains("[ShopWindow] $0.99 | $2.99 | $4.99", s[5]);
+		Assert.Contains("[MsgBox] Not enough coins.", s[6]);
+		Assert.Contains(Items + "0 | 11111111 | 11111111", s[6]);
+		Assert.Contains("[MsgBox] The purchase failed.", s[8]);
+		Assert.Contains(Items + "0 | 11111111 | 11111111", s[8]);
+		Assert.DoesNotContain("[ShopWindow]", s[10]);
+		Assert.Equal(new[] { "8 . . .", "4 . . .", ". . . .", "2 . . ." }, Rows(s[12]));
+		Assert.Contains(Items + "0 | 11111110 | 11111111", s[12]);
+		Assert.Contains(Items + "0 | 11111110 | 11111111", s[14]);
+		Assert.Equal(new[] { "8 . . .", ". . . .", ". . . .", ". . . ." }, Rows(s[15]));
+		Assert.Contains(Items + "0 | 11111110 | 11111110", s[15]);
+		Assert.Contains(Items + "0 | 11111110 | 11111110", s[16]);
+		Assert.StartsWith("8 ", Rows(s[17])[3]);
+	}
+
+	[Fact]
+	public void UndoKeepsTheLastFiveBoardsOnly()
+	{
+		new GameObject("pans").AddComponent<CPanManager>();
+		var backup = new CBackupPan();
+		for (int move = 0; move < 6; move++)
+		{
+			backup.CopyRestorePan(Board.Make(Cells(move)));
+			backup.CommitRestorePan();
+		}
+		var board = Board.Make(Cells(-1));
+		for (int move = 5; move >= 1; move--)
+		{
+			Assert.True(backup.RestorePan(board));
+			Assert.Equal(move, board[0][0].numTableIdx);
+		}
+		Assert.False(backup.RestorePan(board));
+		Assert.Equal(1, board[0][0].numTableIdx);
+	}
+
+	[Fact]
+	public void UpgradePicksOnlyTilesUpToTheThemeLimitThatAreNotTheHighest()
+	{
+		// Flower: steps up to 4 (32) may be raised. 128 and 64 are above it; 32 can go up.
+		string[] s = GameRun.Play(GameRun.SavedBoard(0, 6, 5, 4, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1),
+			"tap PlayGameWindow OnUseItemMagic", "pick 0 0", "pick 0 1", "pick 0 2").Split("=== screen");
+		Assert.Equal("128 64 32 .", Rows(s[4])[0]);
+		Assert.Equal("128 64 64 .", Rows(s[5])[0]);
+		Assert.Contains(Items + "11111111 | 11111110 | 11111111", s[5]);
+		// 16 is below the limit but the highest: it stays; the 8 goes up.
+		s = GameRun.Play(GameRun.SavedBoard(0, 3, 2, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1),
+			"tap PlayGameWindow OnUseItemMagic", "pick 0 0", "pick 0 1").Split("=== screen");
+		Assert.Equal("16 8 . .", Rows(s[3])[0]);
+		Assert.Equal("16 16 . .", Rows(s[4])[0]);
+	}
+
+	[Fact]
+	public void CleanThatEmptiesTheBoardPlacesANewTile()
+	{
+		string[] s = GameRun.Play(GameRun.SavedBoard(0, 0, 1, 0, 1, -1, -1, -1, -1, 1, -1, -1, -1, -1, -1, -1, 0),
+			"tap PlayGameWindow OnUseItemClean").Split("=== screen");
+		var tiles = string.Join(" ", Rows(s[2])).Split(' ').Where(c => c != ".").ToArray();
+		Assert.Single(tiles);
+		Assert.Contains(tiles[0], new[] { "2", "4" });
+		Assert.Contains(Items + "11111111 | 11111111 | 11111110", s[2]);
+	}
+
+	[Fact]
+	public void SubCoinRefusesWhenShort()
+	{
+		var save = new UserSaveData();
+		save.AddCoin(1499);
+		Assert.False(save.SubCoin(1500));
+		Assert.Equal(1499, save.Coin);
+		save.AddCoin(1);
+		Assert.True(save.SubCoin(1500));
+		Assert.Equal(0, save.Coin);
+	}
+
+	[Fact]
+	public void APaidCoinPackAddsCoinsThatBuyItems()
+	{
+		Host.DataPath = GameRun.NewFolder();
+		VoxelBusters.NativePlugins.CloudServices.StorePath = System.IO.Path.Combine(Host.DataPath, "cloud");
+		Host.RegisterScene("login", Program.BuildLogin);
+		Host.RegisterScene("loading", () => { });
+		Host.RegisterScene("play", Program.BuildPlay);
+		Host.Start("login");
+		Host.Run(12f);
+		VoxelBusters.NativePlugins.Billing.Paid = true;
+		try
+		{
+			Program.Command("tap MainMenuWindow OnBtnShop");
+			Program.Command("tap ShopWindow OnBtnCoin0");
+			Assert.Equal(1500, Global.userDataMgr.userSaveData.Coin);
+			Assert.Equal("1500", Object.FindObjectOfType<CMsgBoxCash>().m_Type1Count.text);
+			Program.Command("tap MsgBoxCash OnBtnOK");
+			Program.Command("tap ShopWindow OnBtnItemUndo");
+			Assert.Equal(0, Global.userDataMgr.userSaveData.Coin);
+			Assert.Equal(11111116, Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Undo]);
+			var play = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
+			Assert.Equal("0", play.mCoin.text);
+			Assert.Equal("11111116", play.mRestoreCount.text);
+			var box = Object.FindObjectOfType<CMsgBoxCash>();
+			Assert.Equal("5", box.m_Type1Count.text);
+			Assert.Equal("icon_undo", box.m_Type1Icon.spriteName);
+		}
+		finally
+		{
+			VoxelBusters.NativePlugins.Billing.Paid = false;
+			foreach (GameObject root in Host.RootObjects())
+				Object.DestroyImmediate(root);
+		}
+	}
+
+	static int[] Cells(int first)
+	{
+		var cells = Enumerable.Repeat(-1, 16).ToArray();
+		cells[0] = first;
+		return cells;
+	}
+
+	static string WithUndoItems(int undo, params int[] cells)
+	{
+		string data = GameRun.SavedBoard(0, cells);
+		var users = new UserDataManager();
+		users.LoadData();
+		users.userSaveData.Items[EITEM_TYPE.Undo] = undo;
+		users.SaveAll();
+		return data;
+	}
+
+	static string[] Rows(string screen)
+	{
+		return screen.Split('\n').Where(l => l.StartsWith("board |"))
+			.Select(l => string.Join(" ", l.Substring(7).Split(' ', System.StringSplitOptions.RemoveEmptyEntries))).ToArray();
+	}
+}
