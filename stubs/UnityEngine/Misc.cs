@@ -51,7 +51,8 @@ namespace UnityEngine
         internal static void Raise(string text, string stack, LogType type)
         { logMessageReceived?.Invoke(text, stack, type); }
 
-        public static string persistentDataPath { get { Directory.CreateDirectory(Host.DataPath); return Host.DataPath; } }
+        // As on Android: <data>/files, so that CFilePath's files (kept in its parent) stay in Host.DataPath.
+        public static string persistentDataPath { get { return Directory.CreateDirectory(Path.Combine(Host.DataPath, "files")).FullName; } }
         public static string dataPath { get { return persistentDataPath; } }
         public static string temporaryCachePath { get { return Directory.CreateDirectory(Path.Combine(Host.DataPath, "cache")).FullName; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
