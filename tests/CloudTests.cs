@@ -24,7 +24,7 @@ public class CloudTests
 			"tap TutorialWindow OnBtnOK", "tap MainMenuWindow OnBtnOption", "tap OptionWindow OnLoadCloud", "tap MsgBox OnBtnYes", "wait 1",
 			"tap MsgBox OnBtnOK", "tap OptionWindow OnLoadCloud", "tap MsgBox OnBtnYes", "tap MsgBox OnBtnOK",
 			"tap OptionWindow OnWindowClose", "tap UserDataManager ClearData", "tap UserDataManager RevertCloudData",
-			"tap MsgBox OnBtnOK", "tap GameManager BackToLogin").Split("> ");
+			"tap MsgBox OnBtnOK", "tap GameManager BackToLogin", "tap LoginWindow OnGameStartBtnClick").Split("> ");
 		Assert.Contains("[PlayGameWindow] 0 | 0 | 0 | 11111111 | 11111111 | 11111111", b[1]);
 		Assert.Contains("[MsgBox] The cloud data has been applied. {BtnOK}", b[5]);
 		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", b[5]);
@@ -36,6 +36,7 @@ public class CloudTests
 		Assert.Contains("[LoginWindow]", b[14]);
 		Assert.DoesNotContain("board |", b[14]);
 		Assert.DoesNotContain("[PlayGameWindow]", b[14]);
+		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", b[15]);
 	}
 
 	[Fact]

@@ -31,6 +31,20 @@ public static class GameRun
 		return data;
 	}
 
+	/// <summary>Boots the game once in this process, on the example's scenes, for the tests that need it here.</summary>
+	public static void BootInProcess()
+	{
+		if (Global.DataMgr.m_bIsLoad)
+			return;
+		UnityEngine.Host.DataPath = NewFolder();
+		VoxelBusters.NativePlugins.CloudServices.StorePath = Path.Combine(UnityEngine.Host.DataPath, "cloud");
+		UnityEngine.Host.RegisterScene("login", Program.BuildLogin);
+		UnityEngine.Host.RegisterScene("loading", () => { });
+		UnityEngine.Host.RegisterScene("play", Program.BuildPlay);
+		UnityEngine.Host.Start("login");
+		UnityEngine.Host.Run(12f);
+	}
+
 	public static string Play(string data, params string[] commands) => PlayWith("--data " + data, commands);
 
 	public static string PlayWith(string options, params string[] commands)

@@ -96,27 +96,23 @@ public class ItemShopTests
 	[Fact]
 	public void APaidCoinPackAddsCoinsThatBuyItems()
 	{
-		Host.DataPath = GameRun.NewFolder();
-		VoxelBusters.NativePlugins.CloudServices.StorePath = System.IO.Path.Combine(Host.DataPath, "cloud");
-		Host.RegisterScene("login", Program.BuildLogin);
-		Host.RegisterScene("loading", () => { });
-		Host.RegisterScene("play", Program.BuildPlay);
-		Host.Start("login");
-		Host.Run(12f);
+		GameRun.BootInProcess();
+		UserSaveData save = Global.userDataMgr.userSaveData;
+		int coins = save.Coin, undo = save.Items[EITEM_TYPE.Undo];
 		VoxelBusters.NativePlugins.Billing.Paid = true;
 		try
 		{
 			Program.Command("tap MainMenuWindow OnBtnShop");
 			Program.Command("tap ShopWindow OnBtnCoin0");
-			Assert.Equal(1500, Global.userDataMgr.userSaveData.Coin);
+			Assert.Equal(coins + 1500, save.Coin);
 			Assert.Equal("1500", Object.FindObjectOfType<CMsgBoxCash>().m_Type1Count.text);
 			Program.Command("tap MsgBoxCash OnBtnOK");
 			Program.Command("tap ShopWindow OnBtnItemUndo");
-			Assert.Equal(0, Global.userDataMgr.userSaveData.Coin);
-			Assert.Equal(11111116, Global.userDataMgr.userSaveData.Items[EITEM_TYPE.Undo]);
+			Assert.Equal(coins, save.Coin);
+			Assert.Equal(undo + 5, save.Items[EITEM_TYPE.Undo]);
 			var play = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
-			Assert.Equal("0", play.mCoin.text);
-			Assert.Equal("11111116", play.mRestoreCount.text);
+			Assert.Equal(coins.ToString(), play.mCoin.text);
+			Assert.Equal((undo + 5).ToString(), play.mRestoreCount.text);
 			var box = Object.FindObjectOfType<CMsgBoxCash>();
 			Assert.Equal("5", box.m_Type1Count.text);
 			Assert.Equal("icon_undo", box.m_Type1Icon.spriteName);
@@ -124,8 +120,6 @@ public class ItemShopTests
 		finally
 		{
 			VoxelBusters.NativePlugins.Billing.Paid = false;
-			foreach (GameObject root in Host.RootObjects())
-				Object.DestroyImmediate(root);
 		}
 	}
 

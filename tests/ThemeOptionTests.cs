@@ -72,7 +72,7 @@ public class ThemeOptionTests
 	[Fact]
 	public void OnlyTheNextThemeOpensAndOnlyOnce()
 	{
-		LoadThemeTable();
+		GameRun.BootInProcess();
 		var steps = new UserSaveDataThemaStep();
 		steps.InitFirstData();
 		Assert.True(steps.CheckOpenThema(0));
@@ -86,7 +86,7 @@ public class ThemeOptionTests
 	[Fact]
 	public void ThemeStepsRiseAndNeverFall()
 	{
-		LoadThemeTable();
+		GameRun.BootInProcess();
 		var steps = new UserSaveDataThemaStep();
 		steps.InitFirstData();
 		steps.CheckThemaStep(0, 4);
@@ -116,19 +116,6 @@ public class ThemeOptionTests
 		{
 			Host.SystemLanguage = SystemLanguage.English;
 		}
-	}
-
-	static void LoadThemeTable()
-	{
-		if (Global.DataMgr.ThemaMax > 0)
-			return;
-		if (Global.ResMgr == null)
-			new GameObject("Resources").AddComponent<CResourcesManager>();
-		bool done = false;
-		Global.DataMgr.LoadAsset(() => done = true);
-		for (int i = 0; i < 100 && !done; i++)
-			Host.Frame();
-		Assert.Equal(11, Global.DataMgr.ThemaMax);
 	}
 
 	static string Board(string screen)

@@ -115,7 +115,8 @@ namespace UnityEngine
             Input.Clear();
         }
 
-        // An object destroyed before its first frame (e.g. in Awake) never gets Start, as in Unity.
+        // An object destroyed while it wakes (a singleton's duplicate destroying itself in Awake)
+        // wakes no further components and never gets Start.
         static bool Doomed(Behaviour b)
         {
             return s_Destroys.Exists(d => d.Value <= Time.s_Time + Eps && (d.Key == b || d.Key == b.m_GameObject || d.Key == b.m_GameObject.transform.root.gameObject));
@@ -140,6 +141,7 @@ namespace UnityEngine
             GameObject go = b.m_GameObject;
             if (go.activeInHierarchy && !b.m_Awoken)
             {
+                if (Doomed(b)) return;
                 b.m_Awoken = true;
                 Message(b, "Awake");
                 if (b.m_Destroyed || go.m_Dying) return;
