@@ -56,7 +56,7 @@ public static class Program
 
 	// ---- scenes -------------------------------------------------------------------------------
 
-	static void BuildLogin()
+	public static void BuildLogin()
 	{
 		var managers = new GameObject("GameManager");
 		managers.AddComponent<CResourcesManager>();
@@ -91,7 +91,7 @@ public static class Program
 		NGUITools.AddChild(root.m_MainUIRoot, Resources.Load("Windows/LoginWindow") as GameObject);
 	}
 
-	static void BuildPlay()
+	public static void BuildPlay()
 	{
 		var camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
@@ -145,7 +145,7 @@ public static class Program
 			case "up": Swipe(0, 1); break;
 			case "down": Swipe(0, -1); break;
 			case "pick": Pick(int.Parse(words[1]), int.Parse(words[2])); break;
-			case "tap": Tap(words[1], words[2]); break;
+			case "tap": Tap(words[1], words[2], words.Length > 3 ? int.Parse(words[3]) : 1); break;
 			case "back": Host.KeyDown(KeyCode.Escape); break;
 			case "wait": Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "pause": Host.Pause(true); break;
@@ -187,9 +187,9 @@ public static class Program
 		Host.MouseUp(at);
 	}
 
-	static void Tap(string objectName, string method)
+	static void Tap(string objectName, string method, int nth)
 	{
-		foreach (var go in Host.RootObjects().SelectMany(Descendants).Where(g => g.name == objectName && g.activeInHierarchy))
+		foreach (var go in Host.RootObjects().SelectMany(Descendants).Where(g => g.name == objectName && g.activeInHierarchy).Skip(nth - 1))
 		{
 			foreach (var behaviour in go.GetComponentsInChildren<MonoBehaviour>())
 			{
@@ -200,6 +200,15 @@ public static class Program
 					return;
 				}
 			}
+		}
+		// A public call of a manager that is no object (e.g. UserDataManager): on the one Global holds.
+		object manager = typeof(Global).GetProperties(BindingFlags.Public | BindingFlags.Static)
+			.Where(p => p.PropertyType.Name == objectName).Select(p => p.GetValue(null)).FirstOrDefault();
+		MethodInfo call = manager?.GetType().GetMethod(method, Type.EmptyTypes);
+		if (call != null)
+		{
+			call.Invoke(manager, null);
+			return;
 		}
 		Console.WriteLine("no control " + objectName + " " + method);
 	}

@@ -95,7 +95,7 @@ namespace UnityEngine
             {
                 started = false;
                 foreach (Behaviour b in Behaviours.ToArray())
-                    if (b.m_On && !b.m_Started) { started = true; CallStart(b); }
+                    if (b.m_On && !b.m_Started && !Doomed(b)) { started = true; CallStart(b); }
             } while (started);
             Time.s_InFixed = true;
             while (Time.s_Fixed + Time.s_FixedDelta <= Time.s_Time + Eps)
@@ -115,6 +115,13 @@ namespace UnityEngine
             Input.Clear();
         }
 
+        // An object destroyed while it wakes (a singleton's duplicate destroying itself in Awake)
+        // wakes no further components and never gets Start.
+        static bool Doomed(Behaviour b)
+        {
+            return s_Destroys.Exists(d => d.Value <= Time.s_Time + Eps && (d.Key == b || d.Key == b.m_GameObject || d.Key == b.m_GameObject.transform.root.gameObject));
+        }
+
         static void CallStart(Behaviour b) { b.m_Started = true; Message(b, "Start"); }
 
         static void Each(string message, bool startFirst)
@@ -122,7 +129,7 @@ namespace UnityEngine
             foreach (Behaviour b in Behaviours.ToArray())
             {
                 if (!b.m_On) continue;
-                if (!b.m_Started) { if (!startFirst) continue; CallStart(b); if (!b.m_On) continue; }
+                if (!b.m_Started) { if (!startFirst || Doomed(b)) continue; CallStart(b); if (!b.m_On) continue; }
                 Message(b, message);
             }
         }
@@ -134,6 +141,7 @@ namespace UnityEngine
             GameObject go = b.m_GameObject;
             if (go.activeInHierarchy && !b.m_Awoken)
             {
+                if (Doomed(b)) return;
                 b.m_Awoken = true;
                 Message(b, "Awake");
                 if (b.m_Destroyed || go.m_Dying) return;
