@@ -106,6 +106,7 @@ public class PlayTests
 	[Fact]
 	public void TheBoardIsSavedAndLoadedWithItsUndoBoardsUntilTheGameEnds()
 	{
+		string booted = Host.DataPath;
 		Host.DataPath = GameRun.NewFolder();
 		int[] cells = { 0, 1, 2, 3, 4, 5, 6, 7, E, E, E, E, E, E, E, 0 };
 		var save = new CPanSaveDataMgr();
@@ -121,6 +122,7 @@ public class PlayTests
 
 		load.EndGame();
 		Assert.False(new CPanSaveDataMgr().LoadData());
+		Host.DataPath = booted;
 	}
 
 	static string[] Moved(int[] cells, string move) => Cells(GameRun.LastScreen(GameRun.Play(GameRun.SavedBoard(0, cells), move)));
