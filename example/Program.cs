@@ -196,7 +196,7 @@ public static class Program
 				MethodInfo m = behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 				if (m != null)
 				{
-					m.Invoke(behaviour, null);
+					Invoke(m, behaviour);
 					return;
 				}
 			}
@@ -207,10 +207,23 @@ public static class Program
 		MethodInfo call = manager?.GetType().GetMethod(method, Type.EmptyTypes);
 		if (call != null)
 		{
-			call.Invoke(manager, null);
+			Invoke(call, manager);
 			return;
 		}
 		Console.WriteLine("no control " + objectName + " " + method);
+	}
+
+	// As Unity does with a UI message, an exception in the handler is logged and the game goes on.
+	static void Invoke(MethodInfo method, object target)
+	{
+		try
+		{
+			method.Invoke(target, null);
+		}
+		catch (TargetInvocationException e)
+		{
+			Host.Log.WriteLine("Exception: " + e.InnerException);
+		}
 	}
 
 	static System.Collections.Generic.IEnumerable<GameObject> Descendants(GameObject go)
