@@ -18,7 +18,7 @@ public class UtilityTests
 		config.Init();
 		config.m_GameInfo.SetLastServer(7);
 		config.m_GameInfo.SetLastCharacterIdx(3, 12345678901);
-		config.m_IndunInfo.Set(99, new DateTime(2026, 5, 6, 7, 8, 9), 11, 12, 13, "10.0.0.1");
+		config.m_IndunInfo.Set(99, new DateTime(2026, 5, 6, 7, 8, 9), 11, 12, 13, "127.0.0.1");
 		config.m_CharacterOption.Init(42);
 		config.m_CharacterOption.AddPurchaseGuiding(5);
 		config.m_CharacterOption.SaveCashShopEvent(2);
@@ -36,7 +36,7 @@ public class UtilityTests
 		Assert.Equal(12345678901UL, loaded.m_GameInfo.GetLastCharacterIdx(3));
 		Assert.Equal(0UL, loaded.m_GameInfo.GetLastCharacterIdx(4));
 		var indun = loaded.m_IndunInfo;
-		Assert.Equal((99UL, new DateTime(2026, 5, 6, 7, 8, 9), 11U, (ushort)12, (ushort)13, "10.0.0.1"),
+		Assert.Equal((99UL, new DateTime(2026, 5, 6, 7, 8, 9), 11U, (ushort)12, (ushort)13, "127.0.0.1"),
 			(indun.m_CharacterIdx, indun.m_Time, indun.m_Token, indun.m_Id, indun.m_Port, indun.m_Ip));
 		var option = loaded.m_CharacterOption;
 		Assert.True(option.IsTodayNotOpen_PurchaseGuiding(5));
