@@ -1,5 +1,5 @@
 // Stand-in for Unity's built-in components and asset types (UnityEngine): Camera with the plain
-// screen mapping of the contract, Physics.Raycast against BoxColliders, LayerMask, audio (prints
+// screen mapping (screen x, y = world x, y), Physics.Raycast against BoxColliders, LayerMask, audio (prints
 // `[sound] <clip>`), Animation, ParticleSystem, renderers, meshes, materials, textures, sprites,
 // TextAsset and TextMesh.
 using System;
@@ -10,7 +10,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    // The contract's camera: orthographic at the origin, screen (x, y) = world (x, y).
+    // The camera: orthographic at the origin, screen (x, y) = world (x, y).
     public class Camera : Behaviour
     {
         public bool orthographic = true;
