@@ -28,16 +28,8 @@ public static class Program
 				case "--cloud": cloud = args[i + 1]; break;
 			}
 		}
-		Directory.CreateDirectory(data);
-		Host.DataPath = data;
-		VoxelBusters.NativePlugins.CloudServices.StorePath = cloud ?? Path.Combine(data, "cloud");
 		UnityEngine.Random.InitState(seed);
-
-		Host.RegisterScene("login", BuildLogin);
-		Host.RegisterScene("loading", () => { });
-		Host.RegisterScene("play", BuildPlay);
-		Host.Start("login");
-		Host.Run(12f);
+		Boot(data, cloud);
 		Print();
 
 		string line;
@@ -54,9 +46,22 @@ public static class Program
 		}
 	}
 
+	/// <summary>Registers the scenes, loads the first and runs until the game has started by itself.</summary>
+	public static void Boot(string data, string cloud)
+	{
+		Directory.CreateDirectory(data);
+		Host.DataPath = data;
+		VoxelBusters.NativePlugins.CloudServices.StorePath = cloud ?? Path.Combine(data, "cloud");
+		Host.RegisterScene("login", BuildLogin);
+		Host.RegisterScene("loading", () => { });
+		Host.RegisterScene("play", BuildPlay);
+		Host.Start("login");
+		Host.Run(12f);
+	}
+
 	// ---- scenes -------------------------------------------------------------------------------
 
-	public static void BuildLogin()
+	static void BuildLogin()
 	{
 		var managers = new GameObject("GameManager");
 		managers.AddComponent<CResourcesManager>();
@@ -91,7 +96,7 @@ public static class Program
 		NGUITools.AddChild(root.m_MainUIRoot, Resources.Load("Windows/LoginWindow") as GameObject);
 	}
 
-	public static void BuildPlay()
+	static void BuildPlay()
 	{
 		var camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";

@@ -36,13 +36,7 @@ public static class GameRun
 	{
 		if (Global.DataMgr.m_bIsLoad)
 			return;
-		UnityEngine.Host.DataPath = NewFolder();
-		VoxelBusters.NativePlugins.CloudServices.StorePath = Path.Combine(UnityEngine.Host.DataPath, "cloud");
-		UnityEngine.Host.RegisterScene("login", Program.BuildLogin);
-		UnityEngine.Host.RegisterScene("loading", () => { });
-		UnityEngine.Host.RegisterScene("play", Program.BuildPlay);
-		UnityEngine.Host.Start("login");
-		UnityEngine.Host.Run(12f);
+		Program.Boot(NewFolder(), null);
 	}
 
 	public static string Play(string data, params string[] commands) => PlayWith("--data " + data, commands);
