@@ -476,6 +476,7 @@ public class CPanManager : MonoBehaviour
 	public void UnlockInputPass()
 	{
 		InputPass = false;
+		swipeDector.enabled = true;
 	}
 
 
@@ -1275,14 +1276,16 @@ public class CPanManager : MonoBehaviour
 		}
 
 
+		// 현재 판 최대 숫자 저장해두기
+		clearNumIndex = themaInfo.Value.Max - 1;
+
+
 		if(LoadThemaIdx != themaInfo.Value.BGThameIdx)
 		{
 			DespawnPanBase();
 
 
 			// 각 테마별 데이터를 가지고 판을 스폰한다.
-			// 현재 판 최대 숫자 저장해두기
-			clearNumIndex = themaInfo.Value.Max - 1;
 
 
 			// BG에도 적용.

@@ -34,6 +34,7 @@ public class CThemaStepWindow : CWindow
         if(bActive)
         {
             Global.PanMgr.LockInputPass();
+            m_CurSelectThemaIdx = -1; // 열 때마다 현재 진행도로 갱신
             SelectThema(Global.userDataMgr.userSaveData.SelectThemaIdx);
             if(!isOpenPopup) {
                 isOpenPopup = true;

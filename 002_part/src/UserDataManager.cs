@@ -437,6 +437,7 @@ public class UserDataManager
         WMgr.UpdateCloudServiceFromWindowUI(true); // Saved
         WMgr.HideBaseWindowAll();
         WMgr.ShowPlayBaseWindow();
+        pm.UnlockInputPass();
 
         // Save
         SaveAll();
