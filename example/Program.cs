@@ -192,42 +192,40 @@ public static class Program
 		Host.MouseUp(at);
 	}
 
+	// Presses the Nth shown button under the shown objects of that name whose onClick names the method,
+	// through the button's own click, as NGUI does on a touch.
 	static void Tap(string objectName, string method, int nth)
 	{
-		foreach (var go in Host.RootObjects().SelectMany(Descendants).Where(g => g.name == objectName && g.activeInHierarchy).Skip(nth - 1))
+		UIButton button = Host.RootObjects().SelectMany(Descendants).Where(g => g.name == objectName && g.activeInHierarchy)
+			.SelectMany(g => g.GetComponentsInChildren<UIButton>())
+			.Distinct().Where(b => b.enabled && b.onClick.Any(d => d.methodName == method)).Skip(nth - 1).FirstOrDefault();
+		if (button != null)
 		{
-			foreach (var behaviour in go.GetComponentsInChildren<MonoBehaviour>())
-			{
-				MethodInfo m = behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-				if (m != null)
-				{
-					Invoke(m, behaviour);
-					return;
-				}
-			}
+			Invoke(button.OnClick);
+			return;
 		}
-		// A public call of a manager that is no object (e.g. UserDataManager): on the one Global holds.
+		// A public call of a manager that Global holds (e.g. UserDataManager), by its class name.
 		object manager = typeof(Global).GetProperties(BindingFlags.Public | BindingFlags.Static)
 			.Where(p => p.PropertyType.Name == objectName).Select(p => p.GetValue(null)).FirstOrDefault();
 		MethodInfo call = manager?.GetType().GetMethod(method, Type.EmptyTypes);
 		if (call != null)
 		{
-			Invoke(call, manager);
+			Invoke(() => call.Invoke(manager, null));
 			return;
 		}
 		Console.WriteLine("no control " + objectName + " " + method);
 	}
 
 	// As Unity does with a UI message, an exception in the handler is logged and the game goes on.
-	static void Invoke(MethodInfo method, object target)
+	static void Invoke(Action press)
 	{
 		try
 		{
-			method.Invoke(target, null);
+			press();
 		}
-		catch (TargetInvocationException e)
+		catch (Exception e)
 		{
-			Host.Log.WriteLine("Exception: " + e.InnerException);
+			Host.Log.WriteLine("Exception: " + (e is TargetInvocationException ? e.InnerException : e));
 		}
 	}
 
