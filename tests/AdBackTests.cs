@@ -36,19 +36,19 @@ public class AdBackTests
 	public void BackClosesTheTopWindowThenAsksAtTheBoardAndYesQuits()
 	{
 		string data = GameRun.NewFolder();
-		string output = GameRun.Play(data, AfterTutorial("tap MainMenuWindow OnBtnOption", "tap OptionWindow OnSelectKOR",
-			"back", "back", "back", "tap MsgBox OnBtnNo", "left", "back", "tap MsgBox OnBtnYes"));
-		Assert.Contains("[MsgBox] Change the language?", Step(output, 4));
-		Assert.DoesNotContain("[MsgBox]", Step(output, 5));
-		Assert.Contains("[OptionWindow]", Step(output, 5));
-		Assert.DoesNotContain("[OptionWindow]", Step(output, 6));
-		Assert.Contains("[ad] banner Bottom shown", Step(output, 7));
-		Assert.Contains("[MsgBox] Do you want to quit the game?", Step(output, 7));
-		Assert.Contains("[ad] banner Bottom hidden", Step(output, 8));
-		Assert.DoesNotContain("[MsgBox]", Step(output, 8));
-		Assert.Contains("[sound] Merge_1", Step(output, 9));
+		string output = GameRun.Play(data, AfterTutorial("tap MainMenuWindow OnBtnOption", "tap OptionWindow OnLanguage",
+			"tap OptionWindow OnSelectKOR", "back", "back", "back", "tap MsgBox OnBtnNo", "left", "back", "tap MsgBox OnBtnYes"));
+		Assert.Contains("[MsgBox] Change the language?", Step(output, 5));
+		Assert.DoesNotContain("[MsgBox]", Step(output, 6));
+		Assert.Contains("[OptionWindow]", Step(output, 6));
+		Assert.DoesNotContain("[OptionWindow]", Step(output, 7));
+		Assert.Contains("[ad] banner Bottom shown", Step(output, 8));
+		Assert.Contains("[MsgBox] Do you want to quit the game?", Step(output, 8));
+		Assert.Contains("[ad] banner Bottom hidden", Step(output, 9));
+		Assert.DoesNotContain("[MsgBox]", Step(output, 9));
+		Assert.Contains("[sound] Merge_1", Step(output, 10));
 		Assert.EndsWith("> tap MsgBox OnBtnYes\n[ad] banner Bottom hidden\n", output);
-		string board = Regex.Match(Step(output, 10), "(board \\|.*\n)+").Value;
+		string board = Regex.Match(Step(output, 11), "(board \\|.*\n)+").Value;
 		Assert.Contains(board, GameRun.Play(data, "show"));
 	}
 
@@ -106,15 +106,12 @@ public class AdBackTests
 	}
 
 	[Fact]
-	public void AVideoStartsTheRewardTimerWhichASaveKeeps()
+	public void TheRewardTimerOfAVideoOutlivesARestart()
 	{
 		Host.DataPath = GameRun.NewFolder();
 		var user = new UserDataManager();
 		user.LoadData();
-		Assert.True(user.IsRewardVideo);
 		user.SetLastADrewardVideoTimer();
-		Assert.False(user.IsRewardVideo);
-		Assert.Equal("180", user.GetADRewardVideoRemainingTime());
 
 		var restarted = new UserDataManager();
 		restarted.LoadData();

@@ -4,39 +4,51 @@ using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-/// <summary>Jobs 12, 13 and 18: cloud save and load, achievements and leaderboards, back to login,
-/// reset and cloud revert; their rules.</summary>
+/// <summary>Cloud save and load, achievements and leaderboards, and the public calls (back to login,
+/// reset, cloud revert); their rules.</summary>
 public class CloudTests
 {
 	[Fact]
-	public void CloudSaveThenLoadOnAnotherDeviceAchievementsLeaderboardResetRevertAndBackToLogin()
+	public void CloudSaveOnOneDeviceThenLoadOnAnother()
 	{
 		string cloud = GameRun.NewFolder();
 		string[] a = GameRun.PlayWith("--data " + Device(1000, 0, 0) + " --cloud " + cloud,
-			"tap PlayGameWindow OnBtnGPGAchievment", "tap PlayGameWindow OnBtnLeadboard", "tap MainMenuWindow OnBtnOption",
-			"tap OptionWindow OnSaveCloud", "tap MsgBox OnBtnYes").Split("> ");
-		// First time: signed in, the best score reported, then the achievements view.
-		Assert.Contains("[achievements] achievementThema1clear: 0%", a[1]);
-		Assert.Contains("[leaderboard] leaderboardThema1scoreranking: 500", a[2]);
-		Assert.Contains("[MsgBox] Your data has been synced with the cloud. {BtnOK}", a[5]);
+			"tap MainMenuWindow OnBtnOption", "tap OptionWindow OnSaveCloud", "tap MsgBox OnBtnYes").Split("> ");
+		Assert.Contains("[MsgBox] Your data has been synced with the cloud. {BtnOK}", a[3]);
 
 		string[] b = GameRun.PlayWith("--data " + GameRun.NewFolder() + " --cloud " + cloud,
-			"tap TutorialWindow OnBtnOK", "tap MainMenuWindow OnBtnOption", "tap OptionWindow OnLoadCloud", "tap MsgBox OnBtnYes", "wait 1",
-			"tap MsgBox OnBtnOK", "tap OptionWindow OnLoadCloud", "tap MsgBox OnBtnYes", "tap MsgBox OnBtnOK",
-			"tap OptionWindow OnWindowClose", "tap UserDataManager ClearData", "tap UserDataManager RevertCloudData",
-			"tap MsgBox OnBtnOK", "tap GameManager BackToLogin", "tap LoginWindow OnGameStartBtnClick").Split("> ");
-		Assert.Contains("[PlayGameWindow] 0 | 0 | 0 | 11111111 | 11111111 | 11111111", b[1]);
-		Assert.Contains("[MsgBox] The cloud data has been applied. {BtnOK}", b[5]);
-		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", b[5]);
-		Assert.Contains("[MsgBox] You are already connected to the cloud. {BtnOK}", b[8]);
-		Assert.Contains("[PlayGameWindow] 0 | 0 | 0 | 5 | 5 | 5", b[11]);
-		Assert.Contains("[MainMenuWindow] Flower | 2/8", b[11]);
-		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", b[12]);
-		Assert.Contains("[MsgBox] Your data has been synced with the cloud. {BtnOK}", b[12]);
-		Assert.Contains("[LoginWindow]", b[14]);
-		Assert.DoesNotContain("board |", b[14]);
-		Assert.DoesNotContain("[PlayGameWindow]", b[14]);
-		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", b[15]);
+			"tap MainMenuWindow OnBtnOption", "tap OptionWindow OnLoadCloud", "tap MsgBox OnBtnYes", "wait 1").Split("> ");
+		Assert.Contains("[PlayGameWindow] 0 | 0 | 0 | 11111111 | 11111111 | 11111111", b[0]);
+		Assert.Contains("[MsgBox] The cloud data has been applied. {BtnOK}", b[4]);
+		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", b[4]);
+	}
+
+	[Fact]
+	public void AchievementsAndTheLeaderboardShowWhatWasReported()
+	{
+		string[] screens = GameRun.Play(Device(1000, 0, 0), "tap PlayGameWindow OnBtnGPG",
+			"tap PlayGameWindow OnBtnGPGAchievment", "tap PlayGameWindow OnBtnLeadboard").Split("> ");
+		// First time: signed in, the best score reported, then the achievements view.
+		Assert.Contains("[achievements] achievementThema1clear: 0%", screens[2]);
+		Assert.Contains("[leaderboard] leaderboardThema1scoreranking: 500", screens[3]);
+	}
+
+	[Fact]
+	public void ResetRestartsAPlayableGameRevertTakesTheCloudsDataAndBackToLoginStartsAgain()
+	{
+		string[] screens = GameRun.PlayWith("--data " + Device(50, 0, 0) + " --cloud " + Cloud(Device(1000, 0, 0)),
+			"tap UserDataManager ClearData", "left", "tap UserDataManager RevertCloudData", "tap MsgBox OnBtnOK",
+			"tap CGameManager BackToLogin", "tap LoginWindow OnGameStartBtnClick").Split("> ");
+		Assert.Contains("[PlayGameWindow] 0 | 500 | 50 | 7 | 8 | 9", screens[0]);
+		Assert.Contains("[PlayGameWindow] 0 | 0 | 0 | 5 | 5 | 5", screens[1]);
+		Assert.Contains("[MainMenuWindow] Flower | 2/8", screens[1]);
+		Assert.NotEqual(Board(screens[1]), Board(screens[2]));
+		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", screens[3]);
+		Assert.Contains("[MsgBox] Your data has been synced with the cloud. {BtnOK}", screens[3]);
+		Assert.Contains("[LoginWindow]", screens[5]);
+		Assert.DoesNotContain("board |", screens[5]);
+		Assert.DoesNotContain("[PlayGameWindow]", screens[5]);
+		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", screens[6]);
 	}
 
 	[Fact]
@@ -92,6 +104,8 @@ public class CloudTests
 		Assert.Contains("leaderboardThema1scoreranking: 300", shown.ToString());
 		Assert.Contains("leaderboardThema5scoreranking: 700", shown.ToString());
 	}
+
+	static string Board(string screen) => string.Join("\n", Array.FindAll(screen.Split('\n'), line => line.StartsWith("board |")));
 
 	/// <summary>A data folder whose saved progress has these coins, selected theme and open themes,
 	/// 7/8/9 items, a best score of 500 in theme 0, the tutorial done.</summary>

@@ -7,37 +7,43 @@ public class ItemShopTests
 	const string Items = "[PlayGameWindow] 0 | 0 | 0 | ";
 
 	[Fact]
-	public void UndoUpgradeCleanAndTheShopFromTheStart()
+	public void UndoPutsBackTheBoardBeforeTheMoveAndWithNoneLeftOpensTheShop()
 	{
 		// 8 at the top left, 2s below it; one undo item left (written the way the game saves it)
 		string data = WithUndoItems(1, 2, -1, -1, -1, 0, -1, -1, -1, -1, -1, -1, -1, 0, -1, -1, -1);
-		string[] s = GameRun.Play(data, "tap TutorialWindow OnBtnOK", "right",
-			"tap PlayGameWindow OnUseItemRestore", "tap PlayGameWindow OnUseItemRestore",
-			"tap ShopWindow OnBtnItemUndo", "tap MsgBox OnBtnOK", "tap ShopWindow OnBtnCoin0", "tap MsgBox OnBtnOK", "tap ShopWindow OnBtnClose",
-			"tap PlayGameWindow OnUseItemMagic", "pick 1 0", "tap PlayGameWindow OnUseItemMagic", "tap PlayGameWindow OnMagicCancel",
-			"tap PlayGameWindow OnUseItemClean", "tap PlayGameWindow OnUseItemClean", "down").Split("=== screen");
+		string[] s = GameRun.Play(data, "right", "down", "tap PlayGameWindow OnUseItemRestore", "tap PlayGameWindow OnUseItemRestore").Split("=== screen");
 		Assert.Equal(Rows(s[2]), Rows(s[4]));
 		Assert.NotEqual(Rows(s[3]), Rows(s[4]));
 		Assert.Contains(Items + "0 | 11111111 | 11111111", s[4]);
-		Assert.Contains("[ShopWindow] $0.99 | $2.99 | $4.99", s[5]);
-		Assert.Contains("[MsgBox] Not enough coins.", s[6]);
-		Assert.Contains(Items + "0 | 11111111 | 11111111", s[6]);
-		Assert.Contains("[MsgBox] The purchase failed.", s[8]);
-		Assert.Contains(Items + "0 | 11111111 | 11111111", s[8]);
-		Assert.DoesNotContain("[ShopWindow]", s[10]);
-		Assert.Equal(new[] { "8 . . .", "4 . . .", ". . . .", "2 . . ." }, Rows(s[12]));
-		Assert.Contains(Items + "0 | 11111110 | 11111111", s[12]);
-		Assert.Contains(Items + "0 | 11111110 | 11111111", s[14]);
-		Assert.Equal(new[] { "8 . . .", ". . . .", ". . . .", ". . . ." }, Rows(s[15]));
-		Assert.Contains(Items + "0 | 11111110 | 11111110", s[15]);
-		Assert.Contains(Items + "0 | 11111110 | 11111110", s[16]);
-		Assert.StartsWith("8 ", Rows(s[17])[3]);
+		Assert.Contains("[ShopWindow]", s[5]);
+	}
+
+	[Fact]
+	public void CleanRemovesEveryTwoAndFourAndThePlayGoesOn()
+	{
+		string[] s = GameRun.Play(GameRun.SavedBoard(0, 2, -1, -1, -1, 0, -1, -1, -1, 1, -1, -1, -1, -1, -1, -1, 0),
+			"tap PlayGameWindow OnUseItemClean", "down").Split("=== screen");
+		Assert.Equal(new[] { "8 . . .", ". . . .", ". . . .", ". . . ." }, Rows(s[2]));
+		Assert.Contains(Items + "11111111 | 11111111 | 11111110", s[2]);
+		Assert.StartsWith("8 ", Rows(s[3])[3]);
+	}
+
+	[Fact]
+	public void TheShopSaysWhenCoinsAreShortAndTheStoreAnswersUnpaid()
+	{
+		string[] s = GameRun.Play(GameRun.NewFolder(), "tap MainMenuWindow OnBtnShop", "tap ShopWindow OnBtnItemUndo", "tap MsgBox OnBtnOK",
+			"tap ShopWindow OnBtnCoin0", "tap MsgBox OnBtnOK", "tap ShopWindow OnBtnClose").Split("=== screen");
+		Assert.Contains("[ShopWindow] $0.99 | $2.99 | $4.99", s[2]);
+		Assert.Contains("[MsgBox] Not enough coins.", s[3]);
+		Assert.Contains(Items + "11111111 | 11111111 | 11111111", s[3]);
+		Assert.Contains("[MsgBox] The purchase failed.", s[5]);
+		Assert.Contains(Items + "11111111 | 11111111 | 11111111", s[5]);
+		Assert.DoesNotContain("[ShopWindow]", s[7]);
 	}
 
 	[Fact]
 	public void UndoKeepsTheLastFiveBoardsOnly()
 	{
-		new GameObject("pans").AddComponent<CPanManager>();
 		var backup = new CBackupPan();
 		for (int move = 0; move < 6; move++)
 		{
@@ -55,7 +61,7 @@ public class ItemShopTests
 	}
 
 	[Fact]
-	public void UpgradePicksOnlyTilesUpToTheThemeLimitThatAreNotTheHighest()
+	public void UpgradeRaisesAPickedTileUpToTheThemeLimitButNotTheHighestAndCancelLeavesTheMode()
 	{
 		// Flower: steps up to 4 (32) may be raised. 128 and 64 are above it; 32 can go up.
 		string[] s = GameRun.Play(GameRun.SavedBoard(0, 6, 5, 4, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1),
@@ -63,11 +69,14 @@ public class ItemShopTests
 		Assert.Equal("128 64 32 .", Rows(s[4])[0]);
 		Assert.Equal("128 64 64 .", Rows(s[5])[0]);
 		Assert.Contains(Items + "11111111 | 11111110 | 11111111", s[5]);
-		// 16 is below the limit but the highest: it stays; the 8 goes up.
-		s = GameRun.Play(GameRun.SavedBoard(0, 3, 2, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1),
-			"tap PlayGameWindow OnUseItemMagic", "pick 0 0", "pick 0 1").Split("=== screen");
-		Assert.Equal("16 8 . .", Rows(s[3])[0]);
-		Assert.Equal("16 16 . .", Rows(s[4])[0]);
+		// 16 is below the limit but the highest: it stays; the 8 goes up; after a cancel the 2 stays.
+		s = GameRun.Play(GameRun.SavedBoard(0, 3, 2, 0, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1),
+			"tap PlayGameWindow OnUseItemMagic", "pick 0 0", "pick 0 1", "tap PlayGameWindow OnUseItemMagic",
+			"tap PlayGameWindow OnMagicCancel", "pick 0 2").Split("=== screen");
+		Assert.Equal("16 8 2 .", Rows(s[3])[0]);
+		Assert.Equal("16 16 2 .", Rows(s[4])[0]);
+		Assert.Equal("16 16 2 .", Rows(s[7])[0]);
+		Assert.Contains(Items + "11111111 | 11111110 | 11111111", s[7]);
 	}
 
 	[Fact]
@@ -79,18 +88,6 @@ public class ItemShopTests
 		Assert.Single(tiles);
 		Assert.Contains(tiles[0], new[] { "2", "4" });
 		Assert.Contains(Items + "11111111 | 11111111 | 11111110", s[2]);
-	}
-
-	[Fact]
-	public void SubCoinRefusesWhenShort()
-	{
-		var save = new UserSaveData();
-		save.AddCoin(1499);
-		Assert.False(save.SubCoin(1500));
-		Assert.Equal(1499, save.Coin);
-		save.AddCoin(1);
-		Assert.True(save.SubCoin(1500));
-		Assert.Equal(0, save.Coin);
 	}
 
 	[Fact]

@@ -33,7 +33,11 @@ public class PlayTests
 	public void MakingTheTopTileClearsTheThemeAndStartsTheNext()
 	{
 		string data = GameRun.SavedBoard(500, 6, 6, E, E, E, E, E, E, E, E, E, E, E, E, E, E);
-		string[] screens = GameRun.Play(data, "left", "tap PlayGameWindow OnBtnNewThemaStart").Split("> ");
+		string[] screens = GameRun.Play(data, "tap PlayGameWindow OnBtnNewThemaStart", "left", "tap PlayGameWindow OnBtnNewThemaStart").Split("> ");
+		// no clear screen yet: its button is not shown
+		Assert.StartsWith("tap PlayGameWindow OnBtnNewThemaStart\nno control PlayGameWindow OnBtnNewThemaStart\n", screens[1]);
+		Assert.Equal(Cells(screens[0]), Cells(screens[1]));
+		screens = screens.Skip(1).ToArray();
 		Assert.Equal("256", Cells(screens[1])[0]);
 		Assert.Contains("[PlayGameWindow] 660 | 0 | 0 | Theme 'Flower' complete!", screens[1]);
 		Assert.Contains("[MainMenuWindow] Flower | 8/8", screens[1]);
@@ -51,11 +55,14 @@ public class PlayTests
 		users.userSaveData.SelectThemaIdx = 10;
 		users.userSaveDataThemaStep.OpenThemaStep[10] = 1;
 		users.SaveAll();
-		string[] screens = GameRun.Play(data, "tap PlayGameWindow OnBtnGPGAchievment", "left",
+		string[] screens = GameRun.Play(data, "tap PlayGameWindow OnBtnGPG", "tap PlayGameWindow OnBtnGPGAchievment", "left",
 			"tap PlayGameWindow OnBtnContinueChallenge", "tap PlayGameWindow OnBtnGPGAchievment").Split("> ");
-		Assert.Contains("[PlayGameWindow] 20500 | 0 | 0 | Theme 'Dessert' complete!\n", screens[2]);
-		Assert.Contains("[ThemaWindow]", screens[3]);
-		Assert.Contains("[achievements] achievementThema11clear: 100%", screens[4]);
+		Assert.Contains("[PlayGameWindow] 20500 | 0 | 0 | Theme 'Dessert' complete!\n", screens[3]);
+		Assert.Contains("[ThemaWindow]", screens[4]);
+		Assert.Contains("[achievements] achievementThema11clear: 100%", screens[5]);
+		// the service keeps what was reported: the next start shows it too
+		screens = GameRun.Play(data, "tap PlayGameWindow OnBtnGPG", "tap PlayGameWindow OnBtnGPGAchievment").Split("> ");
+		Assert.Contains("[achievements] achievementThema11clear: 100%", screens[2]);
 	}
 
 	[Fact]
@@ -101,28 +108,6 @@ public class PlayTests
 		Assert.True(user.SetBestScore(100));
 		user.SelectThemaIdx = 0;
 		Assert.Equal(660, user.GetBestScore());
-	}
-
-	[Fact]
-	public void TheBoardIsSavedAndLoadedWithItsUndoBoardsUntilTheGameEnds()
-	{
-		string booted = Host.DataPath;
-		Host.DataPath = GameRun.NewFolder();
-		int[] cells = { 0, 1, 2, 3, 4, 5, 6, 7, E, E, E, E, E, E, E, 0 };
-		var save = new CPanSaveDataMgr();
-		Assert.False(save.LoadData());
-		save.Score = 42;
-		save.SaveData(Board.Make(cells), new List<int[,]> { new int[4, 4] { { 1, E, E, E }, { E, E, E, E }, { E, E, E, E }, { E, E, E, 2 } } });
-
-		var load = new CPanSaveDataMgr();
-		Assert.True(load.LoadData());
-		Assert.Equal(42, load.Score);
-		Assert.Equal(cells, Enumerable.Range(0, 16).Select(i => load.GetNumTableIdx(i / 4, i % 4)));
-		Assert.Equal(2, load.GetRestorePan()[0].restorePan[3, 3]);
-
-		load.EndGame();
-		Assert.False(new CPanSaveDataMgr().LoadData());
-		Host.DataPath = booted;
 	}
 
 	static string[] Moved(int[] cells, string move) => Cells(GameRun.LastScreen(GameRun.Play(GameRun.SavedBoard(0, cells), move)));

@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 
 public class RuleTests
@@ -6,7 +5,7 @@ public class RuleTests
 	[Fact]
 	public void EndOfGameOnlyWhenAFullBoardHasNoMerge()
 	{
-		new GameObject("pans").AddComponent<CPanManager>();
+		GameRun.BootInProcess();
 		var backup = new CBackupPan();
 		backup.CopyBackupPan(Board.Make(0, 1, 0, 1, 1, 0, 1, 0, 0, 1, 0, 1, 1, 0, 1, 0));
 		Assert.True(backup.CheckEndGame(EDirection.All));

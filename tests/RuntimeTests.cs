@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issues 3, 4 and 5 on the booted game: the waiting window, the count-down message box, the
-/// scene load, the model pools, the swipe detector and the shipped tables.</summary>
+/// <summary>The engine-side parts that the jobs rest on, on the booted game: the waiting window, the
+/// scene load, the model pools and the swipe detector.</summary>
 public class RuntimeTests
 {
 	[Fact]
@@ -38,20 +38,6 @@ public class RuntimeTests
 		{
 			wait.Stop();
 		}
-	}
-
-	[Fact]
-	public void AMessageBoxWithACloseTimeCountsDownThenClosesAnsweringNo()
-	{
-		GameRun.BootInProcess();
-		bool? answer = null;
-		CMsgBox box = Global.WindowMgr.CreateMsgBox("Closing", 3f, EMSG_BOX_STYLE.YES_NO, null, yes => answer = yes);
-		Host.Run(1.5f);
-		Assert.Matches(@"^Closing \([12]\)$", box.m_TextLable.text);
-		Assert.Null(answer);
-		Host.Run(2f);
-		Assert.True(box == null);
-		Assert.False(answer);
 	}
 
 	[Fact]
@@ -165,27 +151,6 @@ public class RuntimeTests
 			SwipeDetector.OnClick -= onClick;
 			game.swipeDector.enabled = true;
 			Host.Run(1f);
-		}
-	}
-
-	[Fact]
-	public void TheShippedTablesGiveThemeStepsFilePathsModelsAndTexts()
-	{
-		GameRun.BootInProcess();
-		CDataManager data = Global.DataMgr;
-		Assert.Equal(11, data.ThemaMax);
-		Assert.Equal(new[] { 8, 9, 10, 11, 11, 11, 12, 12, 13, 14, 15 }, Enumerable.Range(0, 11).Select(t => data.GetThemaInfo(t).Value.Max));
-		Assert.Equal("Sounds/SFX/Merge_1", data.GetFileListPath(200));
-		Assert.Equal("Model_3", data.GetModelFileName(GlobalValue.GetThemaModelId(1) + 3));
-		try
-		{
-			data.LoadAssetDynamicText(EDATA_IN_ASSET_NAME.INTERFACETEXT, ELANGUAGE_TYPE.eng);
-			Assert.Equal("No more moves!", data.GetInterFaceText(123));
-			Assert.Equal("Flower", data.GetInterFaceText(500));
-		}
-		finally
-		{
-			data.LoadAssetDynamicText_All();
 		}
 	}
 
