@@ -115,7 +115,7 @@ public class CSceneManager : MonoBehaviour {
 
 	CSceneBase CreateSceneBase(EMAP FieldID)
 	{
-		// MAP_SELECT gets login setup; every other map, including MAP_NONE, gets game setup.
+		// EMAP.login gets login setup; every other map, including EMAP.None, gets game setup.
 		if (FieldID == EMAP.login)
 			return new CSceneLogin();
 		else 
