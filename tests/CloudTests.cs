@@ -42,7 +42,7 @@ public class CloudTests
 		Assert.Contains("[PlayGameWindow] 0 | 500 | 50 | 7 | 8 | 9", screens[0]);
 		Assert.Contains("[PlayGameWindow] 0 | 0 | 0 | 5 | 5 | 5", screens[1]);
 		Assert.Contains("[MainMenuWindow] Flower | 2/8", screens[1]);
-		Assert.NotEqual(Board(screens[1]), Board(screens[2]));
+		Assert.NotEqual(GameRun.Board(screens[1]), GameRun.Board(screens[2]));
 		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", screens[3]);
 		Assert.Contains("[MsgBox] Your data has been synced with the cloud. {BtnOK}", screens[3]);
 		Assert.Contains("[LoginWindow]", screens[5]);
@@ -104,8 +104,6 @@ public class CloudTests
 		Assert.Contains("leaderboardThema1scoreranking: 300", shown.ToString());
 		Assert.Contains("leaderboardThema5scoreranking: 700", shown.ToString());
 	}
-
-	static string Board(string screen) => string.Join("\n", Array.FindAll(screen.Split('\n'), line => line.StartsWith("board |")));
 
 	/// <summary>A data folder whose saved progress has these coins, selected theme and open themes,
 	/// 7/8/9 items, a best score of 500 in theme 0, the tutorial done.</summary>

@@ -61,6 +61,12 @@ public static class GameRun
 		return output;
 	}
 
+	/// <summary>The board lines of a screen.</summary>
+	public static string Board(string screen)
+	{
+		return string.Join("\n", Array.FindAll(screen.Split('\n'), line => line.StartsWith("board |")));
+	}
+
 	/// <summary>The last screen printed after the command given (or the last one).</summary>
 	public static string LastScreen(string output)
 	{
