@@ -100,29 +100,6 @@ public class RuntimeTests
 	}
 
 	[Fact]
-	public void AHardLimitedPoolSpawnsNoMoreThanItsLimitAndDestroysWhatItCannotTakeBack()
-	{
-		WithPools(pools =>
-		{
-			pools.HardLimit = true;
-			pools.Limit = 2;
-			pools.PreloadFromDeco(0);
-			GameObject a = pools.Spawn("deco_model_0"), b = pools.Spawn("deco_model_0");
-			Assert.NotNull(b);
-			Assert.Null(pools.Spawn("deco_model_0"));
-			var extra = (GameObject)UnityEngine.Object.Instantiate(a);
-			pools.Despawn(a);
-			pools.Despawn(b);
-			pools.Despawn(extra);
-			Host.Frame();
-			Assert.True(extra == null);
-			var again = new[] { pools.Spawn("deco_model_0"), pools.Spawn("deco_model_0") };
-			Assert.Equal(2, again.Intersect(new[] { a, b }).Count());
-			Assert.Null(pools.Spawn("deco_model_0"));
-		});
-	}
-
-	[Fact]
 	public void ASwipeGoesTheMainWayFarEnoughOnTheTouchAreaAndTheUpgradeModePicksOnlyMarkedTiles()
 	{
 		GameRun.BootInProcess();

@@ -1,8 +1,7 @@
 /*
  * Holds the DynamicPrefabPools by name. PreloadFromDeco makes one pool `deco_model_{n}` for each tile
  * step n of a theme from the model file list; Spawn and Despawn go through the pool of that name;
- * Update polls every pool (culling, release of idle pools). The pool settings below apply to each
- * new pool.
+ * Update polls every pool (culling, release of idle pools).
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,15 +9,6 @@ using UnityEngine;
 public class DynamicPoolManager : MonoBehaviour
 {
 	public delegate void AsyncCallback(GameObject go);
-
-	public int PreAlloc = 2;
-	public int AllocBlock = 1;
-	public bool HardLimit = false;
-	public int Limit = 16;
-	public bool Cull = false;
-	public int CullAbove = 16;
-	public float CullDelay = 10;
-	public float PoolReleaseTime = 0;
 
 	private Dictionary<string, DynamicPrefabPool> m_Pools = new Dictionary<string, DynamicPrefabPool>();
 	private List<DynamicPrefabPool> m_PoolList = new List<DynamicPrefabPool>();
@@ -44,10 +34,7 @@ public class DynamicPoolManager : MonoBehaviour
 		// backwards: Poll may remove its own pool
 		for (int i = m_PoolList.Count - 1; i >= 0; i--)
 		{
-			if (i < m_PoolList.Count)
-			{
-				m_PoolList[i].Poll();
-			}
+			m_PoolList[i].Poll();
 		}
 	}
 
@@ -103,8 +90,6 @@ public class DynamicPoolManager : MonoBehaviour
 		pool = new DynamicPrefabPool
 		{
 			PrefabName = poolName, PoolType = poolType, FileID = fileId, Prefab = poolObject,
-			PreAlloc = PreAlloc, AllocBlock = AllocBlock, HardLimit = HardLimit, Limit = Limit,
-			Cull = Cull, CullAbove = CullAbove, CullDelay = CullDelay, PoolReleaseTime = PoolReleaseTime,
 		};
 		pool.Awake(BaseTransform);
 		pool.PreloadPoolTime();
@@ -138,13 +123,7 @@ public class DynamicPoolManager : MonoBehaviour
 			Destroy(go);
 			return;
 		}
-		int pooled = pool.PoolCnt;
 		pool.Despawn(go);
-		if (pool.PoolCnt == pooled)
-		{
-			// the pool is full (HardLimit)
-			Destroy(go);
-		}
 	}
 
 	public void RemovePool(int poolType, int fileId)

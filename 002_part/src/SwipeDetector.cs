@@ -17,8 +17,6 @@ public enum SwipeDirection
 
 public struct SwipeData
 {
-	public Vector2 StartPosition;
-	public Vector2 EndPosition;
 	public SwipeDirection Direction;
 }
 
@@ -32,14 +30,6 @@ public class SwipeDetector : MonoBehaviour
 
 	private bool m_Pressed;
 	private Vector2 m_DownPosition;
-
-	void Awake()
-	{
-		if (GlobalValue.MaskInputArea == 0)
-		{
-			GlobalValue.InitCommonLayerMaskField();
-		}
-	}
 
 	void OnDisable()
 	{
@@ -94,8 +84,6 @@ public class SwipeDetector : MonoBehaviour
 		}
 
 		SwipeData swipeData = new SwipeData();
-		swipeData.StartPosition = m_DownPosition;
-		swipeData.EndPosition = position;
 		if (Mathf.Abs(dx) > Mathf.Abs(dy))
 		{
 			swipeData.Direction = dx > 0 ? SwipeDirection.Right : SwipeDirection.Left;
