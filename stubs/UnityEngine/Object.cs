@@ -32,21 +32,16 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false); }
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, instantiateInWorldSpace); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object { return (T)Instantiate((Object)original, parent, worldSpace); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
 
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
@@ -61,11 +56,7 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-    }
+    public class ScriptableObject : Object { }
 
     public sealed class GameObject : Object
     {
@@ -74,12 +65,7 @@ namespace UnityEngine
         [NonSerialized] internal bool m_DontDestroy, m_Dying;
         [NonSerialized] int m_Layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -106,7 +92,6 @@ namespace UnityEngine
             set { if (value < 0 || value > 31) Debug.LogError("A game object can only be in one layer. The layer needs to be in the range [0...31]"); else m_Layer = value; }
         }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -117,9 +102,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
             Component c = AddComponentInternal(type);
             if (c is Behaviour b) Engine.UpdateState(b);
             return c;
@@ -146,11 +128,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components) if (c.GetType().Name == type && Alive(c)) return c;
-            return null;
-        }
         public Component[] GetComponents(Type type) { return m_Components.Where(c => type.IsInstanceOfType(c) && Alive(c)).ToArray(); }
         public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 
@@ -163,7 +140,6 @@ namespace UnityEngine
         }
         internal IEnumerable<GameObject> Subtree() { return Tree(true); }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             return Tree(includeInactive).Select(go => go.GetComponent(type)).FirstOrDefault(c => c != null);
@@ -188,37 +164,11 @@ namespace UnityEngine
             return Parents(includeInactive).Select(go => go.GetComponent(type)).FirstOrDefault(c => c != null);
         }
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-        public T GetComponentInParent<T>(bool includeInactive) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             Engine.SendMessage(new[] { this }, methodName, value, options);
-        }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            Engine.SendMessage(Tree(false).ToArray(), methodName, parameter, options);
-        }
-
-        public static GameObject Find(string name)
-        {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (GameObject root in Engine.Roots())
-                {
-                    if (root.name != parts[0]) continue;
-                    Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
-            return Engine.Objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         }
     }
 
@@ -232,47 +182,27 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
         public bool CompareTag(string t) { return m_GameObject.tag == t; }
 
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type t) { return m_GameObject.GetComponentInChildren(t); }
-        public Component GetComponentInChildren(Type t, bool includeInactive) { return m_GameObject.GetComponentInChildren(t, includeInactive); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return m_GameObject.GetComponentsInChildren(t, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type t) { return m_GameObject.GetComponentInParent(t); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-        public T GetComponentInParent<T>(bool includeInactive) { return m_GameObject.GetComponentInParent<T>(includeInactive); }
 
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
     }
 
-    // Positions compose as plain math: world = parent world + parent lossyScale * local (rotation
-    // is kept but does not turn positions).
+    // Positions compose as plain math: world = parent world + parent lossyScale * local (there is
+    // no rotation).
     public class Transform : Component, IEnumerable
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal readonly List<Transform> m_Children = new List<Transform>();
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (m_IsAsset)
@@ -282,11 +212,10 @@ namespace UnityEngine
             }
             for (Transform t = p; t != null; t = t.m_Parent) if (t == this) return;
             Vector3 pos = position, scale = lossyScale;
-            Quaternion rot = rotation;
             if (m_Parent != null) m_Parent.m_Children.Remove(this);
             m_Parent = p;
             if (p != null) p.m_Children.Add(this);
-            if (worldPositionStays) { position = pos; rotation = rot; lossyScaleSet(scale); }
+            if (worldPositionStays) { position = pos; lossyScaleSet(scale); }
             Engine.Refresh(gameObject);
         }
         void lossyScaleSet(Vector3 s)
@@ -302,24 +231,14 @@ namespace UnityEngine
             set { localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
         }
         public Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
-        public Quaternion rotation
-        {
-            get { return m_Parent == null ? localRotation : m_Parent.rotation * localRotation; }
-            set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
-        }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 s = lossyScale, d = p - position;
             return new Vector3(Div(d.x, s.x), Div(d.y, s.y), Div(d.z, s.z));
         }
-        public Matrix4x4 localToWorldMatrix { get { return Matrix4x4.TRS(position, rotation, lossyScale); } }
+        public Matrix4x4 localToWorldMatrix { get { return new Matrix4x4(); } }
 
         public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-        public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
-        public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true); }
         public Transform Find(string path)
         {
             Transform t = this;
@@ -357,8 +276,6 @@ namespace UnityEngine
             return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.m_MethodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.m_Root == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
     }

@@ -53,8 +53,8 @@ namespace UnityEngine
             HasQuit = true;
         }
 
-        public static void MouseDown(Vector3 screenPos) { Input.s_Pos = screenPos; Input.s_Down = Input.s_Held = true; }
-        public static void MouseUp(Vector3 screenPos) { Input.s_Pos = screenPos; Input.s_Up = true; Input.s_Held = false; }
+        public static void MouseDown(Vector3 screenPos) { Input.s_Pos = screenPos; Input.s_Down = true; }
+        public static void MouseUp(Vector3 screenPos) { Input.s_Pos = screenPos; Input.s_Up = true; }
         public static void KeyDown(KeyCode key) { Input.s_Keys.Add(key); }
 
         public static GameObject[] RootObjects() { return Engine.Roots().ToArray(); }
@@ -72,13 +72,12 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
         internal static int Defer;
         internal static bool InEndOfFrame;
-        internal static string ActiveScene = "";
 
         internal static void Reset()
         {
             Objects.Clear(); Behaviours.Clear(); Coroutines.Clear(); Pending.Clear(); s_Destroys.Clear();
-            Defer = 0; InEndOfFrame = false; ActiveScene = "";
-            Time.Reset(); Input.Clear(); Input.s_Held = false; Input.s_Pos = Vector3.zero;
+            Defer = 0; InEndOfFrame = false;
+            Time.Reset(); Input.Clear(); Input.s_Pos = Vector3.zero;
             Resources.s_Cache.Clear(); PlayerPrefs.s_Loaded = null;
         }
 
@@ -374,7 +373,6 @@ namespace UnityEngine
         {
             foreach (GameObject root in Roots().ToArray()) if (!root.m_DontDestroy) DestroyNow(root);
             s_Destroys.RemoveAll(d => !Object.Alive(d.Key));
-            ActiveScene = name;
             Defer++;
             try { Scenes[name](); }
             finally { Defer--; }
@@ -409,7 +407,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
         internal readonly string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
@@ -418,7 +415,7 @@ namespace UnityEngine
         internal bool m_YieldInEof, m_Done;
         internal Coroutine(MonoBehaviour owner, IEnumerator root, string name)
         {
-            m_Owner = owner; m_Root = root; m_MethodName = name;
+            m_Owner = owner; m_MethodName = name;
             m_Stack.Push(root);
         }
     }
@@ -427,14 +424,11 @@ namespace UnityEngine
     {
         internal int m_RequestFrame;
         bool m_Done;
-        float m_Progress;
         public bool isDone { get { return m_Done; } }
-        public float progress { get { return m_Progress; } internal set { m_Progress = value; } }
-        public bool allowSceneActivation { get; set; } = true;
         internal virtual bool Tick() { return true; }
         internal void Finish()
         {
-            m_Done = true; m_Progress = 1f;
+            m_Done = true;
         }
         internal static AsyncOperation Done() { var op = new AsyncOperation(); op.Finish(); return op; }
     }
@@ -448,38 +442,28 @@ namespace UnityEngine
 
         public static float time { get { return (float)(s_InFixed ? s_Fixed : s_Time); } }
         public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : (float)Engine.Step * timeScale; } }
-        public static float unscaledDeltaTime { get { return (float)Engine.Step; } }
         public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
         public static float fixedDeltaTime { get { return (float)s_FixedDelta; } set { s_FixedDelta = value; } }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get { return s_Frame; } }
     }
 
     public static class Input
     {
         internal static Vector3 s_Pos;
-        internal static bool s_Down, s_Up, s_Held;
+        internal static bool s_Down, s_Up;
         internal static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
         internal static void Clear() { s_Down = s_Up = false; s_Keys.Clear(); }
 
         public static Vector3 mousePosition { get { return s_Pos; } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
-        public static bool GetMouseButton(int button) { return button == 0 && (s_Held || s_Down); }
         public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
-        public static int touchCount { get { return 0; } }
     }
 
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         sealed class SceneLoad : AsyncOperation
@@ -488,13 +472,10 @@ namespace UnityEngine.SceneManagement
             public SceneLoad(string name) { m_Name = name; }
             internal override bool Tick()
             {
-                if (!allowSceneActivation) { progress = 0.9f; return false; }
                 Engine.LoadSceneNow(m_Name);
                 return true;
             }
         }
-
-        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
