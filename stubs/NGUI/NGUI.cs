@@ -4,20 +4,13 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-// A widget or a panel: something with an alpha (TweenAlpha drives either).
-public abstract class UIRect : MonoBehaviour
-{
-    public abstract float alpha { get; set; }
-}
-
-public class UIWidget : UIRect
+public class UIWidget : MonoBehaviour
 {
     public Color color = new Color(1f, 1f, 1f, 1f);
     public int width = 100;
     public int height = 100;
-    public int depth;
 
-    public override float alpha { get { return color.a; } set { color.a = value; } }
+    public float alpha { get { return color.a; } set { color.a = value; } }
     public Vector2 localSize { get { return new Vector2(width, height); } }
 
     // Snaps the widget to whole pixels.
@@ -66,12 +59,9 @@ public class UIAtlas : ScriptableObject
     }
 }
 
-public class UIPanel : UIRect
+public class UIPanel : MonoBehaviour
 {
     public int depth;
-    [SerializeField] float mAlpha = 1f;
-
-    public override float alpha { get { return mAlpha; } set { mAlpha = System.Math.Clamp(value, 0f, 1f); } }
 }
 
 public class UIRoot : MonoBehaviour { }
@@ -93,14 +83,11 @@ public class NGUIDebug : MonoBehaviour { }
 // Tints the widget on its object by state: the default colour, or grey when disabled.
 public class UIButtonColor : MonoBehaviour
 {
-    public enum State { Normal, Hover, Pressed, Disabled }
+    public enum State { Normal, Disabled }
 
     public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
-    protected State mState = State.Normal;
     bool mHasDefault;
     Color mDefaultColor;
-
-    public State state { get { return mState; } set { SetState(value, false); } }
 
     public Color defaultColor
     {
@@ -120,7 +107,6 @@ public class UIButtonColor : MonoBehaviour
     public virtual void SetState(State state, bool instant)
     {
         Color c = defaultColor;
-        mState = state;
         UIWidget w = GetComponent<UIWidget>();
         if (w != null) w.color = state == State.Disabled ? disabledColor : c;
     }
@@ -182,13 +168,6 @@ public class EventDelegate
 {
     public MonoBehaviour target;
     public string methodName;
-
-    public EventDelegate() { }
-    public EventDelegate(MonoBehaviour target, string methodName)
-    {
-        this.target = target;
-        this.methodName = methodName;
-    }
 
     public bool isValid { get { return target != null && !string.IsNullOrEmpty(methodName); } }
 

@@ -1,39 +1,20 @@
 // NGUI stand-in: UITweener and the tweens the scripts use. An enabled tween runs in Update over
-// `duration` (after `delay`) from its start towards its end (or back, played in reverse); when it
-// gets there it disables itself and then calls its onFinished handlers (UITweener.current set).
+// `duration` from its start towards its end (or back, played in reverse); when it gets there it
+// disables itself and then calls its onFinished handlers.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public static UITweener current;
-
-    public float delay;
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     float mFactor;
     bool mForward = true;
-    bool mStarted;
-    float mDelayLeft;
-
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = System.Math.Clamp(value, 0f, 1f); Sample(mFactor, false); }
-    }
 
     protected virtual void Update()
     {
         float dt = Time.deltaTime;
-        if (!mStarted) { mStarted = true; mDelayLeft = delay; }
-        if (mDelayLeft > 0f)
-        {
-            mDelayLeft -= dt;
-            if (mDelayLeft > 0f) return;
-            dt = -mDelayLeft;
-        }
-
         float step = duration > 0f ? dt / duration : 1f;
         mFactor += mForward ? step : -step;
         bool finished = mForward ? mFactor >= 1f : mFactor <= 0f;
@@ -42,10 +23,7 @@ public abstract class UITweener : MonoBehaviour
         if (!finished) return;
 
         enabled = false;
-        UITweener prev = current;
-        current = this;
         EventDelegate.Execute(onFinished);
-        current = prev;
     }
 
     public void Sample(float factor, bool isFinished) { OnUpdate(factor, isFinished); }
@@ -53,17 +31,14 @@ public abstract class UITweener : MonoBehaviour
     public void Play(bool forward)
     {
         mForward = forward;
-        mStarted = false;
         enabled = true;
     }
 
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
 
     // Back to the start of the current direction, shown at once.
     public void ResetToBeginning()
     {
-        mStarted = false;
         mFactor = mForward ? 0f : 1f;
         Sample(mFactor, false);
     }
@@ -101,7 +76,7 @@ public class TweenColor : UITweener
     }
 }
 
-// Fades the widget or panel on its object.
+// Fades the widget on its object.
 public class TweenAlpha : UITweener
 {
     public float from = 1f;
@@ -109,7 +84,7 @@ public class TweenAlpha : UITweener
 
     protected override void OnUpdate(float f, bool isFinished)
     {
-        UIRect r = GetComponent<UIRect>();
-        if (r != null) r.alpha = Lerp(from, to, f);
+        UIWidget w = GetComponent<UIWidget>();
+        if (w != null) w.alpha = Lerp(from, to, f);
     }
 }

@@ -3,10 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public interface IReuseCellData
-{
-    int Index { get; set; }
-}
+public interface IReuseCellData { }
 
 public abstract class UIReuseScrollViewCell : MonoBehaviour
 {
@@ -41,10 +38,9 @@ public class UIReuseGrid : MonoBehaviour
         UpdateAllCellData();
     }
 
-    // Appends an item, numbering it; refresh shows the change at once.
+    // Appends an item; refresh shows the change at once.
     public void AddItem(IReuseCellData item, bool refresh)
     {
-        item.Index = m_Items.Count;
         m_Items.Add(item);
         if (refresh) UpdateAllCellData();
     }
