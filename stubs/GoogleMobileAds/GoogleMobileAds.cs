@@ -1,8 +1,8 @@
 /*
  * Stands in for the Google Mobile Ads SDK (GoogleMobileAds.Api): loading always succeeds; a shown
  * rewarded video raises opening, rewarded and closed; a shown interstitial raises opening and
- * closed; a banner shows when loaded and remembers Show/Hide. Each show prints one `[ad]` line to
- * Console.Out. A full-screen ad takes the player out of the app, so it pauses and resumes it.
+ * closed; a banner shows when loaded. Each show prints one `[ad]` line to Console.Out. A full-screen
+ * ad takes the player out of the app, so it pauses and resumes it.
  */
 using System;
 using UnityEngine;
@@ -35,11 +35,7 @@ namespace GoogleMobileAds.Api
 		public string Message { get; set; }
 	}
 
-	public class Reward : EventArgs
-	{
-		public string Type { get; set; }
-		public double Amount { get; set; }
-	}
+	public class Reward : EventArgs { }
 
 	/// <summary>What every ad format shares: its events and whether an ad is loaded.</summary>
 	public abstract class AdBase
@@ -81,8 +77,6 @@ namespace GoogleMobileAds.Api
 	{
 		readonly AdPosition position;
 
-		public bool IsShown { get; private set; }
-
 		public BannerView(string adUnitId, AdSize size, AdPosition position)
 		{
 			this.position = position;
@@ -101,7 +95,6 @@ namespace GoogleMobileAds.Api
 
 		void SetShown(bool shown)
 		{
-			IsShown = shown;
 			Console.Out.WriteLine("[ad] banner " + position + (shown ? " shown" : " hidden"));
 		}
 	}
@@ -128,7 +121,7 @@ namespace GoogleMobileAds.Api
 		// Watched to the end: the reward comes before the video closes.
 		public void Show()
 		{
-			ShowFullScreen("rewarded video", () => OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 }));
+			ShowFullScreen("rewarded video", () => OnAdRewarded?.Invoke(this, new Reward()));
 		}
 	}
 }

@@ -1,6 +1,6 @@
 /*
  * Stands in for the native plugins' store (VoxelBusters.NativePlugins.Billing): it sells the coin
- * packs of NPSettings.Billing; a purchase answers unpaid (the transaction FAILED, with an error)
+ * packs of NPSettings.Billing; a purchase answers unpaid (the transaction FAILED)
  * unless a test sets Billing.Paid; restoring finds nothing. The store sheet takes the player out
  * of the app, so a purchase pauses and resumes it.
  */
@@ -29,8 +29,6 @@ namespace VoxelBusters.NativePlugins
 		public string ProductIdentifier { get; set; }
 		public eBillingTransactionState TransactionState { get; set; }
 		public eBillingTransactionVerificationState VerificationState { get; set; }
-		public string TransactionReceipt { get; set; }
-		public string Error { get; set; }
 	}
 
 	public class Billing
@@ -57,13 +55,11 @@ namespace VoxelBusters.NativePlugins
 			{
 				transaction.TransactionState = eBillingTransactionState.PURCHASED;
 				transaction.VerificationState = eBillingTransactionVerificationState.SUCCESS;
-				transaction.TransactionReceipt = "receipt-" + product.ProductIdentifier + "-" + Guid.NewGuid().ToString("N");
 			}
 			else
 			{
 				transaction.TransactionState = eBillingTransactionState.FAILED;
 				transaction.VerificationState = eBillingTransactionVerificationState.NOT_CHECKED;
-				transaction.Error = "The payment was not made.";
 			}
 			Host.Pause(true);
 			Host.Pause(false);

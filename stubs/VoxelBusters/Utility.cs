@@ -9,11 +9,7 @@ using VoxelBusters.NativePlugins.Internal;
 
 namespace VoxelBusters.NativePlugins
 {
-	public class PlatformValue
-	{
-		public eRuntimePlatform Platform { get; set; }
-		public string Value { get; set; }
-	}
+	public class PlatformValue { }
 
 	public class RateMyAppSettings
 	{
@@ -40,8 +36,6 @@ namespace VoxelBusters.NativePlugins
 			get { return rateMyApp ?? (rateMyApp = CreateRateMyApp(new RateMyAppSettings())); }
 		}
 
-		public int ApplicationIconBadgeNumber { get; private set; }
-
 		/// <summary>Runs the rate-app dialog; true when it was shown (never, here).</summary>
 		public bool RunRateApp() { return false; }
 
@@ -50,7 +44,7 @@ namespace VoxelBusters.NativePlugins
 			Application.OpenURL("market://details?id=" + applicationID);
 		}
 
-		public void SetApplicationIconBadgeNumber(int badgeNumber) { ApplicationIconBadgeNumber = badgeNumber; }
+		public void SetApplicationIconBadgeNumber(int badgeNumber) { }
 
 		public RateMyApp CreateRateMyApp(RateMyAppSettings settings) { return new RateMyApp(settings); }
 	}
