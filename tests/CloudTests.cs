@@ -42,7 +42,7 @@ public class CloudTests
 		Assert.Contains("[PlayGameWindow] 0 | 500 | 50 | 7 | 8 | 9", screens[0]);
 		Assert.Contains("[PlayGameWindow] 0 | 0 | 0 | 5 | 5 | 5", screens[1]);
 		Assert.Contains("[MainMenuWindow] Flower | 2/8", screens[1]);
-		Assert.NotEqual(GameRun.Board(screens[1]), GameRun.Board(screens[2]));
+		Assert.NotEqual(GameRun.Rows(screens[1]), GameRun.Rows(screens[2]));
 		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", screens[3]);
 		Assert.Contains("[MsgBox] Your data has been synced with the cloud. {BtnOK}", screens[3]);
 		Assert.Contains("[LoginWindow]", screens[5]);

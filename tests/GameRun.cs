@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>Runs the start (example/) as a process with typed commands and returns what it printed.</summary>
 public static class GameRun
@@ -61,11 +62,15 @@ public static class GameRun
 		return output;
 	}
 
-	/// <summary>The board lines of a screen.</summary>
-	public static string Board(string screen)
+	/// <summary>The board rows of a screen, cells split by one space ("8 . . .").</summary>
+	public static string[] Rows(string screen)
 	{
-		return string.Join("\n", Array.FindAll(screen.Split('\n'), line => line.StartsWith("board |")));
+		return screen.Split('\n').Where(l => l.StartsWith("board |"))
+			.Select(l => string.Join(" ", l.Substring(7).Split(' ', StringSplitOptions.RemoveEmptyEntries))).ToArray();
 	}
+
+	/// <summary>The 16 cells of the first board on a screen, row by row.</summary>
+	public static string[] Cells(string screen) => Rows(screen).Take(4).SelectMany(r => r.Split(' ')).ToArray();
 
 	/// <summary>The last screen printed after the command given (or the last one).</summary>
 	public static string LastScreen(string output)

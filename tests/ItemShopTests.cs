@@ -12,8 +12,8 @@ public class ItemShopTests
 		// 8 at the top left, 2s below it; one undo item left (written the way the game saves it)
 		string data = WithUndoItems(1, 2, -1, -1, -1, 0, -1, -1, -1, -1, -1, -1, -1, 0, -1, -1, -1);
 		string[] s = GameRun.Play(data, "right", "down", "tap PlayGameWindow OnUseItemRestore", "tap PlayGameWindow OnUseItemRestore").Split("=== screen");
-		Assert.Equal(Rows(s[2]), Rows(s[4]));
-		Assert.NotEqual(Rows(s[3]), Rows(s[4]));
+		Assert.Equal(GameRun.Rows(s[2]), GameRun.Rows(s[4]));
+		Assert.NotEqual(GameRun.Rows(s[3]), GameRun.Rows(s[4]));
 		Assert.Contains(Items + "0 | 11111111 | 11111111", s[4]);
 		Assert.Contains("[ShopWindow]", s[5]);
 	}
@@ -23,9 +23,9 @@ public class ItemShopTests
 	{
 		string[] s = GameRun.Play(GameRun.SavedBoard(0, 2, -1, -1, -1, 0, -1, -1, -1, 1, -1, -1, -1, -1, -1, -1, 0),
 			"tap PlayGameWindow OnUseItemClean", "down").Split("=== screen");
-		Assert.Equal(new[] { "8 . . .", ". . . .", ". . . .", ". . . ." }, Rows(s[2]));
+		Assert.Equal(new[] { "8 . . .", ". . . .", ". . . .", ". . . ." }, GameRun.Rows(s[2]));
 		Assert.Contains(Items + "11111111 | 11111111 | 11111110", s[2]);
-		Assert.StartsWith("8 ", Rows(s[3])[3]);
+		Assert.StartsWith("8 ", GameRun.Rows(s[3])[3]);
 	}
 
 	[Fact]
@@ -66,16 +66,16 @@ public class ItemShopTests
 		// Flower: steps up to 4 (32) may be raised. 128 and 64 are above it; 32 can go up.
 		string[] s = GameRun.Play(GameRun.SavedBoard(0, 6, 5, 4, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1),
 			"tap PlayGameWindow OnUseItemMagic", "pick 0 0", "pick 0 1", "pick 0 2").Split("=== screen");
-		Assert.Equal("128 64 32 .", Rows(s[4])[0]);
-		Assert.Equal("128 64 64 .", Rows(s[5])[0]);
+		Assert.Equal("128 64 32 .", GameRun.Rows(s[4])[0]);
+		Assert.Equal("128 64 64 .", GameRun.Rows(s[5])[0]);
 		Assert.Contains(Items + "11111111 | 11111110 | 11111111", s[5]);
 		// 16 is below the limit but the highest: it stays; the 8 goes up; after a cancel the 2 stays.
 		s = GameRun.Play(GameRun.SavedBoard(0, 3, 2, 0, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1),
 			"tap PlayGameWindow OnUseItemMagic", "pick 0 0", "pick 0 1", "tap PlayGameWindow OnUseItemMagic",
 			"tap PlayGameWindow OnMagicCancel", "pick 0 2").Split("=== screen");
-		Assert.Equal("16 8 2 .", Rows(s[3])[0]);
-		Assert.Equal("16 16 2 .", Rows(s[4])[0]);
-		Assert.Equal("16 16 2 .", Rows(s[7])[0]);
+		Assert.Equal("16 8 2 .", GameRun.Rows(s[3])[0]);
+		Assert.Equal("16 16 2 .", GameRun.Rows(s[4])[0]);
+		Assert.Equal("16 16 2 .", GameRun.Rows(s[7])[0]);
 		Assert.Contains(Items + "11111111 | 11111110 | 11111111", s[7]);
 	}
 
@@ -84,7 +84,7 @@ public class ItemShopTests
 	{
 		string[] s = GameRun.Play(GameRun.SavedBoard(0, 0, 1, 0, 1, -1, -1, -1, -1, 1, -1, -1, -1, -1, -1, -1, 0),
 			"tap PlayGameWindow OnUseItemClean").Split("=== screen");
-		var tiles = string.Join(" ", Rows(s[2])).Split(' ').Where(c => c != ".").ToArray();
+		var tiles = GameRun.Cells(s[2]).Where(c => c != ".").ToArray();
 		Assert.Single(tiles);
 		Assert.Contains(tiles[0], new[] { "2", "4" });
 		Assert.Contains(Items + "11111111 | 11111111 | 11111110", s[2]);
@@ -135,11 +135,5 @@ public class ItemShopTests
 		users.userSaveData.Items[EITEM_TYPE.Undo] = undo;
 		users.SaveAll();
 		return data;
-	}
-
-	static string[] Rows(string screen)
-	{
-		return screen.Split('\n').Where(l => l.StartsWith("board |"))
-			.Select(l => string.Join(" ", l.Substring(7).Split(' ', System.StringSplitOptions.RemoveEmptyEntries))).ToArray();
 	}
 }

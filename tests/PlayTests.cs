@@ -14,18 +14,18 @@ public class PlayTests
 		string data = GameRun.SavedBoard(500, 7, 3, 2, 3, 3, 2, 3, 2, 2, 3, 2, 3, 4, 5, 4, E);
 		string[] screens = GameRun.Play(data, "right", "tap MsgBox OnBtnOK", "up", "tap PlayGameWindow OnRestart", "tap MsgBox OnBtnNo").Split("> ");
 		Assert.Contains("[sound] Merge_", screens[1]);
-		Assert.Equal(new[] { "2", "32", "64", "32" }, Cells(screens[1]).Skip(12));
+		Assert.Equal(new[] { "2", "32", "64", "32" }, GameRun.Cells(screens[1]).Skip(12));
 		Assert.Contains("[MsgBox] No more moves!", screens[1]);
 		Assert.Contains("[PlayGameWindow] 500 | 580 | 0 | 580\n", screens[3]);
 		Assert.DoesNotContain("[MainMenuWindow]", screens[3]);
 		Assert.Contains("[ad] interstitial", screens[4]);
 		Assert.Contains("[MsgBox] Watch a video", screens[4]);
-		Assert.Equal(2, Cells(screens[5]).Count(c => c != "."));
+		Assert.Equal(2, GameRun.Cells(screens[5]).Count(c => c != "."));
 		Assert.Contains("[PlayGameWindow] 0 | 580 |", screens[5]);
 
 		// the finished game leaves no board to continue; the best score stays
 		string next = GameRun.Play(data);
-		Assert.Equal(2, Cells(next).Count(c => c != "."));
+		Assert.Equal(2, GameRun.Cells(next).Count(c => c != "."));
 		Assert.Contains("[PlayGameWindow] 0 | 580 |", next);
 	}
 
@@ -36,14 +36,14 @@ public class PlayTests
 		string[] screens = GameRun.Play(data, "tap PlayGameWindow OnBtnNewThemaStart", "left", "tap PlayGameWindow OnBtnNewThemaStart").Split("> ");
 		// no clear screen yet: its button is not shown
 		Assert.StartsWith("tap PlayGameWindow OnBtnNewThemaStart\nno control PlayGameWindow OnBtnNewThemaStart\n", screens[1]);
-		Assert.Equal(Cells(screens[0]), Cells(screens[1]));
+		Assert.Equal(GameRun.Cells(screens[0]), GameRun.Cells(screens[1]));
 		screens = screens.Skip(1).ToArray();
-		Assert.Equal("256", Cells(screens[1])[0]);
+		Assert.Equal("256", GameRun.Cells(screens[1])[0]);
 		Assert.Contains("[PlayGameWindow] 660 | 0 | 0 | Theme 'Flower' complete!", screens[1]);
 		Assert.Contains("[MainMenuWindow] Flower | 8/8", screens[1]);
 		Assert.Contains("[ad] interstitial", screens[2]);
 		Assert.Contains("[MainMenuWindow] Black Bear | 2/9", screens[2]);
-		Assert.Equal(2, Cells(screens[2]).Count(c => c != "."));
+		Assert.Equal(2, GameRun.Cells(screens[2]).Count(c => c != "."));
 	}
 
 	[Fact]
@@ -71,9 +71,9 @@ public class PlayTests
 		string data = GameRun.SavedBoard(100, 2, 2, E, E, E, E, E, E, E, E, E, E, E, E, E, E);
 		string[] first = GameRun.Play(data, "left", "down", "quit").Split("> ");
 		string[] next = GameRun.Play(data, "tap PlayGameWindow OnUseItemRestore").Split("> ");
-		Assert.Equal(Cells(first[2]), Cells(next[0]));
+		Assert.Equal(GameRun.Cells(first[2]), GameRun.Cells(next[0]));
 		Assert.Contains("[PlayGameWindow] 110 |", next[0]);
-		Assert.Equal(Cells(first[1]), Cells(next[1]));
+		Assert.Equal(GameRun.Cells(first[1]), GameRun.Cells(next[1]));
 		Assert.Contains("| 11111110 |", next[1]);
 	}
 
@@ -110,10 +110,7 @@ public class PlayTests
 		Assert.Equal(660, user.GetBestScore());
 	}
 
-	static string[] Moved(int[] cells, string move) => Cells(GameRun.LastScreen(GameRun.Play(GameRun.SavedBoard(0, cells), move)));
+	static string[] Moved(int[] cells, string move) => GameRun.Cells(GameRun.LastScreen(GameRun.Play(GameRun.SavedBoard(0, cells), move)));
 
 	static string[] Pick(string[] cells, params int[] at) => at.Select(i => cells[i]).ToArray();
-
-	static string[] Cells(string screen) => screen.Split('\n').Where(l => l.StartsWith("board |"))
-		.Take(4).SelectMany(l => l.Substring(7).Split(' ', System.StringSplitOptions.RemoveEmptyEntries)).ToArray();
 }

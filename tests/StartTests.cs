@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class StartTests
@@ -24,14 +25,6 @@ public class StartTests
 		Assert.Contains("[PlayGameWindow] 110 |", screen);
 	}
 
-	static int Tiles(string screen)
-	{
-		int count = 0;
-		foreach (string line in screen.Split('\n'))
-			if (line.StartsWith("board |"))
-				foreach (string cell in line.Substring(7).Split(' ', System.StringSplitOptions.RemoveEmptyEntries))
-					if (cell != ".")
-						count++;
-		return count;
-	}
+
+	static int Tiles(string screen) => GameRun.Cells(screen).Count(c => c != ".");
 }

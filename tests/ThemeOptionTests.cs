@@ -65,7 +65,7 @@ public class ThemeOptionTests
 			"tap OptionWindow OnSelectGER", "tap MsgBox OnBtnYes", "show").Split("> ");
 		Assert.Contains("[OptionWindow] Sound effects: ON | Music: ON", screens[1]);
 		Assert.DoesNotContain("[MainMenuWindow]", screens[1]);
-		Assert.Equal(GameRun.Board(screens[1]), GameRun.Board(screens[2]));
+		Assert.Equal(GameRun.Rows(screens[1]), GameRun.Rows(screens[2]));
 		Assert.Contains("[OptionWindow] Sound effects: OFF | Music: ON", screens[3]);
 		Assert.Contains("[OptionWindow] Sound effects: OFF | Music: OFF", screens[4]);
 		Assert.Contains("[url] mailto:", screens[5]);
@@ -82,7 +82,7 @@ public class ThemeOptionTests
 		Assert.Contains("[ThemaWindow] Blume |", screens[0]);
 		Assert.Contains("[OptionWindow] Soundeffekte: AUS | Musik: AUS", screens[1]);
 		Assert.Contains("[MainMenuWindow]", screens[2]);
-		Assert.NotEqual(GameRun.Board(screens[2]), GameRun.Board(screens[3]));
+		Assert.NotEqual(GameRun.Rows(screens[2]), GameRun.Rows(screens[3]));
 	}
 
 	[Fact]
