@@ -210,7 +210,7 @@ public static class Program
 		MethodInfo call = manager?.GetType().GetMethod(method, Type.EmptyTypes);
 		if (call != null)
 		{
-			Invoke(() => call.Invoke(manager, null));
+			Invoke(() => call.Invoke(manager, BindingFlags.DoNotWrapExceptions, null, null, null));
 			return;
 		}
 		Console.WriteLine("no control " + objectName + " " + method);
@@ -225,7 +225,7 @@ public static class Program
 		}
 		catch (Exception e)
 		{
-			Host.Log.WriteLine("Exception: " + (e is TargetInvocationException ? e.InnerException : e));
+			Host.Log.WriteLine("Exception: " + e);
 		}
 	}
 
