@@ -27,12 +27,14 @@ public class ThemeOptionTests
 	public void ThemeStepsShowTheReachedStepAtEachOpeningAndMoveWithinTheTheme()
 	{
 		string data = GameRun.SavedBoard(100, 1, 1, 2, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1);
-		string[] screens = GameRun.Play(data, "tap PlayGameWindow OnBtnThemaStep", "tap ThemaStepWindow OnBtnClose", "left",
+		string[] screens = GameRun.Play(data, "tap PlayGameWindow OnBtnThemaStep", "back", "left",
 			"tap MainMenuWindow OnBtnOpenThemaStep", "tap ThemaStepWindow OnBtnNext", "tap ThemaStepWindow OnBtnNext",
 			"tap ThemaStepWindow OnBtnNext", "tap ThemaStepWindow OnBtnNext", "tap ThemaStepWindow OnBtnPrev",
 			"tap ThemaStepWindow OnBtnClose").Split("> ");
 		Assert.Contains("[ThemaStepWindow] Stages of 'Animal' | Flower | 2 / 8 | 2 | Step 1", screens[1]);
+		// the back key closes the steps as their close button does: the theme tab is back
 		Assert.DoesNotContain("[ThemaStepWindow]", screens[2]);
+		Assert.Contains("[ThemaWindow]", screens[2]);
 		// the board takes swipes again once the steps are closed
 		Assert.Contains("[MainMenuWindow] Flower | 3/8", screens[3]);
 		Assert.Contains("[ThemaStepWindow] Stages of 'Animal' | Flower | 3 / 8 | 4 | Step 2 | 8 | Step 3", screens[4]);

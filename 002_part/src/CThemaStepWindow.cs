@@ -18,6 +18,7 @@ public class CThemaStepWindow : CWindow
             isOpenPopup = false;
 
         Global.WindowMgr.HideWindow(EWINDOW_ID.ThemaStepWindow);
+        Global.WindowMgr.ShowWindow(EWINDOW_ID.ThemaWindow, true);
 
         return true;
     }
