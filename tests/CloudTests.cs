@@ -31,6 +31,9 @@ public class CloudTests
 		// First time: signed in, the best score reported, then the achievements view.
 		Assert.Contains("[achievements] achievementThema1clear: 0%", screens[2]);
 		Assert.Contains("[leaderboard] leaderboardThema1scoreranking: 500", screens[3]);
+		// with no best score to report yet, the first press shows the view too
+		screens = GameRun.Play(GameRun.NewFolder(), "tap PlayGameWindow OnBtnGPG", "tap PlayGameWindow OnBtnLeadboard").Split("> ");
+		Assert.Contains("[leaderboard] leaderboardThema1scoreranking: -", screens[2]);
 	}
 
 	[Fact]

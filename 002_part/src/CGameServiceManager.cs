@@ -129,6 +129,8 @@ public class CGameServiceManager
         m_LeaderBoardCallback = callback;
         m_LeaderBoardCurCount = 0;
         m_LeaderBoardCallbackCount = Global.userDataMgr.userSaveData.BestScores.Count;
+        if (m_LeaderBoardCallbackCount == 0)
+            LeaderboardCallback();
 
         foreach (var item in Global.userDataMgr.userSaveData.BestScores)
         {
