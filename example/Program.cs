@@ -111,6 +111,7 @@ public static class Program
 		panManager.TouchArea.size = new Vector3(1000f, 1000f, 1f);
 		panManager.swipeDector = pan.AddComponent<SwipeDetector>();
 		var fireWork = Child(pan, "FireWork");
+		fireWork.SetActive(false);
 		panManager.FireWork = fireWork.AddComponent<CParticleEffect>();
 		panManager.FireWork.baseParticle = fireWork.AddComponent<ParticleSystem>();
 

@@ -17,6 +17,7 @@ public class PlayTests
 		Assert.Equal(new[] { "2", "32", "64", "32" }, GameRun.Cells(screens[1]).Skip(12));
 		Assert.Contains("[MsgBox] No more moves!", screens[1]);
 		Assert.Contains("[PlayGameWindow] 500 | 580 | 0 | 580\n", screens[3]);
+		Assert.Contains("[effect] FireWork", screens[3]);
 		Assert.DoesNotContain("[MainMenuWindow]", screens[3]);
 		Assert.Contains("[ad] interstitial", screens[4]);
 		Assert.Contains("[MsgBox] Watch a video", screens[4]);

@@ -1,7 +1,7 @@
 // Stand-in for Unity's built-in components and asset types (UnityEngine): Camera with the plain
 // screen mapping (screen x, y = world x, y), Physics.Raycast against BoxColliders, LayerMask, audio (prints
-// `[sound] <clip>`), Animation, ParticleSystem, renderers, meshes, materials, textures, sprites,
-// TextAsset and TextMesh.
+// `[sound] <clip>`), Animation, ParticleSystem (prints `[effect] <object>`), renderers, meshes,
+// materials, textures, sprites, TextAsset and TextMesh.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -192,7 +192,7 @@ namespace UnityEngine
 
         public MainModule main { get { return new MainModule(this); } }
 
-        public void Play() { }
+        public void Play() { Console.Out.WriteLine("[effect] " + name); }
         public void Stop() { }
     }
 
