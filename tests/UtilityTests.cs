@@ -105,6 +105,27 @@ public class UtilityTests
 		Assert.Equal(secret, CryptorEngine.Decrypt(cypher, true));
 	}
 
+	[Fact]
+	public void SavedDataLoadsBackIntoANewManager()
+	{
+		NewData();
+		var saved = new CSaveDataManager();
+		saved.LoadFirstData();
+		SNPCAbility ability = saved.GetNpcData(2).Abillitys[1];
+		ability.Level = 7;
+		ability.Exp = 345;
+		saved.GetNpcData(2).Abillitys[1] = ability;
+		saved.SaveData();
+
+		var loaded = new CSaveDataManager();
+		loaded.LoadData();
+		Assert.Equal(4, loaded.MaxNpcData);
+		Assert.Equal((ushort)3, loaded.GetNpcData(2).id);
+		Assert.Equal((ushort)2, loaded.GetNpcData(2).Abillitys[1].Id);
+		Assert.Equal((7, 345), (loaded.GetNpcData(2).Abillitys[1].Level, loaded.GetNpcData(2).Abillitys[1].Exp));
+		Assert.Equal(1, loaded.GetNpcData(3).Abillitys[3].Level);
+	}
+
 	static int s_Steps;
 	static IEnumerator Counting() { while (true) { s_Steps++; yield return null; } }
 

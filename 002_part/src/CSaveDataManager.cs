@@ -23,7 +23,25 @@ public class CSaveDataManager
 			{
 				using(var TempBinaryReader = new BinaryReader(TempFileStream))
 				{
-					
+					m_SaveData = new SaveData();
+					m_SaveData.MaxNPCMember = TempBinaryReader.ReadInt32();
+					m_SaveData.Npcs = new List<SNPCData>();
+					for (int i = 0; i < m_SaveData.MaxNPCMember; ++i)
+					{
+						SNPCData NpcData = new SNPCData();
+						NpcData.id = TempBinaryReader.ReadUInt16();
+						NpcData.Abillitys = new List<SNPCAbility>();
+						for (int j = 0; j < MaxNPCAbility; ++j)
+						{
+							SNPCAbility Ability = new SNPCAbility();
+							Ability.Id = TempBinaryReader.ReadUInt16();
+							Ability.Level = TempBinaryReader.ReadInt32();
+							Ability.Exp = TempBinaryReader.ReadInt32();
+							NpcData.Abillitys.Add(Ability);
+						}
+
+						m_SaveData.Npcs.Add(NpcData);
+					}
 				}
 			}
 		}
@@ -59,7 +77,17 @@ public class CSaveDataManager
 		{
 			using(var TempBinaryWriter = new BinaryWriter(TempFileStream))
 			{
-			
+				TempBinaryWriter.Write(m_SaveData.MaxNPCMember);
+				foreach (SNPCData NpcData in m_SaveData.Npcs)
+				{
+					TempBinaryWriter.Write(NpcData.id);
+					foreach (SNPCAbility Ability in NpcData.Abillitys)
+					{
+						TempBinaryWriter.Write(Ability.Id);
+						TempBinaryWriter.Write(Ability.Level);
+						TempBinaryWriter.Write(Ability.Exp);
+					}
+				}
 			}
 		}
 	}
