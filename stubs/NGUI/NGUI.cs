@@ -7,11 +7,11 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Color color = new Color(1f, 1f, 1f, 1f);
-    public int width = 100;
     public int height = 100;
 
     public float alpha { get { return color.a; } set { color.a = value; } }
-    public Vector2 localSize { get { return new Vector2(width, height); } }
+    // Only the height is kept: no script reads a widget's width.
+    public Vector2 localSize { get { return new Vector2(0f, height); } }
 
     // Snaps the widget to whole pixels.
     public virtual void MakePixelPerfect()
@@ -101,7 +101,6 @@ public class UIButtonColor : MonoBehaviour
             }
             return mDefaultColor;
         }
-        set { mDefaultColor = value; mHasDefault = true; }
     }
 
     public virtual void SetState(State state, bool instant)
@@ -114,38 +113,12 @@ public class UIButtonColor : MonoBehaviour
 
 public class UIButton : UIButtonColor
 {
-    public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    [SerializeField] string mNormalSprite;
-
-    // Enabled, and its collider (if any) takes touches.
-    public bool isEnabled
-    {
-        get
-        {
-            if (!enabled) return false;
-            Collider c = GetComponent<Collider>();
-            return c == null || c.enabled;
-        }
-        set
-        {
-            Collider c = GetComponent<Collider>();
-            if (c != null) c.enabled = value;
-            else enabled = value;
-            SetState(value ? State.Normal : State.Disabled, true);
-        }
-    }
 
     public string normalSprite
     {
-        get
-        {
-            UISprite sp = GetComponent<UISprite>();
-            return mNormalSprite ?? (sp != null ? sp.spriteName : null);
-        }
         set
         {
-            mNormalSprite = value;
             UISprite sp = GetComponent<UISprite>();
             if (sp != null) sp.spriteName = value;
         }
@@ -154,11 +127,7 @@ public class UIButton : UIButtonColor
     // A click on the button (the NGUI message): runs onClick when enabled.
     public void OnClick()
     {
-        if (!isEnabled) return;
-        UIButton prev = current;
-        current = this;
-        EventDelegate.Execute(onClick);
-        current = prev;
+        if (enabled) EventDelegate.Execute(onClick);
     }
 }
 
