@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class ItemShopTests
@@ -102,7 +101,7 @@ public class ItemShopTests
 			Program.Command("tap MainMenuWindow OnBtnShop");
 			Program.Command("tap ShopWindow OnBtnCoin0");
 			Assert.Equal(coins + 1500, save.Coin);
-			Assert.Equal("1500", Object.FindObjectOfType<CMsgBoxCash>().m_Type1Count.text);
+			Assert.Equal("1500", Global.WindowMgr.PopUp_Root.GetComponentInChildren<CMsgBoxCash>().m_Type1Count.text);
 			Program.Command("tap MsgBoxCash OnBtnOK");
 			Program.Command("tap ShopWindow OnBtnItemUndo");
 			Assert.Equal(coins, save.Coin);
@@ -110,7 +109,7 @@ public class ItemShopTests
 			var play = Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow);
 			Assert.Equal(coins.ToString(), play.mCoin.text);
 			Assert.Equal((undo + 5).ToString(), play.mRestoreCount.text);
-			var box = Object.FindObjectOfType<CMsgBoxCash>();
+			var box = Global.WindowMgr.PopUp_Root.GetComponentInChildren<CMsgBoxCash>();
 			Assert.Equal("5", box.m_Type1Count.text);
 			Assert.Equal("icon_undo", box.m_Type1Icon.spriteName);
 		}

@@ -116,7 +116,6 @@ namespace UnityEngine
 
     public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }

@@ -40,20 +40,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
         public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
 
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var found = new List<Object>();
-            foreach (GameObject go in Engine.Objects.ToArray())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) found.Add(go);
-                foreach (Component c in go.m_Components)
-                    if (type.IsInstanceOfType(c)) found.Add(c);
-            }
-            return found.ToArray();
-        }
     }
 
     public class ScriptableObject : Object { }

@@ -14,7 +14,7 @@ namespace UnityEngine
     public static class Host
     {
         public static string DataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "PlayerData");
-        public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string ResourcesPath { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static TextWriter Log { get; set; } = Console.Error;
         public static bool HasQuit { get; set; }
         /// <summary>What Application.systemLanguage answers.</summary>
@@ -33,9 +33,8 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            bool scaled = Time.timeScale > 0;
-            double end = (scaled ? Time.s_Time : Time.s_Unscaled) + seconds - Engine.Eps;
-            while (!HasQuit && (scaled ? Time.s_Time : Time.s_Unscaled) < end) Engine.Frame();
+            double end = Time.s_Time + seconds - Engine.Eps;
+            while (!HasQuit && Time.s_Time < end) Engine.Frame();
         }
 
         public static void Pause(bool paused)
@@ -86,8 +85,7 @@ namespace UnityEngine
         internal static void Frame()
         {
             Time.s_Frame++;
-            Time.s_Unscaled += Step;
-            Time.s_Time += Step * Time.timeScale;
+            Time.s_Time += Step;
             ProcessPending();
             bool started;
             do
@@ -97,15 +95,14 @@ namespace UnityEngine
                     if (b.m_On && !b.m_Started && !Doomed(b)) { started = true; CallStart(b); }
             } while (started);
             Time.s_InFixed = true;
-            while (Time.s_Fixed + Time.s_FixedDelta <= Time.s_Time + Eps)
+            while (Time.s_Fixed + Step <= Time.s_Time + Eps)
             {
-                Time.s_Fixed += Time.s_FixedDelta;
+                Time.s_Fixed += Step;
                 Each("FixedUpdate", false);
             }
             Time.s_InFixed = false;
             Each("Update", true);
             RunCoroutines(false);
-            Each("LateUpdate", false);
             InEndOfFrame = true;
             RunCoroutines(true);
             InEndOfFrame = false;
@@ -426,25 +423,20 @@ namespace UnityEngine
         bool m_Done;
         public bool isDone { get { return m_Done; } }
         internal virtual bool Tick() { return true; }
-        internal void Finish()
-        {
-            m_Done = true;
-        }
+        internal void Finish() { m_Done = true; }
         internal static AsyncOperation Done() { var op = new AsyncOperation(); op.Finish(); return op; }
     }
 
     public static class Time
     {
-        internal static double s_Time, s_Unscaled, s_Fixed, s_FixedDelta = Engine.Step;
+        internal static double s_Time, s_Fixed;
         internal static int s_Frame;
         internal static bool s_InFixed;
-        internal static void Reset() { s_Time = s_Unscaled = s_Fixed = 0; s_FixedDelta = Engine.Step; s_Frame = 0; s_InFixed = false; timeScale = 1f; }
+        internal static void Reset() { s_Time = s_Fixed = 0; s_Frame = 0; s_InFixed = false; }
 
         public static float time { get { return (float)(s_InFixed ? s_Fixed : s_Time); } }
-        public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : (float)Engine.Step * timeScale; } }
-        public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
-        public static float fixedDeltaTime { get { return (float)s_FixedDelta; } set { s_FixedDelta = value; } }
-        public static float timeScale { get; set; } = 1f;
+        public static float deltaTime { get { return (float)Engine.Step; } }
+        public static float realtimeSinceStartup { get { return (float)s_Time; } }
     }
 
     public static class Input
