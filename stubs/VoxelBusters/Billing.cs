@@ -1,8 +1,8 @@
 /*
  * Stands in for the native plugins' store (VoxelBusters.NativePlugins.Billing): it sells the coin
- * packs of NPSettings.Billing; a purchase answers unpaid (the transaction FAILED)
- * unless a test sets Billing.Paid; restoring finds nothing. The store sheet takes the player out
- * of the app, so a purchase pauses and resumes it.
+ * packs of NPSettings.Billing; a purchase answers unpaid (the transaction FAILED) unless a test
+ * sets Billing.Paid; restoring finds nothing. The store sheet takes the player out of the app, so a
+ * purchase pauses and resumes it.
  */
 using System;
 using System.Linq;

@@ -2,9 +2,9 @@
  * Stands in for the native plugins' game services (VoxelBusters.NativePlugins.GameServices): always
  * available; signing in gives a local player; reported scores and achievement progress are kept in
  * a file in the data folder (Application.persistentDataPath), as the service keeps them for the
- * player across starts, printed by the achievements and leaderboard views (`[achievements] id: progress%`,
- * `[leaderboard] id: score` on Console.Out), and LoadAchievements answers from them for every
- * achievement in NPSettings.GameServices.
+ * player across starts, printed by the achievements and leaderboard views
+ * (`[achievements] id: progress%`, `[leaderboard] id: score` on Console.Out), and LoadAchievements
+ * answers from them for every achievement in NPSettings.GameServices.
  */
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,6 @@ namespace VoxelBusters.NativePlugins
 {
 	public class User
 	{
-		public string Identifier { get; protected set; }
 		public string Name { get; protected set; }
 	}
 
@@ -29,7 +28,6 @@ namespace VoxelBusters.NativePlugins
 		public void Authenticate(Action<bool, string> onCompletion)
 		{
 			IsAuthenticated = true;
-			Identifier = "local-player";
 			Name = "Player";
 			onCompletion?.Invoke(true, null);
 		}
