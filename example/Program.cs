@@ -199,7 +199,7 @@ public static class Program
 	{
 		UIButton button = Host.RootObjects().SelectMany(Descendants).Where(g => g.name == objectName && g.activeInHierarchy)
 			.SelectMany(g => g.GetComponentsInChildren<UIButton>())
-			.Distinct().Where(b => b.enabled && b.onClick.Any(d => d.methodName == method)).Skip(nth - 1).FirstOrDefault();
+			.Where(b => b.enabled && b.onClick.Any(d => d.methodName == method)).Skip(nth - 1).FirstOrDefault();
 		if (button != null)
 		{
 			Invoke(button.OnClick);
