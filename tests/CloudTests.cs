@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
@@ -81,16 +82,20 @@ public class CloudTests
 	[Fact]
 	public void TheLeaderboardCallbackWaitsForEveryThemesReport()
 	{
-		Host.DataPath = GameRun.NewFolder();
-		Global.userDataMgr.LoadData();
-		Global.userDataMgr.userSaveData.BestScores[0] = 300;
-		Global.userDataMgr.userSaveData.BestScores[4] = 700;
-		NPBinding.GameServices.LocalUser.Authenticate(null);
+		GameRun.BootInProcess();
+		string data = Host.DataPath;
+		UserSaveData save = Global.userDataMgr.userSaveData;
+		Dictionary<int, int> kept = save.BestScores;
+		LocalUser user = NPBinding.GameServices.LocalUser;
+		bool signedIn = user.IsAuthenticated;
 		var shown = new StringWriter();
 		TextWriter console = Console.Out;
 		int calls = 0;
 		try
 		{
+			Host.DataPath = GameRun.NewFolder();
+			save.BestScores = new Dictionary<int, int> { [0] = 300, [4] = 700 };
+			user.Authenticate(null);
 			Console.SetOut(shown);
 			Global.GameServiceMgr.CheckLeaderboard(() =>
 			{
@@ -102,6 +107,9 @@ public class CloudTests
 		finally
 		{
 			Console.SetOut(console);
+			Host.DataPath = data;
+			save.BestScores = kept;
+			typeof(LocalUser).GetProperty(nameof(LocalUser.IsAuthenticated)).SetValue(user, signedIn);
 		}
 		Assert.Equal(1, calls);
 		Assert.Contains("leaderboardThema1scoreranking: 300", shown.ToString());

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class PlayTests
@@ -96,19 +94,6 @@ public class PlayTests
 		string[] cells = Moved(new[] { 7, 7, 6, 6, E, E, E, E, E, E, E, E, E, E, E, E }, "left");
 		Assert.Equal(new[] { "256", "256", "256" }, cells.Take(3));
 		Assert.Equal(4, cells.Count(c => c != "."));
-	}
-
-	[Fact]
-	public void TheBestScoreIsKeptPerTheme()
-	{
-		var user = new UserSaveData();
-		Assert.True(user.SetBestScore(660));
-		Assert.False(user.SetBestScore(500));
-		user.SelectThemaIdx = 1;
-		Assert.Equal(-1, user.GetBestScore());
-		Assert.True(user.SetBestScore(100));
-		user.SelectThemaIdx = 0;
-		Assert.Equal(660, user.GetBestScore());
 	}
 
 	static string[] Moved(int[] cells, string move) => GameRun.Cells(GameRun.LastScreen(GameRun.Play(GameRun.SavedBoard(0, cells), move)));

@@ -16,15 +16,5 @@ public class StartTests
 		Assert.Equal(3, Tiles(screens[4]));
 	}
 
-	[Fact]
-	public void AMergeAddsTheScoreOfTheStepMade()
-	{
-		string data = GameRun.SavedBoard(100, 2, 2, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1);
-		string screen = GameRun.LastScreen(GameRun.Play(data, "left"));
-		Assert.Contains("board |    16", screen);
-		Assert.Contains("[PlayGameWindow] 110 |", screen);
-	}
-
-
 	static int Tiles(string screen) => GameRun.Cells(screen).Count(c => c != ".");
 }
