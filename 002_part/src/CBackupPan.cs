@@ -227,6 +227,7 @@ public class CBackupPan
 						{
 							++backupPan[v, h];
 							backupPan[v, k] = GlobalValue.INVALID_VALUE;
+							successMove = true;
 							break;
 						}
 						else if (backupPan[v, k] != GlobalValue.INVALID_VALUE)
@@ -274,6 +275,7 @@ public class CBackupPan
 						{
 							++backupPan[v, h];
 							backupPan[v, k] = GlobalValue.INVALID_VALUE;
+							successMove = true;
 							break;
 						}
 						else if (backupPan[v, k] != GlobalValue.INVALID_VALUE)
@@ -321,6 +323,7 @@ public class CBackupPan
 						{
 							++backupPan[v, h];
 							backupPan[k, h] = GlobalValue.INVALID_VALUE;
+							successMove = true;
 							break;
 						}
 						else if (backupPan[k, h] != GlobalValue.INVALID_VALUE)
@@ -368,6 +371,7 @@ public class CBackupPan
 						{
 							++backupPan[v, h];
 							backupPan[k, h] = GlobalValue.INVALID_VALUE;
+							successMove = true;
 							break;
 						}
 						else if (backupPan[k, h] != GlobalValue.INVALID_VALUE)
