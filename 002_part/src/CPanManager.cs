@@ -634,7 +634,7 @@ public class CPanManager : MonoBehaviour
 		}
 
 
-		return isMoveLeft;
+		return isMixed || isMoveLeft;
 	}
 
 
@@ -731,7 +731,7 @@ public class CPanManager : MonoBehaviour
 		{
 			SaveCommitRestorePan();
 		}
-		return isMoveRight;
+		return isMixed || isMoveRight;
 	}
 
 
@@ -829,7 +829,7 @@ public class CPanManager : MonoBehaviour
 		{
 			SaveCommitRestorePan();
 		}
-		return isMoveUp;
+		return isMixed || isMoveUp;
 	}
 
 
@@ -927,7 +927,7 @@ public class CPanManager : MonoBehaviour
 		{
 			SaveCommitRestorePan();
 		}
-		return isMoveDown;
+		return isMixed || isMoveDown;
 	}
 
 
