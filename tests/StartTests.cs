@@ -16,5 +16,18 @@ public class StartTests
 		Assert.Equal(3, Tiles(screens[4]));
 	}
 
+	[Fact]
+	public void LoadingTheTablesAgainAsTheLoginDoesSignalsTheEndWithTheSameThemes()
+	{
+		GameRun.BootInProcess();
+		bool done = false;
+		Global.DataMgr.LoadAssetDynamicText_All();
+		Global.DataMgr.LoadAsset(() => done = true);
+		UnityEngine.Host.Run(1f);
+		Assert.True(done);
+		Assert.Equal(11, Global.DataMgr.ThemaMax);
+		Assert.Equal("No more moves!", Global.DataMgr.GetInterFaceText(123));
+	}
+
 	static int Tiles(string screen) => GameRun.Cells(screen).Count(c => c != ".");
 }

@@ -72,6 +72,7 @@ public class CDataManager
         m_AtlasFileList.Clear();
         m_InterFaceTextList.Clear();
         m_ModelFileList.Clear();
+        m_ThemaInfo.Clear();
 
         m_bIsLoad = false;
     }
