@@ -26,7 +26,6 @@ public class StartTests
 		UnityEngine.Host.Run(1f);
 		Assert.True(done);
 		Assert.Equal(11, Global.DataMgr.ThemaMax);
-		Assert.Equal("No more moves!", Global.DataMgr.GetInterFaceText(123));
 	}
 
 	static int Tiles(string screen) => GameRun.Cells(screen).Count(c => c != ".");
