@@ -26,10 +26,10 @@ public class AdBackTests
 		Assert.Contains("[ad] rewarded video", Step(output, 3));
 		int coins = int.Parse(Regex.Match(Step(output, 3), @"\[MsgBoxCash\] You got coins! \| (\d+)").Groups[1].Value);
 		Assert.InRange(coins, 10, 200);
-		Assert.Contains("[PlayGameWindow] 0 | 0 | " + coins + " | 11111111", Step(output, 4));
+		Assert.Contains("[PlayGameWindow] 0 | 0 | " + coins + " | 5 | 5 | 5", Step(output, 4));
 		Assert.Contains("[MsgBox] The next video is available in 180 s.", Step(output, 5));
 		Assert.Contains("[MsgBoxCash] You got an item! | 1", Step(output, 9));
-		Assert.Matches(@"\[PlayGameWindow\] 0 \| 0 \| " + coins + @" \| .*11111112", Step(output, 10));
+		Assert.Matches(@"\[PlayGameWindow\] 0 \| 0 \| " + coins + @" \| .*\b6\b", Step(output, 10));
 	}
 
 	[Fact]

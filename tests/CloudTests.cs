@@ -19,7 +19,7 @@ public class CloudTests
 
 		string[] b = GameRun.PlayWith("--data " + GameRun.NewFolder() + " --cloud " + cloud,
 			"tap MainMenuWindow OnBtnOption", "tap OptionWindow OnLoadCloud", "tap MsgBox OnBtnYes", "wait 1").Split("> ");
-		Assert.Contains("[PlayGameWindow] 0 | 0 | 0 | 11111111 | 11111111 | 11111111", b[0]);
+		Assert.Contains("[PlayGameWindow] 0 | 0 | 0 | 5 | 5 | 5", b[0]);
 		Assert.Contains("[MsgBox] The cloud data has been applied. {BtnOK}", b[4]);
 		Assert.Contains("[PlayGameWindow] 0 | 500 | 1000 | 7 | 8 | 9", b[4]);
 	}

@@ -13,7 +13,7 @@ public class ItemShopTests
 		string[] s = GameRun.Play(data, "right", "down", "tap PlayGameWindow OnUseItemRestore", "tap PlayGameWindow OnUseItemRestore").Split("=== screen");
 		Assert.Equal(GameRun.Rows(s[2]), GameRun.Rows(s[4]));
 		Assert.NotEqual(GameRun.Rows(s[3]), GameRun.Rows(s[4]));
-		Assert.Contains(Items + "0 | 11111111 | 11111111", s[4]);
+		Assert.Contains(Items + "0 | 5 | 5", s[4]);
 		Assert.Contains("[ShopWindow]", s[5]);
 	}
 
@@ -23,7 +23,7 @@ public class ItemShopTests
 		string[] s = GameRun.Play(GameRun.SavedBoard(0, 2, -1, -1, -1, 0, -1, -1, -1, 1, -1, -1, -1, -1, -1, -1, 0),
 			"tap PlayGameWindow OnUseItemClean", "down").Split("=== screen");
 		Assert.Equal(new[] { "8 . . .", ". . . .", ". . . .", ". . . ." }, GameRun.Rows(s[2]));
-		Assert.Contains(Items + "11111111 | 11111111 | 11111110", s[2]);
+		Assert.Contains(Items + "5 | 5 | 4", s[2]);
 		Assert.StartsWith("8 ", GameRun.Rows(s[3])[3]);
 	}
 
@@ -34,9 +34,9 @@ public class ItemShopTests
 			"tap ShopWindow OnBtnCoin0", "tap MsgBox OnBtnOK", "tap ShopWindow OnBtnClose").Split("=== screen");
 		Assert.Contains("[ShopWindow] $0.99 | $2.99 | $4.99", s[2]);
 		Assert.Contains("[MsgBox] Not enough coins.", s[3]);
-		Assert.Contains(Items + "11111111 | 11111111 | 11111111", s[3]);
+		Assert.Contains(Items + "5 | 5 | 5", s[3]);
 		Assert.Contains("[MsgBox] The purchase failed.", s[5]);
-		Assert.Contains(Items + "11111111 | 11111111 | 11111111", s[5]);
+		Assert.Contains(Items + "5 | 5 | 5", s[5]);
 		Assert.DoesNotContain("[ShopWindow]", s[7]);
 	}
 
@@ -67,7 +67,7 @@ public class ItemShopTests
 			"tap PlayGameWindow OnUseItemMagic", "pick 0 0", "pick 0 1", "pick 0 2").Split("=== screen");
 		Assert.Equal("128 64 32 .", GameRun.Rows(s[4])[0]);
 		Assert.Equal("128 64 64 .", GameRun.Rows(s[5])[0]);
-		Assert.Contains(Items + "11111111 | 11111110 | 11111111", s[5]);
+		Assert.Contains(Items + "5 | 4 | 5", s[5]);
 		// 16 is below the limit but the highest: it stays; the 8 goes up; after a cancel the 2 stays.
 		s = GameRun.Play(GameRun.SavedBoard(0, 3, 2, 0, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1),
 			"tap PlayGameWindow OnUseItemMagic", "pick 0 0", "pick 0 1", "tap PlayGameWindow OnUseItemMagic",
@@ -75,7 +75,7 @@ public class ItemShopTests
 		Assert.Equal("16 8 2 .", GameRun.Rows(s[3])[0]);
 		Assert.Equal("16 16 2 .", GameRun.Rows(s[4])[0]);
 		Assert.Equal("16 16 2 .", GameRun.Rows(s[7])[0]);
-		Assert.Contains(Items + "11111111 | 11111110 | 11111111", s[7]);
+		Assert.Contains(Items + "5 | 4 | 5", s[7]);
 	}
 
 	[Fact]
@@ -86,7 +86,7 @@ public class ItemShopTests
 		var tiles = GameRun.Cells(s[2]).Where(c => c != ".").ToArray();
 		Assert.Single(tiles);
 		Assert.Contains(tiles[0], new[] { "2", "4" });
-		Assert.Contains(Items + "11111111 | 11111111 | 11111110", s[2]);
+		Assert.Contains(Items + "5 | 5 | 4", s[2]);
 	}
 
 	[Fact]

@@ -73,7 +73,7 @@ public class PlayTests
 		Assert.Equal(GameRun.Cells(first[2]), GameRun.Cells(next[0]));
 		Assert.Contains("[PlayGameWindow] 110 |", next[0]);
 		Assert.Equal(GameRun.Cells(first[1]), GameRun.Cells(next[1]));
-		Assert.Contains("| 11111110 |", next[1]);
+		Assert.Contains("| 4 | 5 | 5", next[1]);
 	}
 
 	[Fact]

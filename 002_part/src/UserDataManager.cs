@@ -137,9 +137,9 @@ public class UserSaveData
     {
         Coin = 0; // 시작하면서 보상한다.
         SelectThemaIdx = 0;
-        Items.Add(EITEM_TYPE.Undo, 11111111);
-        Items.Add(EITEM_TYPE.Upgrade, 11111111);
-        Items.Add(EITEM_TYPE.Clean, 11111111);
+        Items.Add(EITEM_TYPE.Undo, 5);
+        Items.Add(EITEM_TYPE.Upgrade, 5);
+        Items.Add(EITEM_TYPE.Clean, 5);
     }
 
     //! Methods
