@@ -30,6 +30,20 @@ public class AdBackTests
 		Assert.Contains("[MsgBox] The next video is available in 180 s.", Step(output, 5));
 		Assert.Contains("[MsgBoxCash] You got an item! | 1", Step(output, 9));
 		Assert.Matches(@"\[PlayGameWindow\] 0 \| 0 \| " + coins + @" \| .*\b6\b", Step(output, 10));
+
+		// a saved video time that no longer parses (another locale's form) keeps the progress and frees the video
+		string data = GameRun.NewFolder(), kept = Host.DataPath;
+		Host.DataPath = data;
+		var user = new UserDataManager();
+		user.LoadData();
+		user.userSaveData.Coin = 300;
+		user.userSaveData.IsTutorialComplete = true;
+		user.userSaveData.ADrewardVideoTime = "31.13.2026 25:61";
+		user.SaveAll();
+		Host.DataPath = kept;
+		output = GameRun.Play(data, "tap MainMenuWindow OnBtnAdvertisement");
+		Assert.Contains("[PlayGameWindow] 0 | 0 | 300 | 5 | 5 | 5", Step(output, 0));
+		Assert.Contains("[ad] rewarded video", Step(output, 1));
 	}
 
 	[Fact]

@@ -297,14 +297,16 @@ public class UserDataManager
                     mUserSaveData.LoadCheckData();
                 }
 
-                if (string.IsNullOrEmpty(mUserSaveData.ADinterstitialTime) == false)
+                // An ad time that no longer parses (e.g. after a locale change) leaves that ad available.
+                DateTime ADTime;
+                if (DateTime.TryParse(mUserSaveData.ADinterstitialTime, out ADTime))
                 {
-                    Last_AD_interstitial_Time = DateTime.Parse(mUserSaveData.ADinterstitialTime);
+                    Last_AD_interstitial_Time = ADTime;
                 }
 
-                if (string.IsNullOrEmpty(mUserSaveData.ADrewardVideoTime) == false)
+                if (DateTime.TryParse(mUserSaveData.ADrewardVideoTime, out ADTime))
                 {
-                    Last_AD_rewardVideo_Time = DateTime.Parse(mUserSaveData.ADrewardVideoTime);
+                    Last_AD_rewardVideo_Time = ADTime;
                 }
             }
             catch (Exception e)
