@@ -67,6 +67,24 @@ public class RuntimeTests
 	}
 
 	[Fact]
+	public void ATileModelChangeGivesItsAttachedEffectBackToThePool()
+	{
+		WithPools(pools =>
+		{
+			pools.PreloadFromDeco(10); // Dessert: the tiles above step 11 carry an effect
+			var tile = new GameObject("Tile");
+			tile.AddComponent<BoxCollider>();
+			var deco = tile.AddComponent<CDecoControl>();
+			deco.ChangeModel(12);
+			Transform effect = deco.model.transEffect;
+			deco.ChangeModel(GlobalValue.INVALID_VALUE); // the tile merged away
+			Assert.False(effect.gameObject.activeSelf);
+			Assert.Same(Global.PoolMgr.BaseTransform, effect.parent);
+			UnityEngine.Object.Destroy(tile);
+		});
+	}
+
+	[Fact]
 	public void ASwipeGoesTheMainWayFarEnoughOnTheTouchArea()
 	{
 		GameRun.BootInProcess();

@@ -32,9 +32,7 @@ public class CDecoControl : MonoBehaviour
 	{
 		if(model != null)
 		{
-			Global.DynamicPoolMgr.Despawn(model.gameObject);
-			model = null;
-			imgaeNumTableIdx = GlobalValue.INVALID_VALUE;
+			DespawnModel();
 		}
 
 		if(numTableIdx == GlobalValue.INVALID_VALUE)
