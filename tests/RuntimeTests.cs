@@ -27,11 +27,19 @@ public class RuntimeTests
 			Host.Run(1.5f);
 			Assert.True(wait.gameObject.activeSelf);
 
+			// a timed stop or a close timer takes the place of a pending timeout, whose callback never runs
+			int timeouts = 0;
+			wait.PlayWaitTime(b => timeouts++);
+			wait.Stop(1f);
+			Host.Run(1.2f);
+			Assert.False(wait.gameObject.activeSelf);
+			wait.PlayWaitTime(b => timeouts++);
 			wait.PlayCloseTimer(CloseTime: 1f);
 			Host.Run(0.5f);
 			Assert.True(wait.gameObject.activeSelf);
 			Host.Run(0.7f);
 			Assert.False(wait.gameObject.activeSelf);
+			Assert.Equal(0, timeouts);
 		}
 		finally
 		{

@@ -4,8 +4,8 @@
  * after a delay. The timed variants share m_WaitingTime and run polled coroutines. PlayWaitTime
  * stores a callback that, at the deadline, is either invoked directly or handed to a message box
  * instead of hiding the window. StopWaitingTime clears that callback and stops every coroutine on
- * this component, so Play, Stop and a new PlayWaitTime cancel any pending timeout. Stop restores
- * the panel depth that InitWindow records.
+ * this component, so Play, PlayCloseTimer, Stop and a new PlayWaitTime cancel any pending timeout.
+ * Stop restores the panel depth that InitWindow records.
  */
 using System.Collections;
 using UnityEngine;
@@ -114,7 +114,9 @@ public class CWaitingWindow : CWindow
 		}
 
 
-		// A CloseTime of 0 starts no timer, so the overlay stays until something stops it.
+		// Cancels any earlier timeout or delayed stop, as Play does. A CloseTime of 0 starts no
+		// timer, so the overlay stays until something stops it.
+		StopWaitingTime();
 		m_WaitingTime = CloseTime;
 		if(m_WaitingTime != 0)
 		{
@@ -201,6 +203,7 @@ public class CWaitingWindow : CWindow
 		}
 		else
 		{
+			StopWaitingTime();
 			m_WaitingTime = Time.time + WaitingTime;
 			StartCoroutine("Co_Stop_WaitingTime");
 		}
