@@ -22,6 +22,7 @@ public class CFireBaseManager : MonoBehaviour
 
     private void Awake()
     {
+        instance = this;
         Global.FireBaseMgr = this;
     }
 
