@@ -1,6 +1,7 @@
 /*
  * Sets up an immediate-mode GL line pass in red after the camera renders, using the parent
- * action's line material and m_Transform's space.
+ * action's line material and the space of m_Transform, the transform last given to Selected;
+ * nothing is drawn before one is.
  */
 using UnityEngine;
 
@@ -26,8 +27,16 @@ public sealed class CLine3DRunRect : CLine3DRun
 
     }
 
+    public override void Selected(Transform SelectTransform)
+    {
+        m_Transform = SelectTransform;
+    }
+
     public override void OnPostRender()
     {
+        if (m_Transform == null)
+            return;
+
         // The material pass must be active before GL.Begin for lines to use it.
         m_ParentLine3DAction.m_LineMaterial.SetPass(0);
 
