@@ -133,7 +133,7 @@ internal class CTaskManager:MonoBehaviour {
                 return;
             
             stopped = false;
-            running = true;
+            Start();
         }
 
         IEnumerator CallWrapper()
