@@ -250,7 +250,7 @@ public class CDataManager
                 }
                 else
                 {
-                    return Path.GetFileName(info.FileName);
+                    return Path.GetFileNameWithoutExtension(info.FileName);
                 }
             }
         }
