@@ -52,6 +52,7 @@ public class CMiniDump : MonoBehaviour
             logType == LogType.Error && !IncludeDebugLogErrorCalls)
             return;
 
+        SB.Length = 0;
         SB.Append("---------------------------------------------------");
         SB.AppendLine();
 
