@@ -162,7 +162,7 @@ public class CSoundAction : MonoBehaviour
         //並且clip==null 说明场景中还没有加载背景音
         else if (!string.IsNullOrEmpty(CurFiledSoundFileID))
         {
-            PlayBGM(m_PlayBGMFileName);
+            PlayBGM(CurFiledSoundFileID);
         }
     }
 
