@@ -297,7 +297,7 @@ public class CEffect : MonoBehaviour
         ParticleSystemRenderer renderer;
 
         int i = 0;
-        float scale = transform.localScale.magnitude;
+        float scale = transform.localScale.x;
 
         for (int j = 0; j < m_Particles.Count; j++)
         {
