@@ -86,8 +86,9 @@ public class UtilityTests
 	public void ParserSkipsCommentLinesAndNamesCellsByTheHeader()
 	{
 		string data = NewData();
+		// the last line ends with a delimiter: a cell past the header's columns is left out
 		File.WriteAllText(Path.Combine(data, "table.txt"),
-			"// a note\nid\tname\trate\n//1\tskipped\t0\n1\tfirst\t2.5\n2\tsecond\t-3\n", System.Text.Encoding.Unicode);
+			"// a note\nid\tname\trate\n//1\tskipped\t0\n1\tfirst\t2.5\n2\tsecond\t-3\t\n", System.Text.Encoding.Unicode);
 		var parser = new CTxtParser("table.txt", '\t');
 		Assert.Equal(2, parser.Count);
 		Assert.Equal((ushort)1, parser[0].ToUI16("id"));

@@ -53,7 +53,7 @@ namespace Util
                 return data;
             }
             UnityEngine.Debug.LogWarning(string.Format("failed conversion Key:{0} Value:{1}", key, this[key]));
-            return (UInt16)UInt32.Parse(this[key]);
+            return checked((UInt16)UInt32.Parse(this[key]));
         }
 
         public UInt32 ToUI32(string key)
@@ -181,7 +181,7 @@ namespace Util
 						{
 							CName.Add(str);
 						}
-						else
+						else if (i < CName.Count)
 						{
 							Clos.Add(CName[i], str);
 						}
