@@ -6,7 +6,7 @@ namespace ExifLibrary
         /// <summary> Standard RGB. </summary>
         sRGB = 1,
         /// <summary> Uncalibrated. </summary>
-        Uncalibrated = 0x0FFF
+        Uncalibrated = 0xFFFF
     };
 
     /// <summary> Specifies the image compresion scheme. </summary>
