@@ -19,7 +19,7 @@ namespace Util
             {
                 LogFileSt.Seek( 0, SeekOrigin.End );
                 using(var LogFileSw = new StreamWriter(LogFileSt)) {
-                    LogFileSw.WriteLine("[" + System.DateTime.Now.ToString( "yyyy-MM-dd hh:mm:ss" )+ "]" + Str );
+                    LogFileSw.WriteLine("[" + System.DateTime.Now.ToString( "yyyy-MM-dd HH:mm:ss" )+ "]" + Str );
                 }
             }
         }
