@@ -112,10 +112,9 @@ public class CGameManager : MonoBehaviour
     {
 		if (pauseStatus)
         {
-            if (Global.PanMgr == null)
-                return;
+            if (Global.PanMgr != null)
+                Global.PanMgr.SavePanSaveData();
 
-            Global.PanMgr.SavePanSaveData();
             Global.userDataMgr.SaveAll();
         }
         else
