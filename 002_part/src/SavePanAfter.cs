@@ -62,6 +62,7 @@ public class CPanSaveDataMgr
             Debug.LogFormat("LoadData... {0}", e.Message);
             mPanSaveData = new CPanSaveData();
             mPanSaveData.mScore = 0;
+            return false;
         }
 
         return true;
