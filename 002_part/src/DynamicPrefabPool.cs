@@ -145,7 +145,7 @@ public class DynamicPrefabPool
 		// TimeOfLastCull starts at float.MinValue.
 		if (Time.time > TimeOfLastCull + CullDelay){
 			TimeOfLastCull = Time.time;
-			for (int i = CullAbove; i <= Pool.Count; i++){
+			for (int i = Pool.Count; i > CullAbove; i--){
 				Object.Destroy(Pool.Pop());				
 			}
 		}
