@@ -36,13 +36,13 @@ public class CDataManager
         System.Collections.IDictionaryEnumerator iter = Collection.GetEnumerator();  
         while(iter.MoveNext())
         {
-            if(iter.Current.GetType() == typeof(IList))
+            if(iter.Value is IList)
             {
-                (iter.Current as IList).Clear();
+                (iter.Value as IList).Clear();
             }
-            if(iter.Current.GetType() == typeof(IDictionary))
+            if(iter.Value is IDictionary)
             {
-                (iter.Current as IDictionary).Clear();
+                (iter.Value as IDictionary).Clear();
             }
         }
         Collection.Clear();
@@ -53,11 +53,11 @@ public class CDataManager
         System.Collections.IEnumerator enumer = Collection.GetEnumerator();
         while(enumer.MoveNext())
         {
-            if(enumer.Current.GetType() == typeof(IList))
+            if(enumer.Current is IList)
             {
                 (enumer.Current as IList).Clear();
             }
-            if(enumer.Current.GetType() == typeof(IDictionary))
+            if(enumer.Current is IDictionary)
             {
                 (enumer.Current as IDictionary).Clear();
             }
@@ -353,7 +353,7 @@ public class CDataManager
         if (info.Value.Type != (ushort)EATLAS_TYPE.SPRITE)
             return false;
 
-        if (sprite.atlas.spriteMaterial.name != info.Value.AtlasPrefab)
+        if (sprite.atlas == null || sprite.atlas.spriteMaterial.name != info.Value.AtlasPrefab)
         {
             sprite.atlas = Global.ResMgr.LoadUIAtlas(info.Value.AtlasPrefab);
         }
