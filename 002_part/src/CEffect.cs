@@ -321,7 +321,7 @@ public class CEffect : MonoBehaviour
         if (m_Particles.Count == 0)
             return false;
 
-        if (scale == 1)
+        if (m_OldScale == new Vector3(scale, scale, scale))
             return false;
 
         m_RevertParticle = true;
