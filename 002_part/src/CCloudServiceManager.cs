@@ -166,6 +166,7 @@ public class CCloudServiceManager : MonoBehaviour
                         catch (Exception e)
                         {
                             Debug.LogFormat("error Sync msg:{0}", e.Message);
+                            return;
                         }
 
                         if (Initial)
@@ -199,6 +200,7 @@ public class CCloudServiceManager : MonoBehaviour
                         catch (Exception e)
                         {
                             Debug.LogFormat("error Sync msg:{0}", e.Message);
+                            return;
                         }
                     }
                 }
