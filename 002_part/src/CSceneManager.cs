@@ -24,9 +24,12 @@ public class CSceneManager : MonoBehaviour {
     private void Awake()
     {
         // Only the first instance registers itself globally; DontDestroyOnLoad in Start keeps it
-        // across scene loads.
+        // across scene loads. A later instance removes itself before its Start.
         if (Global.SceneMgr != null)
+        {
+            Destroy(this);
             return;
+        }
 
         Global.SceneMgr = this;
         CurrentFieldID = EMAP.login;
