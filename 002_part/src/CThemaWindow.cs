@@ -45,6 +45,7 @@ public class CThemaWindow : CWindow
         }
         
         isOpenPopup = false;
+        IsAnimation = false;
 
         OnBtnSelectThema();//단계 UI 창 열기/닫기
         return true;
@@ -61,7 +62,7 @@ public class CThemaWindow : CWindow
             return;
 
         //한번만 실행
-        if(defFrom.x == 0.0f) {
+        if(defFrom == defTo) {
             defFrom = tweenPos.transform.localPosition;
             defTo = defFrom;
             defTo.x -= 270f;
