@@ -473,7 +473,7 @@ public class UserDataManager
 
                 //현재 윈도우가 play면 변경
                 Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow)
-                    .UpdateDataCoin();
+                    ?.UpdateDataCoin();
             }
             );
     }
@@ -512,7 +512,7 @@ public class UserDataManager
 
                 //현재 윈도우가 play면 변경
                 Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(EWINDOW_ID.PlayGameWindow)
-                    .UpdateItemCount();
+                    ?.UpdateItemCount();
             }
             );
     }
@@ -527,7 +527,7 @@ public class UserDataManager
             delegate (bool bYes)
             {
                 Global.WindowMgr.GetActiveWindow<CPlayGameWindow>(
-                                EWINDOW_ID.PlayGameWindow).UpdateDataCoin();
+                                EWINDOW_ID.PlayGameWindow)?.UpdateDataCoin();
                 // 반드시 호출해야 한다.
                 Global.PanMgr.UnlockInputPass();
             }
