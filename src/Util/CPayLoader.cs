@@ -7,7 +7,7 @@ namespace Util
 {
     public class CPayLoader
     {
-        System.String m_FileName;
+        string m_FileName;
         Dictionary<string, SPayloadData> m_Dic = null;
 
         public CPayLoader(string FileName)

@@ -117,9 +117,9 @@ namespace Util
             return m_List.GetEnumerator();
         }
 
-        public void Add(CCols Clos)
+        public void Add(CCols Cols)
         {
-            m_List.Add(Clos);
+            m_List.Add(Cols);
         }
 
         public int Count
@@ -168,11 +168,11 @@ namespace Util
 				Cells = Reader.ReadLine().Split(ColDelim);
                 if (String.Compare("//", 0, Cells[0], 0, 2) != 0) //判定記号になっていなければ
                 {
-                    CCols Clos = null;
+                    CCols Cols = null;
                     if (!IsFirst)
                     {
-                        Clos = new CCols();
-                        m_Rows.Add(Clos);
+                        Cols = new CCols();
+                        m_Rows.Add(Cols);
                     }
                     for (var i = 0; i < Cells.Length; i++)
                     {
@@ -183,7 +183,7 @@ namespace Util
 						}
 						else if (i < CName.Count)
 						{
-							Clos.Add(CName[i], str);
+							Cols.Add(CName[i], str);
 						}
                     }
                     IsFirst = false;
