@@ -43,6 +43,6 @@ public struct SThemaInfo
     public int Max;
     public int ADRewardMin;
     public int ADRewardMax;
-    public int BGThameIdx;
+    public int BGThemaIdx;
     public int NameId;
 }

@@ -80,14 +80,14 @@ public class CMainMenuWindow : CWindow
             open_stepNumber + 1, themaInfo.Value.Max);
 
         string sprite_name = "";
-        switch ((EBG_THEMA)themaInfo.Value.BGThameIdx)
+        switch ((EBG_THEMA)themaInfo.Value.BGThemaIdx)
         {
             case EBG_THEMA.ANIMAL: sprite_name = "thema_animal"; break;
             case EBG_THEMA.CROP: sprite_name = "thema_crop"; break;
             case EBG_THEMA.HOUSE: sprite_name = "thema_house"; break;
             case EBG_THEMA.TREE: sprite_name = "thema_wood"; break;
             default:
-                Debug.LogWarningFormat("out of range... {0}", themaInfo.Value.BGThameIdx); 
+                Debug.LogWarningFormat("out of range... {0}", themaInfo.Value.BGThemaIdx); 
                 return;
         }
 

@@ -1280,7 +1280,7 @@ public class CPanManager : MonoBehaviour
 		clearNumIndex = themaInfo.Value.Max - 1;
 
 
-		if(LoadThemaIdx != themaInfo.Value.BGThameIdx)
+		if(LoadThemaIdx != themaInfo.Value.BGThemaIdx)
 		{
 			DespawnPanBase();
 
@@ -1289,14 +1289,14 @@ public class CPanManager : MonoBehaviour
 
 
 			// BG에도 적용.
-			Global.BGMgr.ChangeBG((EBG_THEMA)themaInfo.Value.BGThameIdx);
+			Global.BGMgr.ChangeBG((EBG_THEMA)themaInfo.Value.BGThemaIdx);
 
 
 			string panPrefabName = "";
-			switch((EBG_THEMA)themaInfo.Value.BGThameIdx)
+			switch((EBG_THEMA)themaInfo.Value.BGThemaIdx)
 			{
 				default:
-					Debug.LogWarningFormat("out of range... {0}", themaInfo.Value.BGThameIdx);
+					Debug.LogWarningFormat("out of range... {0}", themaInfo.Value.BGThemaIdx);
 					return;
 
 				case EBG_THEMA.ANIMAL:
@@ -1319,7 +1319,7 @@ public class CPanManager : MonoBehaviour
 					panPrefabName = "panTree";
 				} break;
 			}
-			LoadThemaIdx = themaInfo.Value.BGThameIdx;
+			LoadThemaIdx = themaInfo.Value.BGThemaIdx;
 
 
 			// 현재 판 갱신

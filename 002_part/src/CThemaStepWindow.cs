@@ -67,7 +67,7 @@ public class CThemaStepWindow : CWindow
 
         SThemaInfo? TInfo = Global.DataMgr.GetThemaInfo(SelectThemaIdx);
         m_Max = TInfo.Value.Max;
-        int curBGThemaIdx = 600 + TInfo.Value.BGThameIdx;//600 = BG THEMA 0
+        int curBGThemaIdx = 600 + TInfo.Value.BGThemaIdx;//600 = BG THEMA 0
 
         string interfaceText = Global.DataMgr.GetInterFaceText(801);//의테마 '%s'스테이지 리스트
         string thema = Global.DataMgr.GetInterFaceText(curBGThemaIdx);//의테마 '%s'스테이지 리스트
