@@ -93,8 +93,8 @@ public class CBalloon : MonoBehaviour
     public void OnBtnClick()
     {
         Global.PanMgr.LockInputPass();
-        var strMag = Global.DataMgr.GetInterFaceText(905);
-        Global.WindowMgr.CreateMsgBox(strMag, EMSG_BOX_STYLE.YES_NO, null, (bool bYes) =>
+        var strMsg = Global.DataMgr.GetInterFaceText(905);
+        Global.WindowMgr.CreateMsgBox(strMsg, EMSG_BOX_STYLE.YES_NO, null, (bool bYes) =>
         {
             if(bYes)
             {

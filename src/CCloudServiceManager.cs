@@ -116,7 +116,7 @@ public class CCloudServiceManager : MonoBehaviour
                 }
                 else
                 {
-                    ChangNewData(_changedKeys, true);
+                    ChangeNewData(_changedKeys, true);
                 }
                 break;
             case eCDSReason.QUOTA_VIOLATION:
@@ -133,7 +133,7 @@ public class CCloudServiceManager : MonoBehaviour
     }
     #endregion
     #region Sync OK
-    private void ChangNewData(string[] _changedKeys, bool Initial)
+    private void ChangeNewData(string[] _changedKeys, bool Initial)
     {
         if (_changedKeys != null)
         {
@@ -244,7 +244,7 @@ public class CCloudServiceManager : MonoBehaviour
         if (userSaveDataTS.IsOpenThema(Global.userDataMgr.userSaveData.SelectThemaIdx) == false)
         {
             Global.userDataMgr.userSaveData.SelectThemaIdx = 0;
-            Global.PanMgr.RestModelAll();
+            Global.PanMgr.ResetModelAll();
             Global.PanMgr.PlayGame(false);
         }
     }

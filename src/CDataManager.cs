@@ -367,7 +367,7 @@ public class CDataManager
     }
 
 	//---------------------------------------------------------------------------------------------
-    private void LoadAssetCallBackCompelte()
+    private void LoadAssetCallBackComplete()
     {
         if (++IGlobal.LoadCounter.CurLoadCnt >= 4)
         {
@@ -390,11 +390,11 @@ public class CDataManager
 
 		for(int cnt = 0; cnt < 1; ++cnt)
 		{
-			LoadAssetDataBinary((EDATA_IN_ASSET_NAME)cnt, LoadAssetCallBackCompelte);
+			LoadAssetDataBinary((EDATA_IN_ASSET_NAME)cnt, LoadAssetCallBackComplete);
 		}
 		for(int cnt = 0; cnt < 3; ++cnt)
 		{
-			LoadAssetCommonData((EDATA_IN_COMMON_ASSET_NAME)cnt, LoadAssetCallBackCompelte);
+			LoadAssetCommonData((EDATA_IN_COMMON_ASSET_NAME)cnt, LoadAssetCallBackComplete);
 		}
 	}
 
@@ -459,10 +459,10 @@ public class CDataManager
 
     public void LoadAssetDynamicText(EDATA_IN_ASSET_NAME AssetName, ELANGUAGE_TYPE Type)
     {
-        string filname = string.Format("{0}_{1}", AssetName.ToString(), Type.ToString());
-		if (filname == null)
+        string fileName = string.Format("{0}_{1}", AssetName.ToString(), Type.ToString());
+		if (fileName == null)
 			return;
-        Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_LANGUAGE, filname, (res) =>
+        Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_LANGUAGE, fileName, (res) =>
         {
             TextAsset file = res as TextAsset;
             if (file != null)

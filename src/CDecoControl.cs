@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CDecoControl : MonoBehaviour
 {
-	int imgaeNumTableIdx = -1;
+	int imageNumTableIdx = -1;
 
 	private BoxCollider clickArea
 	{
@@ -40,12 +40,12 @@ public class CDecoControl : MonoBehaviour
 			return;
 		}
 
-		if (imgaeNumTableIdx == numTableIdx)
+		if (imageNumTableIdx == numTableIdx)
 		{
 			return;
 		}
 
-		imgaeNumTableIdx = numTableIdx;
+		imageNumTableIdx = numTableIdx;
 		string name = GetModelName(numTableIdx);
 		GameObject go = Global.DynamicPoolMgr.Spawn(name);
 		go.transform.parent = this.transform;
@@ -104,7 +104,7 @@ public class CDecoControl : MonoBehaviour
 		}
 
 		Global.DynamicPoolMgr.Despawn(model.gameObject);
-		imgaeNumTableIdx = GlobalValue.INVALID_VALUE;
+		imageNumTableIdx = GlobalValue.INVALID_VALUE;
 		model = null;
 	}
 
@@ -116,13 +116,13 @@ public class CDecoControl : MonoBehaviour
 			return;
 		}
 
-		string name = GetModelName(imgaeNumTableIdx);
+		string name = GetModelName(imageNumTableIdx);
 		GameObject go = Global.DynamicPoolMgr.Spawn(name);
 		go.transform.parent = this.transform;
 		go.transform.localPosition = Vector3.zero;
 		model = go.GetComponent<CModel>();
 
-		if (imgaeNumTableIdx > 11)
+		if (imageNumTableIdx > 11)
 		{
 			CreateAttachEffect(go.transform);
 		}

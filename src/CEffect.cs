@@ -44,7 +44,7 @@ public class CEffect : MonoBehaviour
     
     private Vector3 m_OldScale;
     private List<CEffectControl> m_ListEffectControl;
-    private List<float> m_ListInitalSize = new List<float>();
+    private List<float> m_ListInitialSize = new List<float>();
     public Vector3 OriginalSize { get { return m_OriginalSize; } }
     protected virtual void Awake()
     {
@@ -57,7 +57,7 @@ public class CEffect : MonoBehaviour
             m_DynamicPoolObject = false;
         }
         m_OldScale = m_OriginalSize = transform.localScale;
-        SetDefaultScaleParticels();
+        SetDefaultScaleParticles();
     }
 
     private void OnDisable()
@@ -68,7 +68,7 @@ public class CEffect : MonoBehaviour
         }
     }
 
-    public virtual void SetSacleFormAttachControl(float scale)
+    public virtual void SetScaleFromAttachControl(float scale)
     {
 
     }
@@ -238,9 +238,9 @@ public class CEffect : MonoBehaviour
             m_Particles[i].Stop();
     }
 
-    private void SetDefaultScaleParticels()
+    private void SetDefaultScaleParticles()
     {
-        if (m_ListInitalSize.Count != 0) return;
+        if (m_ListInitialSize.Count != 0) return;
 
         ParticleSystemRenderer renderer;
 
@@ -252,13 +252,13 @@ public class CEffect : MonoBehaviour
                 continue;
             }
 
-            m_ListInitalSize.Add(m_Particles[i].main.startSizeMultiplier);
+            m_ListInitialSize.Add(m_Particles[i].main.startSizeMultiplier);
 
             renderer = m_Particles[i].GetComponent<ParticleSystemRenderer>();
             if (renderer)
             {
-                m_ListInitalSize.Add(renderer.lengthScale);
-                m_ListInitalSize.Add(renderer.velocityScale);
+                m_ListInitialSize.Add(renderer.lengthScale);
+                m_ListInitialSize.Add(renderer.velocityScale);
             }
         }
     }
@@ -273,13 +273,13 @@ public class CEffect : MonoBehaviour
                 continue;
 
             var main = m_Particles[j].main;
-            main.startSize = m_ListInitalSize[i++];
+            main.startSize = m_ListInitialSize[i++];
 
             renderer = m_Particles[j].GetComponent<ParticleSystemRenderer>();
             if (renderer)
             {
-                renderer.lengthScale = m_ListInitalSize[i++];
-                renderer.velocityScale = m_ListInitalSize[i++];
+                renderer.lengthScale = m_ListInitialSize[i++];
+                renderer.velocityScale = m_ListInitialSize[i++];
             }
         }
     }
@@ -304,13 +304,13 @@ public class CEffect : MonoBehaviour
             if (m_Particles[j] == null)
                 continue;
             var main = m_Particles[j].main;
-            main.startSize = m_ListInitalSize[i++] * scale;
+            main.startSize = m_ListInitialSize[i++] * scale;
 
             renderer = m_Particles[j].GetComponent<ParticleSystemRenderer>();
             if (renderer)
             {
-                renderer.lengthScale = m_ListInitalSize[i++] * scale;
-                renderer.velocityScale = m_ListInitalSize[i++] * scale;
+                renderer.lengthScale = m_ListInitialSize[i++] * scale;
+                renderer.velocityScale = m_ListInitialSize[i++] * scale;
             }
         }
         return true;
@@ -346,13 +346,13 @@ public class CEffect : MonoBehaviour
                 if (m_Particles[j] == null)
                     continue;
                 var main = m_Particles[j].main;
-                main.startSize = m_ListInitalSize[i++];
+                main.startSize = m_ListInitialSize[i++];
 
                 renderer = m_Particles[j].GetComponent<ParticleSystemRenderer>();
                 if (renderer)
                 {
-                    renderer.lengthScale = m_ListInitalSize[i++];
-                    renderer.velocityScale = m_ListInitalSize[i++];
+                    renderer.lengthScale = m_ListInitialSize[i++];
+                    renderer.velocityScale = m_ListInitialSize[i++];
                 }
             }
         }
@@ -364,13 +364,13 @@ public class CEffect : MonoBehaviour
                 if (m_Particles[j] == null)
                     continue;
                 var main = m_Particles[j].main;
-                 main.startSize = m_ListInitalSize[i++] * scale;
+                 main.startSize = m_ListInitialSize[i++] * scale;
 
                 renderer = m_Particles[j].GetComponent<ParticleSystemRenderer>();
                 if (renderer)
                 {
-                    renderer.lengthScale = m_ListInitalSize[i++] * scale;
-                    renderer.velocityScale = m_ListInitalSize[i++] * scale;
+                    renderer.lengthScale = m_ListInitialSize[i++] * scale;
+                    renderer.velocityScale = m_ListInitialSize[i++] * scale;
                 }
             }
         }

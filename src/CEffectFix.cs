@@ -12,7 +12,7 @@ public class CEffectFix : MonoBehaviour
     private object m_CallBackRtn;
 
     public List<ParticleSystem> m_Particles;
-    private List<float> m_ListInitalSize = new List<float>();
+    private List<float> m_ListInitialSize = new List<float>();
 
     //--------------------------------------------------------------
     // Behaviour Messages

@@ -48,7 +48,7 @@ public class CGameManager : MonoBehaviour
 	void Awake()
 	{
         PassADPause = false;
-		GlobalLocal.Loacle = m_Locale;
+		GlobalLocal.Locale = m_Locale;
 		GlobalLocal.StoreType = m_StoreType;
 
 		if (Global.GameMgr == null)
@@ -181,12 +181,12 @@ public class CGameManager : MonoBehaviour
 
 					if (Global.WindowMgr.WaitingWindow != null)
 					{
-						Global.WindowMgr.WaitingWindow.SetDeflutDepth();
+						Global.WindowMgr.WaitingWindow.SetDefaultDepth();
 					}
 
 					if (bResult)
 					{
-						AppliactionQuit();
+						ApplicationQuit();
 					}
                 });
 
@@ -198,7 +198,7 @@ public class CGameManager : MonoBehaviour
         }
 	}
 
-    public void AppliactionQuit()
+    public void ApplicationQuit()
     {
 		Application.Quit();
     }

@@ -16,27 +16,27 @@ public class CGameServiceController : MonoBehaviour
 
     private bool IsLock { get; set; }
 
-    public void SignIn(Action<bool> callbck)
+    public void SignIn(Action<bool> callback)
     {
         if(Global.GameServiceMgr.IsAuthenticated)
         {
             GlobalValue.GameServiceUserName = NPBinding.GameServices.LocalUser.Name;
 
-            callbck?.Invoke(true);
+            callback?.Invoke(true);
             return;
         }
 
-        Global.GameServiceMgr.Signin((sucess, msg) => {
+        Global.GameServiceMgr.Signin((success, msg) => {
 
-            if(sucess)
+            if(success)
             {
                 SaveAccount();
-                callbck?.Invoke(true);
+                callback?.Invoke(true);
             }
             else
             {
                 Global.WindowMgr.CreateMsgBox(msg, EMSG_BOX_STYLE.OK);
-                callbck?.Invoke(false);
+                callback?.Invoke(false);
             }
         });
     }
@@ -61,9 +61,9 @@ public class CGameServiceController : MonoBehaviour
 
         Global.WindowMgr.WaitingWindow.Play(true, true);
 
-        Global.GameServiceMgr.Signin((sucess, error) => {
+        Global.GameServiceMgr.Signin((success, error) => {
 
-            if (sucess)
+            if (success)
             {
                 Global.WindowMgr.WaitingWindow.Stop(0f);
                 StartIsSignin();
@@ -128,10 +128,10 @@ public class CGameServiceController : MonoBehaviour
     private IEnumerator Co_WaitStartInitCloudService()
     {
         yield return new WaitForSeconds(0.1f);
-        PogressInitCloudService();
+        ProgressInitCloudService();
     }
 
-    private void PogressInitCloudService()
+    private void ProgressInitCloudService()
     {
         Global.WindowMgr.WaitingWindow.PlayCloseTimer(true, true, true, Global.DataMgr.GetInterFaceText(224), 20f);
 

@@ -212,7 +212,7 @@ public class COptionWindow : CWindow {
                 Global.GameMgr.m_Option.Language = (int)type;
                 GlobalLocal.SetSelectLanguage(type);
                 Global.GameMgr.m_Option.SaveLanguage();
-                Global.GameMgr.AppliactionQuit();
+                Global.GameMgr.ApplicationQuit();
             }
         });
     }

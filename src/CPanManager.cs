@@ -33,7 +33,7 @@ public class CPanManager : MonoBehaviour
 	private bool					ClearGame { get; set; }
 	private bool					ContinueChallenge { get; set; }
 	public float					inverseMoveTime { get; set; }
-	private CPanSaveDataMgr			mPanSvaeDataMgr = new CPanSaveDataMgr();
+	private CPanSaveDataMgr			mPanSaveDataMgr = new CPanSaveDataMgr();
 
 
 
@@ -171,7 +171,7 @@ public class CPanManager : MonoBehaviour
 		playGameWindow.SetMode(CPlayGameWindow.EMODE.ResultGameOver);
 		playGameWindow.Balloon.EndGame();
 		backupPan.ClearRestorePan();
-		mPanSvaeDataMgr.EndGame();
+		mPanSaveDataMgr.EndGame();
 		playGameWindow.ResultScore();
 		PlayFireWork();
 	}
@@ -262,7 +262,7 @@ public class CPanManager : MonoBehaviour
 
 		// 다음 테마로 데이터 변경
 		Global.userDataMgr.userSaveData.SelectThemaIdx++;
-		RestModelAll();
+		ResetModelAll();
         PlayGameAndShowAD_Interstitial(true);
 
 		CThemaWindow themaWindow = Global.WindowMgr.GetActiveWindow<CThemaWindow>(EWINDOW_ID.ThemaWindow);
@@ -282,13 +282,13 @@ public class CPanManager : MonoBehaviour
 		SpawnPanBase();
 
 
-		if(mPanSvaeDataMgr.LoadData())
+		if(mPanSaveDataMgr.LoadData())
 		{
 			for(int col = 0; col < GlobalValue.MaxVerticalLine; ++col)
 			{
 				for(int row = 0; row < GlobalValue.MaxHorizontalLine; ++row)
 				{
-					PanBase.pans[col][row].numTableIdx = mPanSvaeDataMgr.GetNumTableIdx(col, row);
+					PanBase.pans[col][row].numTableIdx = mPanSaveDataMgr.GetNumTableIdx(col, row);
 					PanBase.pans[col][row].decoControl.ChangeModel(PanBase.pans[col][row].numTableIdx);
 					if(PanBase.pans[col][row].numTableIdx == clearNumIndex)
 					{
@@ -296,7 +296,7 @@ public class CPanManager : MonoBehaviour
 					}
 				}
 			}
-			backupPan.SetRestorePan(mPanSvaeDataMgr.GetRestorePan());
+			backupPan.SetRestorePan(mPanSaveDataMgr.GetRestorePan());
 			InputPass = false;
 			playGameWindow.UpdateDataScore();
 			playGameWindow.SetEnableRestore(backupPan.IsRestore);
@@ -315,7 +315,7 @@ public class CPanManager : MonoBehaviour
 		ContinueChallenge = false;
 
 		// 세이브데이터 삭제
-		mPanSvaeDataMgr.PlayGame();
+		mPanSaveDataMgr.PlayGame();
 
 		InitStartData(AddRewardVideoItem);
 
@@ -1205,7 +1205,7 @@ public class CPanManager : MonoBehaviour
 	}
 
 
-	public void RestModelAll()
+	public void ResetModelAll()
 	{
 		for(int i = 0; i < PanBase.pans.Length; ++i)
 		{
@@ -1226,7 +1226,7 @@ public class CPanManager : MonoBehaviour
 
 
 		// 강제 디스폰
-		Global.DynamicPoolMgr.ForceDelecte();
+		Global.DynamicPoolMgr.ForceDelete();
 		// BGResource Unload
 		Resources.UnloadUnusedAssets();
 		// 프리로드
@@ -1257,7 +1257,7 @@ public class CPanManager : MonoBehaviour
 		{
 			for(int row = 0; row < PanBase.pans[col].pan.Length; ++row)
 			{
-				totalBonusScore += GlobalValue.GetSocreBonusTable(PanBase.pans[col][row].numTableIdx);
+				totalBonusScore += GlobalValue.GetScoreBonusTable(PanBase.pans[col][row].numTableIdx);
 			}
 		}
 		
@@ -1360,16 +1360,16 @@ public class CPanManager : MonoBehaviour
 	{
 		get
 		{
-			return mPanSvaeDataMgr.Score;
+			return mPanSaveDataMgr.Score;
 		}
 		set
 		{
-			mPanSvaeDataMgr.Score = value;
+			mPanSaveDataMgr.Score = value;
 		}
 	}
 
 	public void SavePanSaveData()
 	{
-		mPanSvaeDataMgr.SaveData(PanBase.pans, backupPan.GetRestorePan());
+		mPanSaveDataMgr.SaveData(PanBase.pans, backupPan.GetRestorePan());
 	}
 }

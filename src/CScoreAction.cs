@@ -47,10 +47,10 @@ public sealed class CScoreAction : MonoBehaviour
     /// <summary>
     /// 得点の取得（プログレスより）
     /// </summary>
-    /// <param name="PanNumIdex">グリッドから見るパネル配列の番号</param>
-    public int AddScoreFromSum(int PanNumIdex)
+    /// <param name="PanNumIdx">グリッドから見るパネル配列の番号</param>
+    public int AddScoreFromSum(int PanNumIdx)
     {
-        return m_Run.AddScoreFromSum(PanNumIdex);
+        return m_Run.AddScoreFromSum(PanNumIdx);
     }
     /// <summary>
     /// ゲーム終了のお知らせ

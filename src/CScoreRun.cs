@@ -7,7 +7,7 @@ public abstract class CScoreRun
     #endregion
 
     public abstract void Init();
-    public abstract int AddScoreFromSum(int PanNumIdex);
+    public abstract int AddScoreFromSum(int PanNumIdx);
     public abstract bool EndGame();
 
 

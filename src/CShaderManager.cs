@@ -5,7 +5,7 @@ public class CShaderManager : MonoBehaviour
 {
 	public MeshRenderer PanMeshRenderer;
 
-	public int ShaderMeltalic { get; set; }
+	public int ShaderMetallic { get; set; }
 
 	public Material PanSharedMaterial { get; set; }
 
@@ -13,29 +13,29 @@ public class CShaderManager : MonoBehaviour
 
 	void Awake()
 	{
-		ShaderMeltalic = Shader.PropertyToID("_Metallic");
+		ShaderMetallic = Shader.PropertyToID("_Metallic");
 
 		PanSharedMaterial = PanMeshRenderer.sharedMaterial;
 	}
 
 	void OnDestroy()
 	{
-		if(null != PanSharedMaterial && 0 != PanSharedMaterial.GetFloat(ShaderMeltalic)) 
-			PanSharedMaterial.SetFloat(ShaderMeltalic, 0.0f);
+		if(null != PanSharedMaterial && 0 != PanSharedMaterial.GetFloat(ShaderMetallic)) 
+			PanSharedMaterial.SetFloat(ShaderMetallic, 0.0f);
 
 		foreach(var iter in ModelSharedMaterial)
 		{
-			if(0 != iter.Value.GetFloat(ShaderMeltalic))
-				iter.Value.SetFloat(ShaderMeltalic, 0.0f);
+			if(0 != iter.Value.GetFloat(ShaderMetallic))
+				iter.Value.SetFloat(ShaderMetallic, 0.0f);
 		}
 	}
 
 	public void SelectMode(bool enable)
 	{
 		if(enable)
-			PanSharedMaterial.SetFloat(ShaderMeltalic, 0.5f);
+			PanSharedMaterial.SetFloat(ShaderMetallic, 0.5f);
 		else
-			PanSharedMaterial.SetFloat(ShaderMeltalic, 0.0f);
+			PanSharedMaterial.SetFloat(ShaderMetallic, 0.0f);
 	}
 
 	//모델의 쉐이더는 싱글톤 아니면 미리 초기화해서 반짝이를 제거 해 줘야한다
@@ -63,8 +63,8 @@ public class CShaderManager : MonoBehaviour
 	{
 		foreach(var iter in ModelSharedMaterial)
 		{
-			if(0 != iter.Value.GetFloat(ShaderMeltalic))
-				iter.Value.SetFloat(ShaderMeltalic, 0.0f);
+			if(0 != iter.Value.GetFloat(ShaderMetallic))
+				iter.Value.SetFloat(ShaderMetallic, 0.0f);
 		}
 
 		ModelSharedMaterial.Clear();

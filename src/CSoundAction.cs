@@ -144,7 +144,7 @@ public class CSoundAction : MonoBehaviour
     /// <summary>
     /// 重置背景音
     /// </summary>
-    public void RePlayBGM(string CurFiledSoundFileID)
+    public void RePlayBGM(string CurFieldSoundFileID)
     {
         if (null == m_BGMSource)
             CreateBGM();
@@ -158,11 +158,11 @@ public class CSoundAction : MonoBehaviour
         {
             m_BGMSource.Play();
         }
-        //當状态从待机状态(PredaterStatus_Rest)跳转到其他状态时CurFiledSoundFileID != null
+        //當状态从待机状态(PredaterStatus_Rest)跳转到其他状态时CurFieldSoundFileID != null
         //並且clip==null 说明场景中还没有加载背景音
-        else if (!string.IsNullOrEmpty(CurFiledSoundFileID))
+        else if (!string.IsNullOrEmpty(CurFieldSoundFileID))
         {
-            PlayBGM(CurFiledSoundFileID);
+            PlayBGM(CurFieldSoundFileID);
         }
     }
 

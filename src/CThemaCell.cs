@@ -74,7 +74,7 @@ public class CThemaCell : UIReuseScrollViewCell
                 {
                     Global.userDataMgr.userSaveData.SelectThemaIdx = ThemaIdx;
                     //刷新捕食者动画
-                    Global.PanMgr.RestModelAll();
+                    Global.PanMgr.ResetModelAll();
                     //刷新游玩按钮广告动画 
                     Global.PanMgr.PlayGameAndShowRewardVideoMsgBox();
                     //刷新主题列表状态

@@ -28,7 +28,7 @@ public class CWaitingWindow : CWindow
 	private EMSG_BOX_STYLE m_MsgBoxStyle;
 
 	public UIPanel m_Panel;
-	private int m_DefultDepth;
+	private int m_DefaultDepth;
 
 	protected override void InitWindow()
 	{
@@ -39,7 +39,7 @@ public class CWaitingWindow : CWindow
 
 		Global.WindowMgr.WaitingWindow = this;
 
-		m_DefultDepth = m_Panel.depth;
+		m_DefaultDepth = m_Panel.depth;
 	}
 
 	protected override void Start()
@@ -140,9 +140,9 @@ public class CWaitingWindow : CWindow
 	{
 		m_Panel.depth = Depth;
 	}
-	public void SetDeflutDepth()
+	public void SetDefaultDepth()
 	{
-		m_Panel.depth = m_DefultDepth;
+		m_Panel.depth = m_DefaultDepth;
 	}
 	public void PlayWaitTime(MsgBoxEvent CallEndWaiting, EMSG_BOX_STYLE MsgBoxStyle, float WaitingTime = 10.0f)
 	{
@@ -208,7 +208,7 @@ public class CWaitingWindow : CWindow
 			StartCoroutine("Co_Stop_WaitingTime");
 		}
 		// Depth is reset at once, even when hiding is delayed.
-		m_Panel.depth = m_DefultDepth;
+		m_Panel.depth = m_DefaultDepth;
     }
 
 	private void StopWaitingTime()

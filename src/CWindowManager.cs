@@ -14,7 +14,7 @@ public class CWindowManager
     private LayerMask m_BackupLayerMask = 0;
     private Stack<SDisplayStack> m_DisplayStack = new Stack<SDisplayStack>();
 
-    public EWINDOW_SELECT WindowSelct { get; set; }
+    public EWINDOW_SELECT WindowSelect { get; set; }
 
     public void AddDisplayWindow(EWINDOW_ID id, CWindow win = null)
     {
@@ -603,7 +603,7 @@ public class CWindowManager
         m_nScreenModeIndex = Index;
     }
 
-    public int ScreenModeIdex
+    public int ScreenModeIndex
     {
         get { return m_nScreenModeIndex; }
     }

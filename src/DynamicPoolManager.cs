@@ -143,7 +143,7 @@ public class DynamicPoolManager : MonoBehaviour
 		m_PoolList.Remove(pool);
 	}
 
-	public void ForceDelecte()
+	public void ForceDelete()
 	{
 		for (int i = m_PoolList.Count - 1; i >= 0; i--)
 		{

@@ -1,7 +1,7 @@
 // Settings of this build's region and store, and the language the texts are loaded in.
 public class GlobalLocal
 {
-    public static ELOCAL Loacle;
+    public static ELOCAL Locale;
     public static EPAYMENT_STORE StoreType;
 
     public static bool GameRating = false;

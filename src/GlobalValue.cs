@@ -10,7 +10,7 @@ public class GlobalValue
 	public static readonly int MaxRestoreCnt = 5;
     public static int PanMax = 16;
 
-    public static int GetSocreBonusTable(int PanNumIdx)
+    public static int GetScoreBonusTable(int PanNumIdx)
     {
         switch(PanNumIdx)
         {
@@ -135,7 +135,7 @@ public class GlobalValue
 
 
     //風船シャッフル
-    public static int GetBalloonRadnomItem(out EITEM_TYPE itemType)
+    public static int GetBalloonRandomItem(out EITEM_TYPE itemType)
     {
         int nRand = Random.Range(1, 101);
         if (nRand <= 30)        //30%

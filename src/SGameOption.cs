@@ -92,7 +92,7 @@ public struct SGameOption
         }
     }
 
-    public EDEVICE_MEMORY_LEVEL DevieMemoryLevel
+    public EDEVICE_MEMORY_LEVEL DeviceMemoryLevel
     {
         get 
         {

@@ -428,7 +428,7 @@ public class UserDataManager
         //=======================================================================
         // Restart Game
         //=======================================================================
-        Global.PanMgr.RestModelAll();
+        Global.PanMgr.ResetModelAll();
         // Stop
         CPanManager pm = Global.PanMgr;
         pm.PlayGame(false);
@@ -481,7 +481,7 @@ public class UserDataManager
     public void SetRewardVideoFromItem()
     {
         EITEM_TYPE CashType;
-        int Cash = GlobalValue.GetBalloonRadnomItem(out CashType);
+        int Cash = GlobalValue.GetBalloonRandomItem(out CashType);
         CMsgBoxCash.ECASH_TYPE Type = CMsgBoxCash.ECASH_TYPE.ItemUndo;
 
         switch (CashType)

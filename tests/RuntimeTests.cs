@@ -65,7 +65,7 @@ public class RuntimeTests
 			Assert.Same(pools.BaseTransform, a.transform.parent);
 			Assert.Same(a, pools.Spawn("deco_model_3"));
 
-			pools.ForceDelecte();
+			pools.ForceDelete();
 			pools.PreloadFromDeco(0); // Flower: 8 steps
 			Assert.Null(pools.Spawn("deco_model_8"));
 			pools.Despawn(top);

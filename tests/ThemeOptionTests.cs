@@ -52,7 +52,7 @@ public class ThemeOptionTests
 		foreach (var (theme, top) in new[] { (4, 10), (0, 7) })
 		{
 			Global.userDataMgr.userSaveData.SelectThemaIdx = theme;
-			Global.PanMgr.RestModelAll();
+			Global.PanMgr.ResetModelAll();
 			Assert.Equal(top, Global.PanMgr.clearNumIndex);
 		}
 	}
