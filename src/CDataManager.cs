@@ -459,7 +459,7 @@ public class CDataManager
 
     public void LoadAssetDynamicText(EDATA_IN_ASSET_NAME AssetName, ELANGUAGE_TYPE Type)
     {
-        string fileName = string.Format("{0}_{1}", AssetName.ToString(), Type.ToString());
+        string fileName = string.Format("{0}_{1}", AssetName, Type.ToString());
 		if (fileName == null)
 			return;
         Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_LANGUAGE, fileName, (res) =>
@@ -496,10 +496,10 @@ public class CDataManager
 
     public void LoadAssetDynamicTOS_Text(string AssetName, ELANGUAGE_TYPE Type, Action<string> LoadCallBack)
     {
-        string filename = string.Format("{0}_{1}", AssetName.ToString(), Type.ToString());
+        string filename = string.Format("{0}_{1}", AssetName, Type.ToString());
         if (string.IsNullOrEmpty(filename))
             return;
-        Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_COMMON, filename.ToString(), (res) =>
+        Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_COMMON, filename, (res) =>
         {
             TextAsset file = res as TextAsset;
             if (file != null)

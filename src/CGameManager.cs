@@ -69,7 +69,7 @@ public class CGameManager : MonoBehaviour
 
 		m_Option.LoadData();
 		Global.userDataMgr.LoadData();
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	void Start()

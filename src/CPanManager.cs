@@ -1075,9 +1075,9 @@ public class CPanManager : MonoBehaviour
             {
                 for (int j = 0; j < PanBase.pans[i].pan.Length; j++)
                 {
-                    if ((int)PanBase.pans[i][j].numTableIdx > lastUpdateValue)
+                    if (PanBase.pans[i][j].numTableIdx > lastUpdateValue)
                     {
-                        lastUpdateValue = (int)PanBase.pans[i][j].numTableIdx;
+                        lastUpdateValue = PanBase.pans[i][j].numTableIdx;
                     }
                 }
             }
@@ -1100,7 +1100,7 @@ public class CPanManager : MonoBehaviour
 				{
 					if((PanBase.pans[i][j].numTableIdx <= -1) == false &&
 						PanBase.pans[i][j].numTableIdx <= thema_MaxNumIndex &&
-						(int)PanBase.pans[i][j].numTableIdx != lastUpdateValue)
+						PanBase.pans[i][j].numTableIdx != lastUpdateValue)
 					{
 						PanBase.pans[i][j].SelectMode(enable);
 					}
@@ -1241,8 +1241,8 @@ public class CPanManager : MonoBehaviour
 		{
 			for(int row = 0; row < PanBase.pans[col].pan.Length; ++row)
 			{
-				if((int)PanBase.pans[col][row].numTableIdx > maxNumTable)
-					maxNumTable = (int)PanBase.pans[col][row].numTableIdx;
+				if(PanBase.pans[col][row].numTableIdx > maxNumTable)
+					maxNumTable = PanBase.pans[col][row].numTableIdx;
 			}
 		}
 		return maxNumTable;

@@ -132,7 +132,7 @@ public class CShopWindow : CWindow
 
     private void NeedMoneyMsg()
     {
-        Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(703), EMSG_BOX_STYLE.OK, (CWindow)null, (MsgBoxEvent)null);
+        Global.WindowMgr.CreateMsgBox(Global.DataMgr.GetInterFaceText(703), EMSG_BOX_STYLE.OK, null, null);
     }
 
     public void OnBtnClose()

@@ -191,11 +191,7 @@ public class CSoundAction : MonoBehaviour
 
         if (null == m_SESource)
             CreateSE();
-        UnityEngine.Object obj =  Global.ResMgr.LoadAudioSource(assetName);
-        if (null == obj)
-            return;
-
-        AudioClip clip = obj as AudioClip;
+        AudioClip clip = Global.ResMgr.LoadAudioSource(assetName);
         if (null == clip)
             return;
         if(Speed != m_SESource.pitch)

@@ -77,7 +77,7 @@ public class DynamicPoolManager : MonoBehaviour
 
 		// An inactive copy named after the pool is the template: its instances start inactive and
 		// carry the pool's name in their DynamicPoolObject.
-		GameObject template = (GameObject)Instantiate(prefab);
+		GameObject template = Instantiate(prefab);
 		template.SetActive(false);
 		template.name = poolName;
 		template.transform.parent = BaseTransform;

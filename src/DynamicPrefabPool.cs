@@ -71,7 +71,7 @@ public class DynamicPrefabPool
 		}
 		
 		for (int i = 0; i < count; i++){
-			var go = (GameObject) Object.Instantiate(Prefab.gameObject);
+			var go = Object.Instantiate(Prefab.gameObject);
 			if(null != parent)
 				go.transform.parent = parent;
 
@@ -94,7 +94,7 @@ public class DynamicPrefabPool
 			
 		if (Pool.Count > 0) {
 			SpawnCount++;
-			return (GameObject) Pool.Pop();
+			return Pool.Pop();
 		}
 
 		// When the stack is empty, creates AllocBlock new instances under the manager's base
@@ -212,7 +212,7 @@ public class DynamicPrefabPool
 		
 		if (Pool.Count > 0) {
 			SpawnCount++;			
-			return (GameObject) Pool.Pop();
+			return Pool.Pop();
 		}
 		
 		Allocate(1, Global.DynamicPoolMgr.BaseTransform);

@@ -47,7 +47,7 @@ public class PoolManager : MonoBehaviour
 				Debug.LogErrorFormat("PoolManager.Spawn: no prefab {0}", name);
 				return null;
 			}
-			go = (GameObject)Instantiate(prefab);
+			go = Instantiate(prefab);
 			go.name = name;	// Despawn pools by name
 			go.transform.parent = BaseTransform;
 		}
