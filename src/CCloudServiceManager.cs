@@ -152,14 +152,12 @@ public class CCloudServiceManager : MonoBehaviour
 
                     if (string.IsNullOrEmpty(Value) == false)
                     {
-                        UserSaveData newUserSaveData = new UserSaveData();
-
                         try
                         {
                             BinaryFormatter bf = new BinaryFormatter();
                             using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(Value)))
                             {
-                                newUserSaveData = (UserSaveData)bf.Deserialize(ms);
+                                UserSaveData newUserSaveData = (UserSaveData)bf.Deserialize(ms);
                                 ChangeUserData(newUserSaveData);
                             }
                         }
@@ -181,14 +179,12 @@ public class CCloudServiceManager : MonoBehaviour
 
                     if (string.IsNullOrEmpty(Value) == false)
                     {
-                        UserSaveDataThemaStep newUserSaveDataTS = new UserSaveDataThemaStep();
-
                         try
                         {
                             BinaryFormatter bf = new BinaryFormatter();
                             using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(Value)))
                             {
-                                newUserSaveDataTS = (UserSaveDataThemaStep)bf.Deserialize(ms);
+                                UserSaveDataThemaStep newUserSaveDataTS = (UserSaveDataThemaStep)bf.Deserialize(ms);
                                 ChangeUserDataThemaStep(newUserSaveDataTS);
                             }
 

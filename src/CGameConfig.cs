@@ -429,9 +429,8 @@ public class CGameConfig
 				{
 					if(itr.Current.Value.KeyName != null)
 					{
-						ushort QuestType = 0;
+						ushort QuestType = ushort.Parse(itr.Current.Value.KeyName);
 						ushort QuestID = 0;
-						QuestType = ushort.Parse(itr.Current.Value.KeyName);
 						if(itr.Current.Value.Value != null)
 						{
 							QuestID = ushort.Parse(itr.Current.Value.Value);

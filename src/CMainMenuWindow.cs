@@ -26,8 +26,7 @@ public class CMainMenuWindow : CWindow
         if (false == Global.userDataMgr.IsRewardVideo)
         {
             string strResult = Global.DataMgr.GetInterFaceText(902);
-            var strddd = string.Format(strResult, Global.userDataMgr.GetADRewardVideoRemainingTime());
-            Global.WindowMgr.CreateMsgBox(strddd, EMSG_BOX_STYLE.OK);
+            Global.WindowMgr.CreateMsgBox(string.Format(strResult, Global.userDataMgr.GetADRewardVideoRemainingTime()), EMSG_BOX_STYLE.OK);
             return;
         }
 

@@ -34,9 +34,7 @@ public class CSceneLogin : CSceneBase {
 		if (!Global.WindowMgr.Win_Root.m_MainUIRoot)
 			return;
 		
-		UnityEngine.Object obj;
-
-        obj = Global.ResMgr.Load(ERESOURCE_PATH.ERESOURCE_PATH_WINDOWS, "LoginWindow");
+		UnityEngine.Object obj = Global.ResMgr.Load(ERESOURCE_PATH.ERESOURCE_PATH_WINDOWS, "LoginWindow");
 
         if (obj != null)
         {

@@ -29,8 +29,7 @@ public static class GlobalIO
             FileStream fs = new FileStream(filepath, FileMode.Open, FileAccess.Read);
             StreamReader reader = new StreamReader(fs);
 
-            string str = null;
-            str = reader.ReadLine();
+            string str = reader.ReadLine();
 
             reader.Close();
             fs.Close();

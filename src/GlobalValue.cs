@@ -93,8 +93,7 @@ public class GlobalValue
             RandomType = 6;
         }
 
-        int tmp = ThemaIdx * 10;
-        return RandomType + tmp + 100;
+        return RandomType + ThemaIdx * 10 + 100;
     }
 
     //BOXアイテム
@@ -129,8 +128,7 @@ public class GlobalValue
 
         //Thema
         themaIdx = Random.Range(0, MaxThema);
-        int tmp_themaIdx = themaIdx * 10;
-        return RandomType + tmp_themaIdx + 100;
+        return RandomType + themaIdx * 10 + 100;
     }
 
 

@@ -74,8 +74,7 @@ public class IAPManager : MonoBehaviour
         }
         else 
         {
-            string msg;
-            msg = Global.DataMgr.GetInterFaceText(213);
+            string msg = Global.DataMgr.GetInterFaceText(213);
             Global.WindowMgr.CreateMsgBox(msg, EMSG_BOX_STYLE.OK, null);
         }
     }

@@ -190,9 +190,7 @@ public class UserSaveData
     {
         if (Items.ContainsKey(type))
         {
-            int Old = Items[type];
-            Old += AddCount;
-            Items[type] = Old;
+            Items[type] += AddCount;
         }
         else
         {
@@ -241,9 +239,7 @@ public class UserDataManager
     }
     public void SetLastADinterstitialTimer()
     {
-        DateTime futureTime = DateTime.Now.AddSeconds(ADinterstitialLimitTime);
-
-        Last_AD_interstitial_Time = futureTime;
+        Last_AD_interstitial_Time = DateTime.Now.AddSeconds(ADinterstitialLimitTime);
         mUserSaveData.ADinterstitialTime = Last_AD_interstitial_Time.ToString();
         SaveAll();
     }
@@ -263,9 +259,7 @@ public class UserDataManager
     }
     public void SetLastADrewardVideoTimer()
     {
-        DateTime futureTime = DateTime.Now.AddSeconds(ADrewardVideoLimitTime);
-
-        Last_AD_rewardVideo_Time = futureTime;
+        Last_AD_rewardVideo_Time = DateTime.Now.AddSeconds(ADrewardVideoLimitTime);
         mUserSaveData.ADrewardVideoTime = Last_AD_rewardVideo_Time.ToString();
         SaveAll();
     }
@@ -499,9 +493,7 @@ public class UserDataManager
                 break;
         }
 
-        int CurCount = Global.userDataMgr.userSaveData.Items[CashType];
-        CurCount += Cash; //random step
-        Global.userDataMgr.userSaveData.Items[CashType] = CurCount;
+        Global.userDataMgr.userSaveData.Items[CashType] += Cash; //random step
 
         Global.WindowMgr.CreateMsgBoxCash(Global.DataMgr.GetInterFaceText(904),// You earned a reward
             Type, Cash,
