@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CDecoControl : MonoBehaviour
 {
-	int imageNumTableIdx = -1;
+	int imageNumTableIdx = GlobalValue.INVALID_VALUE;
 
 	private BoxCollider clickArea
 	{

@@ -1098,7 +1098,7 @@ public class CPanManager : MonoBehaviour
 			{
 				for(int j = 0; j < PanBase.pans[i].pan.Length; j++)
 				{
-					if((PanBase.pans[i][j].numTableIdx <= -1) == false &&
+					if(PanBase.pans[i][j].numTableIdx > GlobalValue.INVALID_VALUE &&
 						PanBase.pans[i][j].numTableIdx <= thema_MaxNumIndex &&
 						PanBase.pans[i][j].numTableIdx != lastUpdateValue)
 					{
@@ -1116,7 +1116,7 @@ public class CPanManager : MonoBehaviour
 			{
 				for(int j = 0; j < PanBase.pans[i].pan.Length; j++)
 				{
-					if((PanBase.pans[i][j].numTableIdx <= -1) == false)
+					if(PanBase.pans[i][j].numTableIdx > GlobalValue.INVALID_VALUE)
 					{
 						PanBase.pans[i][j].SelectMode(enable);
 					}

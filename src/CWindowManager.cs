@@ -256,11 +256,11 @@ public class CWindowManager
         {
             Obj = Global.ResMgr.LoadWindow(ID, Win_Root.m_MainUIRoot) as GameObject;
         }
-        else if (ID > EWINDOW_ID.Main_UI_End + 1 && ID < EWINDOW_ID.Base_UI_End)
+        else if (ID > EWINDOW_ID.Base_UI_Begin && ID < EWINDOW_ID.Base_UI_End)
         {
             Obj = Global.ResMgr.LoadWindow(ID, Win_Root.m_MainUIRoot) as GameObject;
         }
-        else if(ID > EWINDOW_ID.Base_UI_End + 1 && ID < EWINDOW_ID.Max - 1)
+        else if(ID > EWINDOW_ID.PopUp_Base_UI_Begin && ID < EWINDOW_ID.PopUp_Base_UI_End)
         {
             Obj = Global.ResMgr.LoadWindow(ID, PopUp_Root) as GameObject;
         }
@@ -362,7 +362,7 @@ public class CWindowManager
 
     public void HideBaseWindowAll()
     {
-        for (int i = (int)EWINDOW_ID.Main_UI_End + 1; i < (int)EWINDOW_ID.Base_UI_End; ++i)
+        for (int i = (int)EWINDOW_ID.Base_UI_Begin; i < (int)EWINDOW_ID.Base_UI_End; ++i)
         {
             EWINDOW_ID ID = (EWINDOW_ID)i;
             CWindow win = GetActiveWindow<CWindow>(ID);

@@ -62,8 +62,8 @@ public struct SGameOption
         }
         Application.targetFrameRate = 30;
 
-        Language = PlayerPrefs.GetInt(EPREF_NAME.Language.ToString(), 0);
-        if (Language == 0) 
+        Language = PlayerPrefs.GetInt(EPREF_NAME.Language.ToString(), (int)ELANGUAGE_TYPE.none);
+        if (Language == (int)ELANGUAGE_TYPE.none) 
         {
             SetDefaultLanguage();
         }
@@ -75,19 +75,19 @@ public struct SGameOption
         switch (Application.systemLanguage)
         {
             case SystemLanguage.English:
-                Language = 2;
+                Language = (int)ELANGUAGE_TYPE.eng;
                 break;
             case SystemLanguage.French:
-                Language = 8;
+                Language = (int)ELANGUAGE_TYPE.fra;
                 break;
             case SystemLanguage.German:
-                Language = 3;
+                Language = (int)ELANGUAGE_TYPE.ger;
                 break;
             case SystemLanguage.Korean:
-                Language = 1;
+                Language = (int)ELANGUAGE_TYPE.kor;
                 break;
             default:
-                Language = 2;
+                Language = (int)ELANGUAGE_TYPE.eng;
                 break;
         }
     }
