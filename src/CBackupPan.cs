@@ -382,7 +382,7 @@ public class CBackupPan
 				}
 			}
 
-			for (int v = GlobalValue.MaxHorizontalLine - 1; v >= 1; --v)
+			for (int v = GlobalValue.MaxVerticalLine - 1; v >= 1; --v)
 			{
 				if (backupPan[v, h] == GlobalValue.INVALID_VALUE)
 				{

@@ -284,13 +284,13 @@ public class CPanManager : MonoBehaviour
 
 		if(mPanSaveDataMgr.LoadData())
 		{
-			for(int col = 0; col < GlobalValue.MaxVerticalLine; ++col)
+			for(int row = 0; row < GlobalValue.MaxVerticalLine; ++row)
 			{
-				for(int row = 0; row < GlobalValue.MaxHorizontalLine; ++row)
+				for(int col = 0; col < GlobalValue.MaxHorizontalLine; ++col)
 				{
-					PanBase.pans[col][row].numTableIdx = mPanSaveDataMgr.GetNumTableIdx(col, row);
-					PanBase.pans[col][row].decoControl.ChangeModel(PanBase.pans[col][row].numTableIdx);
-					if(PanBase.pans[col][row].numTableIdx == clearNumIndex)
+					PanBase.pans[row][col].numTableIdx = mPanSaveDataMgr.GetNumTableIdx(row, col);
+					PanBase.pans[row][col].decoControl.ChangeModel(PanBase.pans[row][col].numTableIdx);
+					if(PanBase.pans[row][col].numTableIdx == clearNumIndex)
 					{
 						ContinueChallenge = true;
 					}
@@ -597,26 +597,26 @@ public class CPanManager : MonoBehaviour
 
 
 			// 빈 곳 이동
-			for(int row2 = 0; row2 < GlobalValue.MaxHorizontalLine - 1; ++row2)
+			for(int col = 0; col < GlobalValue.MaxHorizontalLine - 1; ++col)
 			{
-				if(PanBase.pans[row][row2].numTableIdx == GlobalValue.INVALID_VALUE)
+				if(PanBase.pans[row][col].numTableIdx == GlobalValue.INVALID_VALUE)
 				{
-					for(int row3 = row2 + 1; row3 < GlobalValue.MaxHorizontalLine; ++row3)
+					for(int col2 = col + 1; col2 < GlobalValue.MaxHorizontalLine; ++col2)
 					{
-						if(PanBase.pans[row][row3].numTableIdx != GlobalValue.INVALID_VALUE)
+						if(PanBase.pans[row][col2].numTableIdx != GlobalValue.INVALID_VALUE)
 						{
-							PanBase.pans[row][row2].numTableIdx = PanBase.pans[row][row3].numTableIdx;
-							PanBase.pans[row][row3].numTableIdx = GlobalValue.INVALID_VALUE;
-							if(PanBase.pans[row][row3].sum)
+							PanBase.pans[row][col].numTableIdx = PanBase.pans[row][col2].numTableIdx;
+							PanBase.pans[row][col2].numTableIdx = GlobalValue.INVALID_VALUE;
+							if(PanBase.pans[row][col2].sum)
 							{
-								PanBase.pans[row][row3].sum = false;
-								PanBase.pans[row][row2].sum = true;
+								PanBase.pans[row][col2].sum = false;
+								PanBase.pans[row][col].sum = true;
 							}
 							
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
 							// 대상으로는 못넘기고 그 자리를 비우는 애니메이션만 구현할 것임
-							PanBase.pans[row][row3].decoControl.model.Move(EDirection.Left, PanBase.pans[row][row2].GetPos(), EndCallback);
+							PanBase.pans[row][col2].decoControl.model.Move(EDirection.Left, PanBase.pans[row][col].GetPos(), EndCallback);
 
 
 							isMoveLeft = true;
@@ -695,27 +695,27 @@ public class CPanManager : MonoBehaviour
 
 
 			// 빈 곳 이동
-			for(int row2 = GlobalValue.MaxHorizontalLine - 1; row2 >= 1; --row2)
+			for(int col = GlobalValue.MaxHorizontalLine - 1; col >= 1; --col)
 			{
-				if(PanBase.pans[row][row2].numTableIdx == GlobalValue.INVALID_VALUE)
+				if(PanBase.pans[row][col].numTableIdx == GlobalValue.INVALID_VALUE)
 				{
-					for(int row3 = row2 - 1; row3 >= 0; --row3)
+					for(int col2 = col - 1; col2 >= 0; --col2)
 					{
-						if(PanBase.pans[row][row3].numTableIdx != GlobalValue.INVALID_VALUE)
+						if(PanBase.pans[row][col2].numTableIdx != GlobalValue.INVALID_VALUE)
 						{
-							PanBase.pans[row][row2].numTableIdx = PanBase.pans[row][row3].numTableIdx;
-							PanBase.pans[row][row3].numTableIdx = GlobalValue.INVALID_VALUE;
-							if(PanBase.pans[row][row3].sum)
+							PanBase.pans[row][col].numTableIdx = PanBase.pans[row][col2].numTableIdx;
+							PanBase.pans[row][col2].numTableIdx = GlobalValue.INVALID_VALUE;
+							if(PanBase.pans[row][col2].sum)
 							{
-								PanBase.pans[row][row3].sum = false;
-								PanBase.pans[row][row2].sum = true;
+								PanBase.pans[row][col2].sum = false;
+								PanBase.pans[row][col].sum = true;
 							}
 
 
 							// 콜백 개체 수가 0 고정이라 그냥 증가시켜도 위치 이동만 종료되면 한방에 콜백...
 							EndCallbackCount++;
 							// 대상으로는 못넘기고 그 자리를 비우는 애니메이션만 구현할 것임
-							PanBase.pans[row][row3].decoControl.model.Move(EDirection.Right, PanBase.pans[row][row2].GetPos(), EndCallback);
+							PanBase.pans[row][col2].decoControl.model.Move(EDirection.Right, PanBase.pans[row][col].GetPos(), EndCallback);
 
 
 							isMoveRight = true;
@@ -890,7 +890,7 @@ public class CPanManager : MonoBehaviour
 
 
 			// 빈 곳 이동
-			for(int row = GlobalValue.MaxHorizontalLine - 1; row >= 1; --row)
+			for(int row = GlobalValue.MaxVerticalLine - 1; row >= 1; --row)
 			{
 				if(PanBase.pans[row][col].numTableIdx == GlobalValue.INVALID_VALUE)
 				{
@@ -972,13 +972,13 @@ public class CPanManager : MonoBehaviour
 
 
 		// 빈곳 리스트 가져오기
-		for(int col = 0; col < PanBase.pans.Length; col++)
+		for(int row = 0; row < PanBase.pans.Length; row++)
 		{
-			for(int row = 0; row < PanBase.pans[col].pan.Length; row++)
+			for(int col = 0; col < PanBase.pans[row].pan.Length; col++)
 			{
-				if(PanBase.pans[col][row].numTableIdx == GlobalValue.INVALID_VALUE)
+				if(PanBase.pans[row][col].numTableIdx == GlobalValue.INVALID_VALUE)
 				{
-					mList.Add(PanBase.pans[col][row]);
+					mList.Add(PanBase.pans[row][col]);
 				}
 			}
 		}
@@ -1237,12 +1237,12 @@ public class CPanManager : MonoBehaviour
 	public int GetPanLastNumTableIdx()
 	{
 		int maxNumTable = -1;
-		for(int col = 0; col < PanBase.pans.Length; ++col)
+		for(int row = 0; row < PanBase.pans.Length; ++row)
 		{
-			for(int row = 0; row < PanBase.pans[col].pan.Length; ++row)
+			for(int col = 0; col < PanBase.pans[row].pan.Length; ++col)
 			{
-				if(PanBase.pans[col][row].numTableIdx > maxNumTable)
-					maxNumTable = PanBase.pans[col][row].numTableIdx;
+				if(PanBase.pans[row][col].numTableIdx > maxNumTable)
+					maxNumTable = PanBase.pans[row][col].numTableIdx;
 			}
 		}
 		return maxNumTable;
@@ -1253,11 +1253,11 @@ public class CPanManager : MonoBehaviour
 	{
 		int totalBonusScore = 0;
 
-		for(int col = 0; col < PanBase.pans.Length; ++col)
+		for(int row = 0; row < PanBase.pans.Length; ++row)
 		{
-			for(int row = 0; row < PanBase.pans[col].pan.Length; ++row)
+			for(int col = 0; col < PanBase.pans[row].pan.Length; ++col)
 			{
-				totalBonusScore += GlobalValue.GetScoreBonusTable(PanBase.pans[col][row].numTableIdx);
+				totalBonusScore += GlobalValue.GetScoreBonusTable(PanBase.pans[row][col].numTableIdx);
 			}
 		}
 		
