@@ -135,7 +135,7 @@ public class CEffect : MonoBehaviour
 
     public void EffectFadeOut(bool bCallBack)
     {
-        if ((m_CallBack != null) & bCallBack)
+        if (m_CallBack != null && bCallBack)
         {
             m_CallBack(m_CallBackRtn);
             m_CallBack = null;
@@ -187,7 +187,7 @@ public class CEffect : MonoBehaviour
 
     public void EffectEnd(bool bCallBack)
     {
-        if((m_CallBack != null) & bCallBack)
+        if(m_CallBack != null && bCallBack)
         {
             m_CallBack(m_CallBackRtn);
             m_CallBack = null;

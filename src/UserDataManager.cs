@@ -584,7 +584,7 @@ public class UserDataManager
         }
 
         // window
-        if ( bReUserData | bReThemaStep)
+        if ( bReUserData || bReThemaStep)
         {
             CWindowManager WMgr = Global.WindowMgr;
             WMgr.UpdateCloudServiceFromWindowUI(false); // Not Saved
