@@ -459,10 +459,10 @@ public class CDataManager
 
     public void LoadAssetDynamicText(EDATA_IN_ASSET_NAME AssetName, ELANGUAGE_TYPE Type)
     {
-        string fileName = string.Format("{0}_{1}", AssetName, Type.ToString());
-		if (fileName == null)
+        string filename = string.Format("{0}_{1}", AssetName.ToString(), Type.ToString());
+		if (filename == null)
 			return;
-        Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_LANGUAGE, fileName, (res) =>
+        Global.ResMgr.LoadAsync(ERESOURCE_PATH.ERESOURCE_PATH_DATA_LANGUAGE, filename, (res) =>
         {
             TextAsset file = res as TextAsset;
             if (file != null)
